@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using Welnenix.DataAccessLayer;
+using Lytec.Legacy;
+using Lytec.Platform;
+using Lytec.ViewFactory;
+
+
+namespace ValleRia.Modules.AutoRemind
+{
+	public static class AutoRemindModel
+	{
+		public const string EdiReceiverId = "AUTOREMND";
+		public const string EdiReceiverName = "AutoRemind";
+		public const string EdiReceiverUrl = "https://lytec.autoremind.us";
+
+
+		public static void Launch()
+		{
+			DoLaunch("remotepatientid=&remoteappointmentid=");
+		}
+
+
+		public static void LaunchPatient(string chartNo)
+		{
+			var parms = "remotepatientid=" + chartNo.Trim() + "&remoteappointmentid=";
+			DoLaunch(parms);
+		}
+
+
+		public static void LaunchAppointment(int apptId)
+		{
+			var parms = "remotepatientid=&remoteappointmentid=" + apptId;
+			DoLaunch(parms);
+		}
+
+
+		public static void LaunchEnrollment()
+		{
+			Process.Start("https://lytec.autoremind.us/#/?system=dralerex&username=");
+		}
+
+
+		private static void DoLaunch(string parms)
+		{
+			var loginInfo = GetLoginInfo();
+			if (loginInfo == null) {
+				return;
+			}
+
+			var url = loginInfo.Item3.Trim();
+			if (url == "") {
+				return;
+			}
+
+			if (url[url.Length - 1] != '/') {
+				url += '/';
+			}
+
+			url = url + "#/?system=dralerex&username=" + loginInfo.Item1.Trim() + "&password=" + loginInfo.Item2.Trim() +
+				"&" + parms;
+			Process.Start(url);
+		}
+
+
+		internal static bool CreateEdiReceiver(string userId, string password)
+		{
+			if (!CallIntoLegacyLytec.CreateEdiReceiverRecord(EdiReceiverId, EdiReceiverName)) {
+				Presenter.ViewFactory.ShowError("Unable to create the EDI Receiver record");
+				return false;
+			}
+
+			using (LytecCon con = new LytecCon())
+			using (DbStmt stmt = con.NewStmt()) {
+				stmt.AddPar("uid", userId);
+				stmt.AddPar("pwd", password);
+				stmt.AddPar("url", EdiReceiverUrl);
+				stmt.AddPar("code", EdiReceiverId);
+				if (stmt.Exec("update [EDI Receiver] set [Submitter ID 1] = @uid, [Submit Password 1] = @pwd, [URL] = @url where [Code] = @code") != 1) {
+					Presenter.ViewFactory.ShowError("Unable to update the EDI Receiver record");
+					return false;
+				}
+			}
+
+			return true;
+		}
+
+
+		private static Tuple<string, string, string> GetLoginInfo()
+		{
+			using (LytecCon con = new LytecCon())
+			using (DbStmt stmt = con.NewStmt()) {
+				if (!stmt.Open("select [Submitter ID 1], [Submit Password 1], [URL] from [EDI Receiver] where [Code] = 'AUTOREMND'")) {
+					var presenter = new EnrollDlgPresenter();
+					if (Presenter.ViewFactory.ShowModal(presenter) != ModalResult.OK) {
+						return null;
+					}
+
+					if (!stmt.ReOpen()) {
+						Presenter.ViewFactory.ShowError("Unable to find the EDI Receiver record");
+						return null;
+					}
+				}
+
+				return new Tuple<string, string, string>(
+					stmt.S("Submitter ID 1"),
+					stmt.S("Submit Password 1"),
+					stmt.S("URL")
+				);
+			}
+		}
+	}
+}

@@ -1,0 +1,80 @@
+using CrystalDecisions.Shared;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.ReportSource;
+using System.Runtime.CompilerServices;
+
+namespace ZendaVel.Reports
+{
+	/// <summary>
+	/// Report source for the viewer's cache, producing InvalidPendTran instances.
+	/// </summary>
+	[ToolboxBitmap(typeof(ExportOptions), "report.bmp")]
+	public class CachedInvalidPendTran : Component, ICachedReport
+	{
+		/// <summary>
+		/// Always true. Like the next two properties, the setter ignores assignments.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
+		public virtual bool IsCacheable
+		{
+			get
+			{
+				return true;
+			}
+			set
+			{
+			}
+		}
+
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public virtual bool ShareDBLogonInfo
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{
+			}
+		}
+
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public virtual TimeSpan CacheTimeOut
+		{
+			get
+			{
+				return CachedReportConstants.DEFAULT_TIMEOUT;
+			}
+			set
+			{
+			}
+		}
+
+		public CachedInvalidPendTran()
+		{
+		}
+
+		/// <summary>
+		/// Builds a new report on every call and carries over this component's Site.
+		/// </summary>
+		public virtual ReportDocument CreateReport()
+		{
+			return new InvalidPendTran()
+			{
+				Site = base.Site
+			};
+		}
+
+		/// <summary>
+		/// Always returns null and never reads request.
+		/// </summary>
+		public virtual string GetCustomizedCacheKey(RequestContext request)
+		{
+			string customizedCacheKey = null;
+			return customizedCacheKey;
+		}
+	}
+}

@@ -1,0 +1,67 @@
+using System.ComponentModel;
+using System.Drawing;
+using CrystalDecisions.Shared;
+using CrystalDecisions.CrystalReports.Engine;
+using CrystalDecisions.ReportSource;
+using System;
+
+namespace ZendaVel.Reports
+{
+	/// <summary>
+	/// Cache wrapper for PlaceOfServiceList. Its setters ignore assigned values, so cacheability,
+	/// logon sharing and timeout are fixed here.
+	/// </summary>
+	[ToolboxBitmap(typeof(ExportOptions), "report.bmp")]
+	public class CachedPlaceOfServiceList : Component, ICachedReport
+	{   
+		public CachedPlaceOfServiceList()
+		{
+		}
+		[Browsable(false)] 
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)] 
+		public virtual bool IsCacheable
+		{
+			get
+			{
+				return true;
+			}
+			set
+			{}
+		}
+		[Browsable(false)] 
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)] 
+		public virtual bool ShareDBLogonInfo
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{}
+		}
+		[Browsable(false)] 
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)] 
+		public virtual TimeSpan CacheTimeOut
+		{
+			get
+			{
+				return CachedReportConstants.DEFAULT_TIMEOUT;
+			}
+			set
+			{}
+		}
+		public virtual ReportDocument CreateReport()
+		{
+			PlaceOfServiceList rpt = new PlaceOfServiceList();
+			// The new report shares this component's Site.
+			rpt.Site = Site;
+			return rpt;
+		}
+		public virtual string GetCustomizedCacheKey(RequestContext request)
+		{
+			// Always null, so nothing from the request becomes part of the cache key.
+			string key = null;
+			return key;
+		}
+	}
+}
