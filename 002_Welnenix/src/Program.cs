@@ -82,13 +82,13 @@ namespace Welnenix
             {
                 // We can't assume the file will be writable if there was an error creating
                 // the resources in the finally block.
-                using(var sw = new StreamWriter( //
-                    Environment.GetFolderPath( //
-                    Environment.SpecialFolder.CommonApplicationData) + @"\Lytec\StartupError.txt"))
+                string errorDir = Path.Combine(Environment.GetFolderPath( //
+                    Environment.SpecialFolder.CommonApplicationData), "Welnenix");
+                Directory.CreateDirectory(errorDir);
+                using(var sw = new StreamWriter(Path.Combine(errorDir, "StartupError.txt")))
                 {
                     // The inner-exception chain is written with "...inner exception follows..."
-                    // separators. The folder under CommonApplicationData has to exist already, or
-                    // the StreamWriter constructor throws out of this catch block.
+                    // separators.
                     LogException(e, sw);
                 }
 

@@ -1,10 +1,9 @@
 using System.Windows.Forms;
 using ValleRia.Forms;
-using ValleRia.Forms.Explorers;
 using ValleRia.Ribbons;
 using Welnenix.DataAccessLayer;
-using Welnenix.DataAccessLayer.SQLServerSpec;
-using LytecCallback;
+using static Welnenix.DataAccessLayer.SQLServerSpec;
+using WelnenixCallback;
 
 namespace ValleRia
 {
@@ -14,7 +13,7 @@ namespace ValleRia
         {
             if (s_SDCDialogIsShowing) return;
             if (FrmCreator.GetTopDialogForm() != null) return;
-            if (Legacy.CallIntoLegacyLytec.IsPracticeOpened())
+            if (Welnenix.Legacy.CallIntoLegacyWelnenix.IsPracticeOpened())
             {
                 return; // Do not show this dialog if practice file is opened already
             }
@@ -100,7 +99,7 @@ namespace ValleRia
 
             // The current practice is closed first. If the close does not succeed, the method
             // stops and leaves it open instead of opening the new one.
-            if (!Legacy.CallIntoLegacyLytec.ClosePractice())
+            if (!Welnenix.Legacy.CallIntoLegacyWelnenix.ClosePractice())
             {
                 return false; // do not open new one
             }
@@ -110,19 +109,19 @@ namespace ValleRia
             if (Global.Settings.IsDBFilteredView
                 && !Global.Settings.IsDatabaseAllowed(DatabaseName))
             {
-                Platform.INIFile.DeleteRecentPracticeEntry(DatabaseName);
+                Welnenix.Platform.INIFile.DeleteRecentPracticeEntry(DatabaseName);
                 RibbonTools.LoadRecentFileAppMenu();
                 return false;
             }
 
-            if (!Legacy.CallIntoLegacyLytec.OpenPractice(DatabaseName))
+            if (!Welnenix.Legacy.CallIntoLegacyWelnenix.OpenPractice(DatabaseName))
             {
                 // The recent entry is dropped only when the database is missing on the server or
                 // absent from the practice list. Other open failures keep it.
                 if (!SQLDatabase.DatabaseExists(DALSettings.DefaultCredential, DatabaseName)
-                    || !Legacy.CallIntoLegacyLytec.DatabaseNameExistsInPracticeList(DatabaseName))
+                    || !Welnenix.Legacy.CallIntoLegacyWelnenix.DatabaseNameExistsInPracticeList(DatabaseName))
                 {
-                    Platform.INIFile.DeleteRecentPracticeEntry(DatabaseName);
+                    Welnenix.Platform.INIFile.DeleteRecentPracticeEntry(DatabaseName);
                     RibbonTools.LoadRecentFileAppMenu();
                 }
                 return false;
@@ -153,14 +152,14 @@ namespace ValleRia
 
         public static void AssignLytcGUICallbacks()
         {
-            Platform.ValleRiaCallback.AssignRibbonCallbacks(RibbonTools.LoadRecentFileAppMenu);
+            Welnenix.Platform.ValleRiaCallback.AssignRibbonCallbacks(RibbonTools.LoadRecentFileAppMenu);
         }
 
         public static void AssignLegacyLytecMainActionCallbacks()
         {
-            LytecLegacyOpenClosePractice.AssignFunctionOpenPractice(PracticeOpen);
-            LytecLegacyOpenClosePractice.AssignFunctionClosePractice(PracticeClose);
-            LytecLegacyOpenClosePractice.AssignFunctionApplicationEnable(Handle_DocksEnable);
+            WelnenixLegacyOpenClosePractice.AssignFunctionOpenPractice(PracticeOpen);
+            WelnenixLegacyOpenClosePractice.AssignFunctionClosePractice(PracticeClose);
+            WelnenixLegacyOpenClosePractice.AssignFunctionApplicationEnable(Handle_DocksEnable);
         }
 
         public static void Handle_DocksEnable(bool bEnable)

@@ -9,8 +9,6 @@ using System.Drawing;
 using Microsoft.Win32;
 using ValleRia.LegacyForms;
 using System.Data;
-using Welnenix.Flowsheets;
-using Welnenix.Common;
 using System.Collections.Concurrent;
 
 namespace ValleRia
@@ -286,6 +284,12 @@ namespace ValleRia
                 string s = eX.Message;
             }
  
+        }
+
+        public static void AssignLegacySkinningCallbacks()
+        {
+            WelnenixCallback.WelnenixLegacySkinning.AssignSkinningFunctions(HandleSkinningFromLegacy, HandleSkinningLoadFromLegacy,
+                HandleAutoApplyNewThreadLegacy, HandleSkinAutoApplyNewWindowsLegacy);
         }
 
         // Used to Allow The Legacy Windows To Still Call Skinning Functions

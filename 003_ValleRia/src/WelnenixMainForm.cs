@@ -14,19 +14,18 @@ using Infragistics.Win;
 using Microsoft.Win32;
 using Infragistics.Win.UltraWinToolbars;
 using CrossProduct.BillFlash;
-using ValleRia.CallBacks;
 using ValleRia.Ribbons;
 using Welnenix.Legacy;
 using Welnenix.Platform;
 using Welnenix.Platform.Delegates;
-using Welnenix.DataAccessLayer.SQLServerSpec;
+using static Welnenix.DataAccessLayer.SQLServerSpec;
 using Welnenix.DataAccessLayer;
 using WelnenixCallback;
 using Platform_Win32 = Welnenix.Platform.Win32;
 using LegacyFibers = ValleRia.LegacyFiber;
 using Platform = Welnenix.Platform;
 using ValleRia.Forms;
-using Welnenix.DataAccessLayer.DataType;
+using static Welnenix.DataAccessLayer.DataType;
 using ZendaVel;
 
 
@@ -88,7 +87,7 @@ namespace ValleRia
             m_UserPressedF7UponLaunch = Win32_WrapperFunc.IsKeyPressed(Platform_Win32.VK.VK_F7);
 
             Skinning.InitializeSkinFramework(this);
-            Skinning.HandleSkinning(initializeSkinFramework: true, loadingSkinSetting: false);
+            Skinning.HandleSkinning(true, false);
 
             IsMdiContainer = true;
             MdiClient MDIClient = MDIHelper.GetMDIClientObj(this);
@@ -126,9 +125,9 @@ namespace ValleRia
 			RibbonToolClick.AssignRibbonToolClick_EventHandler();
 			RibbonQAToolbar.AssignRibbonBeforeToolbarListDropdown_EventHandler();
 
-			WelnenixMainActions.AssignLytcGUICallbacks();
+			LytecMainActions.AssignLytcGUICallbacks();
 			Skinning.AssignLegacySkinningCallbacks();
-			WelnenixMainActions.AssignLegacyWelnenixMainActionCallbacks();
+			LytecMainActions.AssignLegacyLytecMainActionCallbacks();
 			RibbonTools.AssignLegacyRibbonToolsCallbacks();
             
             CallIntoLegacyWelnenix.SetStaticNativeBFlashObj(Global.BillFlashSpec.BFlash);
@@ -348,7 +347,7 @@ namespace ValleRia
 		{
             // Runs the user database scripts against the user database credential each time the
             // practice database changes.
-            SQLWelnenixSpec.Perform_WelnenixUser_DB_WorkArroundScripts(DataAccessLayer.DB.dbUser.Credential);
+            SQLWelnenixSpec.Perform_WelnenixUser_DB_WorkArroundScripts(Welnenix.DataAccessLayer.DB.dbUser.Credential);
         }
 
         #endregion
@@ -396,12 +395,12 @@ namespace ValleRia
             LegacyForms.ScheduleAppointmentsFrm.SetAppointmentRelatedDockV(this.ultraDockMgr, this.Calendar, this.AppointmentDetails);
             LegacyForms.ScheduleAppointmentsFrm.HideDocks();
 
-            Skinning.HandleSkinning(initializeSkinFramework: false, loadingSkinSetting: true);
+            Skinning.HandleSkinning(false, true);
             RibbonMain.LoadRibbon();
 
             // The form starts with no practice open; a default practice, if any, is chosen later
             // from the Shown handler.
-            WelnenixMainActions.PracticeClose();
+            LytecMainActions.PracticeClose();
             RibbonTools.EnableDisableRibbonButton("MobileButton", false);
 		}
 
@@ -544,7 +543,7 @@ namespace ValleRia
                 }
 			}
 
-            WelnenixMainActions.ShowDefaultCredentialDialogIfNeeded(m_UserPressedF7UponLaunch);
+            LytecMainActions.ShowDefaultCredentialDialogIfNeeded(m_UserPressedF7UponLaunch);
         }
 
 		private void LoadDefaultPracticeDBandFilterIfAny()

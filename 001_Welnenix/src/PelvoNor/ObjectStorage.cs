@@ -79,7 +79,9 @@ namespace PelvoNor {
 
 					case SaveMode.Update:
 						//if value does not exist, update will error
-						return s.Update("ObjectStorage", values) != 0;
+						if (s.Update("ObjectStorage", values) == 0)
+							return false;
+						break;
 
 					case SaveMode.Both:
 					default:

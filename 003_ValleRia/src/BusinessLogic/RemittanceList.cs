@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
-using Welnenix.DataAccessLayer.DataType;
-using Welnenix.DataAccessLayer.DB;
+using static Welnenix.DataAccessLayer.DataType;
+using static Welnenix.DataAccessLayer.DB;
 
 namespace ValleRia.BusinessLogic
 {

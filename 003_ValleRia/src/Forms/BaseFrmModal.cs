@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Lytec.Legacy;
+using Welnenix.Legacy;
 using ValleRia.LegacyForms;
 
 namespace ValleRia.Forms
@@ -112,7 +112,7 @@ namespace ValleRia.Forms
             //Save the position if necessary
             if (GetInitStartPosition() == CSharpDialogStartPosition.lastknown)
             {
-                CallIntoLegacyLytec.SaveWindowPosition(Handle,
+                CallIntoLegacyWelnenix.SaveWindowPosition(Handle,
                 GetWindowName());
             }
         }

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Lytec.Platform;
-using Lytec.Platform.UILib;
-using Lytec.Platform.Win32;
-using Lytec.Platform.WebControl;
+using Welnenix.Platform;
+using static Welnenix.Platform.Win32;
 
 namespace ValleRia.Forms
 {
-    using Lytec.Legacy;
-    using Delegates;
+    using Welnenix.Legacy;
+    using Welnenix.Platform.Delegates;
     using ValleRia.Modules.DralerexIcd10Search;
     using ValleRia.Modules.AutoRemind;
 
@@ -148,7 +146,7 @@ namespace ValleRia.Forms
         {
             switch (formType)
             {
-                case CSharp_MDIForms.LYTEC_WEB_BROWSER:
+                case CSharp_MDIForms.WELNENIX_WEB_BROWSER:
                     _lastMDIFormCreated = (BaseFrmMDI)new MaximizedWebBrowserFrm();
                     break;
 
@@ -176,11 +174,11 @@ namespace ValleRia.Forms
                 // This handler closes the form when the legacy side raises CloseAllEvent. It is
                 // unsubscribed on FormClosed, so it does not stay attached after the form has
                 // closed.
-                CallIntoLegacyLytec.CloseAllEvent += eh;
+                CallIntoLegacyWelnenix.CloseAllEvent += eh;
 
                 _lastMDIFormCreated.FormClosed += delegate
                 {
-                    CallIntoLegacyLytec.CloseAllEvent -= eh;
+                    CallIntoLegacyWelnenix.CloseAllEvent -= eh;
                 };
 
                 _lastMDIFormCreated.MdiParent = Global.MainForm;
@@ -376,7 +374,7 @@ namespace ValleRia.Forms
                 // Docks and top-level windows are disabled before the modal loop starts. They are
                 // enabled again only when the last dialog on the stack is destroyed.
                 LytecMainActions.Handle_DocksEnable(false);
-                CallIntoLegacyLytec.EnableDisableTopLevelWindows(false);
+                CallIntoLegacyWelnenix.EnableDisableTopLevelWindows(false);
                 res = _lastModalFormCreated.ShowDialog(owner);
             }
             Tag = _lastModalFormCreated.Tag;
@@ -393,7 +391,7 @@ namespace ValleRia.Forms
             if (_ModalStack.Count == 0)
             {
                 LytecMainActions.Handle_DocksEnable(true);
-                CallIntoLegacyLytec.EnableDisableTopLevelWindows(true);
+                CallIntoLegacyWelnenix.EnableDisableTopLevelWindows(true);
             }
         }
     }

@@ -3,11 +3,11 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ValleRia.Forms;
-using Lytec.Platform;
+using Welnenix.Platform;
 
 namespace ValleRia.Forms
 {
-    using Lytec.Legacy;
+    using Welnenix.Legacy;
 
     /// <summary>
     /// Applies start positions to modal dialogs and MDI child forms. For lastknown, it uses window
@@ -42,7 +42,7 @@ namespace ValleRia.Forms
                     // A saved position is used only when its top-left corner lies inside the
                     // parent's client area. Otherwise, or when nothing was saved, the dialog is
                     // centred on its parent. The saved State is read but not applied to dialogs.
-                    if (CallIntoLegacyLytec.GetWindowPosition(pFrmModal.GetWindowName(), ref xy, ref wH, ref State) == true)
+                    if (CallIntoLegacyWelnenix.GetWindowPosition(pFrmModal.GetWindowName(), ref xy, ref wH, ref State) == true)
                     {
                         if (xy.X >= 0 && xy.X < pForm.Parent.ClientSize.Width &&
                             xy.Y >= 0 && xy.Y < pForm.Parent.ClientSize.Height)
@@ -76,17 +76,17 @@ namespace ValleRia.Forms
         /// <summary>
         /// Returns true only for full and maximized, where the form fills its parent.
         /// </summary>
-        public static Boolean SetToPosition(Form pForm, GUI.LegacyForms.CSharpFormStartPosition pos)
+        public static Boolean SetToPosition(Form pForm, ValleRia.LegacyForms.CSharpFormStartPosition pos)
         {
             Boolean bReturn = false;
             BaseFrmMDI mdiForm = pForm as BaseFrmMDI;
             switch (pos)
             {
-                case GUI.LegacyForms.CSharpFormStartPosition.centered:
-                    GUI.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
+                case ValleRia.LegacyForms.CSharpFormStartPosition.centered:
+                    ValleRia.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
                     break;
 
-                case GUI.LegacyForms.CSharpFormStartPosition.full:
+                case ValleRia.LegacyForms.CSharpFormStartPosition.full:
                     bReturn = true;
                     pForm.Top = 0;
                     pForm.Left = 0;
@@ -95,12 +95,12 @@ namespace ValleRia.Forms
                     _nOffSetHeight = 0;
                     break;
 
-                case GUI.LegacyForms.CSharpFormStartPosition.maximized:
+                case ValleRia.LegacyForms.CSharpFormStartPosition.maximized:
                     bReturn = true;
                     pForm.WindowState = FormWindowState.Maximized;
                     break;
 
-                case GUI.LegacyForms.CSharpFormStartPosition.normal:
+                case ValleRia.LegacyForms.CSharpFormStartPosition.normal:
                     pForm.StartPosition = FormStartPosition.Manual;
                     Control pParent = pForm.Parent;
                     Size smallest = new Size(0, 0);
@@ -113,20 +113,20 @@ namespace ValleRia.Forms
                     pForm.Left = (pParent.Width - pForm.Width) / 2;
                     break;
 
-                case GUI.LegacyForms.CSharpFormStartPosition.offscreen:
+                case ValleRia.LegacyForms.CSharpFormStartPosition.offscreen:
                     _nOffSetHeight = 17; // hack so bottom can be off screen
                     pForm.Location = new System.Drawing.Point(-400, 0); // Off Screen Left 400
                     pForm.Invalidate();
                     break;
 
-                case GUI.LegacyForms.CSharpFormStartPosition.lastknown:
+                case ValleRia.LegacyForms.CSharpFormStartPosition.lastknown:
                     Point xy = new Point(0, 0);
                     Size wH = new Size(0, 0);
                     int State = 0;
 
                     // Same rule as for dialogs: the corner must be inside the parent's client
                     // area, or the form is centred.
-                    if (CallIntoLegacyLytec.GetWindowPosition(mdiForm.GetWindowName(), ref xy, ref wH, ref State) == true)
+                    if (CallIntoLegacyWelnenix.GetWindowPosition(mdiForm.GetWindowName(), ref xy, ref wH, ref State) == true)
                     {
                         if (xy.X >= 0 && xy.X < pForm.Parent.ClientSize.Width &&
                             xy.Y >= 0 && xy.Y < pForm.Parent.ClientSize.Height)
@@ -145,16 +145,16 @@ namespace ValleRia.Forms
                         }
                         else
                         {
-                            GUI.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
+                            ValleRia.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
                         }
                     }
                     else
                     {
-                        GUI.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
+                        ValleRia.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
                     }
                     break;
 
-                case GUI.LegacyForms.CSharpFormStartPosition.reset:
+                case ValleRia.LegacyForms.CSharpFormStartPosition.reset:
                     pForm.StartPosition = FormStartPosition.Manual;
                     // Leaves the maximized state first, so that the minimum size and centred
                     // position take effect.
@@ -172,7 +172,7 @@ namespace ValleRia.Forms
                     break;
 
                 default:
-                    GUI.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
+                    ValleRia.LegacyForms.BaseLegacyFunctions.CenterMDIForm(pForm);
                     break;
             }
 

@@ -1,12 +1,11 @@
 using System.Windows.Forms;
-using Lytec.Platform.WebControl;
-using Lytec.Platform;
+using Welnenix.Platform;
 
 namespace ValleRia.Forms
 {
     using Welnenix.DataAccessLayer;
-    using Lytec.Legacy;
-    using Lytec.Platform;
+    using Welnenix.Legacy;
+    using Welnenix.Platform;
 
     /// <summary>
     /// ICD-10 import form that works on the practice database over the SqlClient provider. It
@@ -17,11 +16,11 @@ namespace ValleRia.Forms
         public LytecICD10ImportForm() :
             base("System.Data.SqlClient",
                  DB.dbUser.ConStr, "McKDx.db",
-                 LytecCon.S_FldLen("Diagnosis", "Code"))
+                 WelnenixCon.S_FldLen("Diagnosis", "Code"))
         {
-            CallIntoLegacyLytec.SkinModalDialog(this);
-            CallIntoLegacyLytec.LoadWindowPosition(this, "LytecICD10ImportForm");
-            HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.HELP_MCKDX_ICD10_MAPPING_UTIL);
+            CallIntoLegacyWelnenix.SkinModalDialog(this);
+            CallIntoLegacyWelnenix.LoadWindowPosition(this, "LytecICD10ImportForm");
+            HTMLHelp.HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.HELP_MCKDX_ICD10_MAPPING_UTIL);
 
             // Saves under the same name used at load, so the next opening restores this position.
             this.FormClosing += OnClosing; 
@@ -29,7 +28,7 @@ namespace ValleRia.Forms
 
         void OnClosing(object sender_, FormClosingEventArgs e_)
         {
-            CallIntoLegacyLytec.SaveWindowPosition(this.Handle, "LytecICD10ImportForm");
+            CallIntoLegacyWelnenix.SaveWindowPosition(this.Handle, "LytecICD10ImportForm");
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Lytec.Legacy;
+using Welnenix.Legacy;
 using ValleRia.LegacyForms;
 
 namespace ValleRia.Forms
@@ -35,7 +35,7 @@ namespace ValleRia.Forms
             if (s_BFBrowserInstance == null)
             {
                 s_BFBrowserInstance = (MaximizedWebBrowserFrm)FrmCreator.CreateNShowMDIForm(
-                    CSharp_MDIForms.LYTEC_WEB_BROWSER, false);
+                    CSharp_MDIForms.WELNENIX_WEB_BROWSER, false);
                 s_BFBrowserInstance.Disposed += s_BFBrowserInstance_Disposed;
             }
             s_BFBrowserInstance.Text = title;

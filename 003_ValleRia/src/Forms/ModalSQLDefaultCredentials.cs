@@ -5,9 +5,8 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Welnenix.DataAccessLayer;
-using Welnenix.DataAccessLayer.DataType;
-using Welnenix.DataAccessLayer.SQLServerSpec;
-using ValleRia.Forms.GraphicsResources;
+using static Welnenix.DataAccessLayer.DataType;
+using static Welnenix.DataAccessLayer.SQLServerSpec;
 using Welnenix.Platform.Delegates;
 
 namespace ValleRia.Forms
@@ -80,7 +79,7 @@ namespace ValleRia.Forms
 
 		private void ModalSQLDefaultCredentials_Load(object sender, EventArgs e)
 		{
-			HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.CONTEXT_IDD_FIND_PRACTICE_LIST);
+			HTMLHelp.HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.CONTEXT_IDD_FIND_PRACTICE_LIST);
 			errorProvider1.BlinkStyle = ErrorBlinkStyle.NeverBlink;
 
 			// Tag must be a boxed bool set by the caller, or this cast throws. When it is false,

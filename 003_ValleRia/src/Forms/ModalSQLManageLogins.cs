@@ -3,8 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Welnenix.DataAccessLayer;
-using Welnenix.DataAccessLayer.SQLServerSpec;
-using ValleRia.Forms.GraphicsResources;
+using static Welnenix.DataAccessLayer.SQLServerSpec;
 
 namespace ValleRia.Forms
 {
@@ -58,7 +57,7 @@ namespace ValleRia.Forms
 
 		private void ModalSQLManageLogins_Load(object sender, EventArgs e)
 		{
-			HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.CONTEXT_IDD_IDD_MANAGE_LOGINS);
+			HTMLHelp.HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.CONTEXT_IDD_IDD_MANAGE_LOGINS);
 
 			// Only names from WelnenixSQLUserNames are offered. The combo box is a DropDownList,
 			// so no other name can be typed.

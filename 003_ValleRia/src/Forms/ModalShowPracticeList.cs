@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Welnenix.DataAccessLayer;
-using Welnenix.DataAccessLayer.SQLServerSpec;
+using static Welnenix.DataAccessLayer.SQLServerSpec;
 using ValleRia.Ribbons;
 using Welnenix.Legacy;
 using Welnenix.Platform;
@@ -48,7 +48,7 @@ namespace ValleRia.Forms
         /// </summary>
         private void ModalShowPracticeLists_Load(object sender, EventArgs e)
         {
-            HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.CONTEXT_IDD_PRACTICE_LIST_DIALOG);
+            HTMLHelp.HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.CONTEXT_IDD_PRACTICE_LIST_DIALOG);
             dataGridViewPracticeDBs.CellDoubleClick += dataGridViewPracticeDBs_CellDoubleClick;
             dataGridViewPracticeDBs.KeyDown += dataGridViewPracticeDBs_KeyDown;
             LoadPracticeListGrid(true, true);

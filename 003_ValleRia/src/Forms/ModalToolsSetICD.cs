@@ -62,7 +62,7 @@ namespace ValleRia.Forms
 		private void ModalToolsSetICD_Load(object sender, EventArgs e)
 		{
             // Attach the Help system.
-            HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.HELP_MODAL_TOOLS_SET_ICD);
+            HTMLHelp.HTMLHelp.AttachHelpCaptionButton(this, HTMLHelp.HelpContext.HELP_MODAL_TOOLS_SET_ICD);
 
             // Initialize the controls.
             this.CodeSetCtl.Items.Add("ICD-9");

@@ -16,7 +16,7 @@ namespace ValleRia.Forms
         protected override void  OnLoad(EventArgs e)
         {
  	         base.OnLoad(e);
-             using (var con = new DataAccessLayer.WelnenixCon())
+             using (var con = new Welnenix.DataAccessLayer.WelnenixCon())
              using (var stmt = con.NewStmt())
              {
                  // The chart number comes from Tag, so it must be set before the form loads.
@@ -37,7 +37,7 @@ namespace ValleRia.Forms
 
         private void OnItemSelected(object sender, EventArgs e)
         {
-            using (var con = new DataAccessLayer.WelnenixCon())
+            using (var con = new Welnenix.DataAccessLayer.WelnenixCon())
             using (var stmt = con.NewStmt())
             {
                 DateListItem item = (DateListItem)this.ListCtl.Items[this.ListCtl.SelectedIndex];

@@ -67,7 +67,7 @@ namespace ValleRia.Forms {
 			// A blank or whitespace-only chart number is passed as "*NEW".
 			CallIntoLegacyWelnenix.SetPendingPatientToLoad(s.S("RecId"), s.S("Chart Number", "").Trim() == "" ? "*NEW" : s.S("Chart Number"));
 
-			PatEdit = (ValleRia.LegacyForms.BaseLegacyFrm) Welnenix.Legacy.Global.MFCAdapter.LaunchDialogOrView(Welnenix.Legacy.MfcCommand.Patients);
+			PatEdit = (ValleRia.LegacyForms.BaseLegacyFrm) ValleRia.Global.MFCAdapter.LaunchDialogOrView(Welnenix.Legacy.MfcCommand.Patients);
 			// Centres the dialog and this panel together in the MDI client, clamped at 0. E.g.
 			// client 1200, dialog 600, panel 480 gives (1200-600-480)/2 = 60.
 			int newPatEditX = Math.Max(0, (MdiParent.ClientSize.Width - PatEdit.Width - this.Width)/2);
@@ -78,7 +78,7 @@ namespace ValleRia.Forms {
 			
 			// The returned text feeds the "modified" view in GenerateInfoDoc.
 			String modFlds = (string) CallIntoLegacyWelnenix.SendUniversalMessage(
-				((Legacy.ViewCtrl) PatEdit.Controls[0]).GetDialogHandle(), "LoadPendingPatient", new object[] { s.S( "RecId" ), this} );
+				((Welnenix.Legacy.ViewCtrl) PatEdit.Controls[0]).GetDialogHandle(), "LoadPendingPatient", new object[] { s.S( "RecId" ), this} );
 
 			string doc = GenerateInfoDoc( s, modFlds );
 			HtmlCtl.DocumentText = doc;

@@ -58,7 +58,7 @@ namespace ValleRia.Forms {
 
 		protected override void OnHelpRequested( HelpEventArgs hevent ) {
 			hevent.Handled = true;
-			HTMLHelp.ShowHelp( this, HTMLHelp.HelpContext.HELP_PENDING_PATIENTS );
+			HTMLHelp.HTMLHelp.ShowHelp( this, HTMLHelp.HelpContext.HELP_PENDING_PATIENTS );
 		}
 
 		/// <summary>

@@ -141,7 +141,7 @@ namespace ValleRia.Forms
 		/// </summary>
 		private void OnOpenHelp(object sender, System.EventArgs e)
 		{
-			HTMLHelp.ShowHelp(ValleRia.Global.MainForm, HTMLHelp.HelpContext.HELP_RELEASE_NOTES);
+			HTMLHelp.HTMLHelp.ShowHelp(ValleRia.Global.MainForm, HTMLHelp.HelpContext.HELP_RELEASE_NOTES);
 		}
 
 		/// <summary>

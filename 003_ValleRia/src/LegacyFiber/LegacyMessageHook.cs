@@ -3,7 +3,6 @@ using System;
 using ValleRia.Main;
 using ValleRia.RibbonSpec;
 using Welnenix.Platform;
-using Welnenix.Platform.Welnenix_Delegates;
 using ValleRia.LegacyForms;
 using Welnenix.Legacy;
 using System.Windows.Forms;
@@ -478,7 +477,7 @@ namespace ValleRia.LegacyFiber
          // is down.
          if (Win32_WrapperFunc.IsKeyPressed(VK.F7))
          {
-            WelnenixMainActions.ShowDefaultCredentialDialogIfNeeded(true);
+            LytecMainActions.ShowDefaultCredentialDialogIfNeeded(true);
          }
 
          // The low 16 bits of wParam carry the virtual key code for key messages.

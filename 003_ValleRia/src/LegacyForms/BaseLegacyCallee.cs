@@ -22,13 +22,13 @@ namespace ValleRia.LegacyForms
             _mfcAppAdapter = mfcAdapter;
 
             // The two arguments are passed to AttachWndToPanel in reverse order.
-            LytecCallback.BaseMfcAppAdapter.AssignMfcPanelAttachHandler((p1, p2) => _mfcAppAdapter.AttachWndToPanel(p2, p1));
+            WelnenixCallback.BaseMfcAppAdapter.AssignMfcPanelAttachHandler((p1, p2) => _mfcAppAdapter.AttachWndToPanel(p2, p1));
 
-            LytecCallback.BaseMfcAppAdapter.AssignMfcPanelDialogAttachHandler((p1, p2, p3, p4) => _mfcAppAdapter.AttachViewAndLaunchOfDialogInsideOfPanel(p1, p2, p3, p4));
+            WelnenixCallback.BaseMfcAppAdapter.AssignMfcPanelDialogAttachHandler((p1, p2, p3, p4) => _mfcAppAdapter.AttachViewAndLaunchOfDialogInsideOfPanel(p1, p2, p3, p4));
 
-            LytecCallback.BaseMfcAppAdapter.AssignMfcPanelViewAttachHandler((p1, p2) => _mfcAppAdapter.CreateViewInsideOfPanel((Welnenix.Legacy.MfcCommand) p1, p2));
+            WelnenixCallback.BaseMfcAppAdapter.AssignMfcPanelViewAttachHandler((p1, p2) => _mfcAppAdapter.CreateViewInsideOfPanel((Welnenix.Legacy.MfcCommand) p1, p2));
 
-            LytecCallback.BaseMfcAppAdapter.AssignMfcDialogOrViewLaunchAttachHandler(
+            WelnenixCallback.BaseMfcAppAdapter.AssignMfcDialogOrViewLaunchAttachHandler(
                 p1 =>
                 {
                     _mfcAppAdapter.LaunchDialogOrView((Welnenix.Legacy.MfcCommand) p1);
@@ -36,7 +36,7 @@ namespace ValleRia.LegacyForms
                     return true;
                 });
 
-            LytecCallback.BaseMfcAppAdapter.AssignMfcPanelDialogDirectAttachHandler((p1, p2, p3) => _mfcAppAdapter.LaunchDialogInsideOfPanel(p1, p2, p3));
+            WelnenixCallback.BaseMfcAppAdapter.AssignMfcPanelDialogDirectAttachHandler((p1, p2, p3) => _mfcAppAdapter.LaunchDialogInsideOfPanel(p1, p2, p3));
         }
     }
 

@@ -8,7 +8,6 @@ using Welnenix.Legacy;
 using ValleRia.Ribbons;
 using ValleRia;
 using Welnenix.Platform;
-using Welnenix.Platform.Database;
 
 
 

@@ -124,7 +124,7 @@ namespace ValleRia.LegacyForms
                         // parent's client area, and its size is not checked. For example, with a
                         // 1000x700 client, a saved point at (1200, 50) is centred instead. Mode 3
                         // restores the form maximized.
-                        if (Welnenix.Legacy.CallIntoLegacyLytec.GetWindowPosition(BaseFrm.GetWindowName(), ref pt, ref sizeC, ref nMode))
+                        if (Welnenix.Legacy.CallIntoLegacyWelnenix.GetWindowPosition(BaseFrm.GetWindowName(), ref pt, ref sizeC, ref nMode))
                         {
                             if (pt.X >= 0 && pt.X < pForm.Parent.ClientSize.Width &&
                                 pt.Y >= 0 && pt.Y < pForm.Parent.ClientSize.Height)

@@ -128,14 +128,14 @@ namespace ValleRia.LegacyForms
         /// Registers the static entry points above as the callbacks the legacy side uses to create,
         /// configure, position and tab between forms.
         /// </summary>
-        public static void AssignCreator(LytecMainForm MainForm)
+        public static void AssignCreator(WelnenixMainForm MainForm)
         {
-            LytecCallback.FormObjectCreator.AssignLytecMainForm(MainForm);
-            LytecCallback.FormObjectCreator.AssignObjectCreatorFunction(CreateFormI);
-            LytecCallback.FormObjectCreator.AssignInitPropertySetterFunction(SetInitialPropertiesI);
-            LytecCallback.FormObjectCreator.AssignSetToPositionFunction(SetToPositionI);
-            LytecCallback.FormObjectCreator.AssignCrossPanelTabbingFunctions(SupportsCrossPanelTabbing, GetPanelsInOrder, GetLastTabStop);
-            LytecCallback.FormObjectCreator.AssignGetTopDialogHWND(ValleRia.Forms.FrmCreator.GetTopDialogHWND);
+            WelnenixCallback.FormObjectCreator.AssignWelnenixMainForm(MainForm);
+            WelnenixCallback.FormObjectCreator.AssignObjectCreatorFunction(CreateFormI);
+            WelnenixCallback.FormObjectCreator.AssignInitPropertySetterFunction(SetInitialPropertiesI);
+            WelnenixCallback.FormObjectCreator.AssignSetToPositionFunction(SetToPositionI);
+            WelnenixCallback.FormObjectCreator.AssignCrossPanelTabbingFunctions(SupportsCrossPanelTabbing, GetPanelsInOrder, GetLastTabStop);
+            WelnenixCallback.FormObjectCreator.AssignGetTopDialogHWND(ValleRia.Forms.FrmCreator.GetTopDialogHWND);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace ValleRia.LegacyForms
             InitializeComponent();
             // Must run after InitializeComponent, because the panels are created there and are
             // null before it.
-            Welnenix.WelnenixCallback.WelnenixLegacyCollectionNotes.SetCollectionNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons);
+            WelnenixCallback.WelnenixLegacyCollectionNotes.SetCollectionNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons);
         }
 
 

@@ -31,7 +31,7 @@ namespace ValleRia.LegacyForms
             InitializeComponent();
 
             // Must follow InitializeComponent, which creates these panels.
-            Welnenix.WelnenixCallback.WelnenixLegacyInsuranceNarrativeNotesView.SetInsuranceNarrativeNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons, pnlDateDescription, pnlNarrEDINotes);
+            WelnenixCallback.WelnenixLegacyInsuranceNarrativeNotesView.SetInsuranceNarrativeNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons, pnlDateDescription, pnlNarrEDINotes);
         }
 
         public override System.Drawing.Size GetMinWidthNHeight()

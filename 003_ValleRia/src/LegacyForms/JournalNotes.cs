@@ -27,7 +27,7 @@ namespace ValleRia.LegacyForms
             InitializeComponent();
 
             // Must follow InitializeComponent, because the panels do not exist before it.
-            Welnenix.WelnenixCallback.WelnenixLegacyJournalNotes.SetJournalNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons, pnlDateDescription);
+            WelnenixCallback.WelnenixLegacyJournalNotes.SetJournalNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons, pnlDateDescription);
         }
 
         public override System.Drawing.Size GetMinWidthNHeight()

@@ -28,7 +28,7 @@ namespace ValleRia.LegacyForms
             InitializeComponent();
 
             // Must follow InitializeComponent, which creates the panels passed here.
-            Welnenix.WelnenixCallback.WelnenixLegacyPatientNotes.SetPatientNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons, pnlNoteType, pnlDateDescription);
+            WelnenixCallback.WelnenixLegacyPatientNotes.SetPatientNotes(pnlNotes, pnlFormatButtons, pnlSaveButtons, pnlNoteType, pnlDateDescription);
         }
 
         public override System.Drawing.Size GetMinWidthNHeight()

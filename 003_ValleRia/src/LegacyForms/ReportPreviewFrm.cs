@@ -25,7 +25,7 @@ namespace ValleRia.LegacyForms
             InitializeComponent();
 
             // Must follow InitializeComponent, because both panels are created there.
-            Welnenix.WelnenixCallback.WelnenixLegacyReportPreview.SetReportPreviewPanels(pnlReportPreview, pnlReportPreviewButtons);
+            WelnenixCallback.WelnenixLegacyReportPreview.SetReportPreviewPanels(pnlReportPreview, pnlReportPreviewButtons);
         }
 
         public override CSharpFormStartPosition GetInitStartPosition()

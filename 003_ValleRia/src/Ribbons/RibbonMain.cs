@@ -208,7 +208,7 @@ namespace ValleRia.Ribbons
             {
                 // Any failure, including one from the service call, is logged with only its
                 // message and hides the menu button.
-                Platform.WelnenixLogging.Log_SupportDebug(string.Format("Exception in MSLServiceApi - {0}", e.Message));
+                Welnenix.Platform.WelnenixLogging.Log_SupportDebug(string.Format("Exception in MSLServiceApi - {0}", e.Message));
                 RibbonTools.ShowRibbonButton("InterfaceConfigMenu", false);
             }
         }

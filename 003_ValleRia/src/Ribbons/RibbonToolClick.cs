@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using McKDx;
 using ValleRia.Forms;
 using Welnenix.DataAccessLayer;
-using Lytec.Platform;
+using Welnenix.Platform;
 
-using Lytec.Legacy;
+using Welnenix.Legacy;
 using ValleRia.LegacyForms;
 using HTMLHelp;
 using MSLServiceApi;
@@ -43,7 +43,7 @@ namespace ValleRia.Ribbons
           
                 // Every click, including Exit, About and Help, goes through the registration check
                 // first. With no registered user, nothing else in this handler runs.
-                if (string.IsNullOrEmpty(CallIntoLegacyLytec.GetRegisteredUser()))
+                if (string.IsNullOrEmpty(CallIntoLegacyWelnenix.GetRegisteredUser()))
                     FrmCreator.ShowMessageBoxInfo("Lytec Not Registered", "You must have a Registered Copy of Lytec to Perform this Action.");
                 else
                 {
@@ -89,13 +89,13 @@ namespace ValleRia.Ribbons
                                 FrmCreator.CreateNShowDialog(CSharp_Dialogs.SHOW_PRACTICE_LIST);
                                 break;
                             case "NewPracticeAppMenuButton":
-                                if (CallIntoLegacyLytec.IsPracticeOpened())
-                                    CallIntoLegacyLytec.ClosePractice();
+                                if (CallIntoLegacyWelnenix.IsPracticeOpened())
+                                    CallIntoLegacyWelnenix.ClosePractice();
                                 // IsPracticeOpened is asked again after ClosePractice. If a
                                 // practice is still open, the close did not happen and no new
                                 // practice is created. In filtered view the current practice is
                                 // still closed, but the create dialog is not shown.
-                                if (Global.Settings.IsDBFilteredView || CallIntoLegacyLytec.IsPracticeOpened())
+                                if (Global.Settings.IsDBFilteredView || CallIntoLegacyWelnenix.IsPracticeOpened())
                                     break;
                                 object newPracticeName = null;
                                 // The dialog returns the name through the ref argument. It is used
@@ -104,11 +104,11 @@ namespace ValleRia.Ribbons
                                 {
                                     string pname = newPracticeName.ToString();
                                     if (string.IsNullOrEmpty(pname)) break;
-                                    CallIntoLegacyLytec.OpenPractice(pname);
+                                    CallIntoLegacyWelnenix.OpenPractice(pname);
                                 }
                                 break;
                             case "ClosePracticeAppMenuButton":
-                                CallIntoLegacyLytec.ClosePractice();
+                                CallIntoLegacyWelnenix.ClosePractice();
                                 break;
                             case "ServerLoginsButton":
                                 FrmCreator.CreateNShowDialog(CSharp_Dialogs.MANAGE_SQL_LOGINS);
@@ -123,10 +123,10 @@ namespace ValleRia.Ribbons
                                 // Migration also needs a valid default credential, and that
                                 // credential is the one passed to the instance check.
                                 if (!Global.Settings.IsDBFilteredView && DALSettings.IsValidDefaultCredential && FrmCreator.CreateNShowDialog(CSharp_Dialogs.AUTH_FOR_SQL_ADMIN) == DialogResult.OK)
-                                    DataAccessLayer.SQLServerSpec.SQLLytecSpec.CheckSQLInstanceForLytecUse(DataAccessLayer.DALSettings.DefaultCredential, true);
+                                    Welnenix.DataAccessLayer.SQLServerSpec.SQLWelnenixSpec.CheckSQLInstanceForWelnenixUse(Welnenix.DataAccessLayer.DALSettings.DefaultCredential, true);
                                 break;
                             case "RegisterProgramAppMenuButton":
-                                childWindow = Global.MFCAdapter.LaunchDialogOrView(MfcCommand.RegisterMedisoftProgram);
+                                childWindow = Global.MFCAdapter.LaunchDialogOrView(MfcCommand.RegisterWelnenixProgram);
                                 break;
                             case "ExitAppMenuButton":
                                 // Any exception thrown while exiting is swallowed.
@@ -137,7 +137,7 @@ namespace ValleRia.Ribbons
                                 RibbonQAToolbar.QuickAccessToolbarReset();
                                 break;
                             case "ResetWindowPositions":
-                                CallIntoLegacyLytec.DeleteWindowPositions();
+                                CallIntoLegacyWelnenix.DeleteWindowPositions();
                                 break;
 
                             #endregion Custom Ribbon Toolbar Cases
@@ -145,7 +145,7 @@ namespace ValleRia.Ribbons
                             #region Patient File tab
 
                             case "ApplyPatientPaymentButton":
-                                CallIntoLegacyLytec.SetCSharpSpecificViewToLaunch(CSharpFormLauncher.ApplyPatientPayment);
+                                CallIntoLegacyWelnenix.SetCSharpSpecificViewToLaunch(Welnenix.Legacy.CSharpFormLauncher.ApplyPatientPayment);
                                 // SetCSharpSpecificViewToLaunch must run before
                                 // LaunchSpecificForm, because it selects which form gets launched.
                                 // The cast below relies on that form being an
@@ -187,7 +187,7 @@ namespace ValleRia.Ribbons
                                     // when either address is non-empty.
                                     strEmailAddressExportSQL = @"SELECT [Last Name],[First Name],[Home Email],[Work Email] FROM [Patient] WHERE [Home Email] <> '' OR [Work Email] <> '' ";
                                     strEmailAddressExportSQL += @"UNION SELECT [Last Name],[First Name],[Home Email],[Work Email] FROM [Guarantor] WHERE [Home Email] <> '' OR [Work Email] <> '' ";
-                                    DataAccessLayer.DataType.DSRetVal retVal = DB.dbUser.RunSQLTextFillDataSet(strEmailAddressExportSQL);
+                                    Welnenix.DataAccessLayer.DataType.DSRetVal retVal = DB.dbUser.RunSQLTextFillDataSet(strEmailAddressExportSQL);
                                     // The file is only created inside this branch. When the result
                                     // is not valid, the user is told there is nothing to export
                                     // and no file is written.
@@ -325,7 +325,7 @@ namespace ValleRia.Ribbons
                                 {
                                     Action<Form> onView = (dlg) =>
                                     {
-                                        CallIntoLegacyLytec.SkinModalDialog(dlg);
+                                        CallIntoLegacyWelnenix.SkinModalDialog(dlg);
                                         HelpContext context;
                                         // The help context is looked up by the key with dots
                                         // turned into underscores, for example "MSLServiceDlg.X"
@@ -338,7 +338,7 @@ namespace ValleRia.Ribbons
                                     
                                     try
                                     {
-                                        DataAccessLayer.DataType.SQLLoginCredential mslServer = DALSettings.UDLFileCredentials;
+                                        Welnenix.DataAccessLayer.DataType.SQLLoginCredential mslServer = DALSettings.UDLFileCredentials;
                                         // Without a UDL server name the click does nothing and
                                         // shows no message.
                                         if (((mslServer != null) && (!String.IsNullOrWhiteSpace(mslServer.Server))))
@@ -377,7 +377,7 @@ namespace ValleRia.Ribbons
                         // Those windows get skinned here, after the switch; every other case
                         // leaves it null.
                         if (childWindow != null)
-                            CallIntoLegacyLytec.SkinModalDialog(childWindow);
+                            CallIntoLegacyWelnenix.SkinModalDialog(childWindow);
                     }
                 }
          

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Welnenix.Platform;
-using Welnenix.Platform.Win32;
+using static Welnenix.Platform.Win32;
 
 namespace ZendaVel
 {

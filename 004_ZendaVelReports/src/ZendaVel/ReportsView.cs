@@ -21,7 +21,7 @@ using Welnenix.Platform;
 using Welnenix.Platform.Delegates;
 
 using Welnenix.DataAccessLayer;
-using Welnenix.DataAccessLayer.DataType;
+using static Welnenix.DataAccessLayer.DataType;
 
 
 using System.Data;

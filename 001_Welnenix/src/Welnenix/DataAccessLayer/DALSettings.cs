@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using DataType;
+using static Welnenix.DataAccessLayer.DataType;
 using Welnenix.Platform;
-using SQLServerSpec;
+using static Welnenix.DataAccessLayer.SQLServerSpec;
 
 namespace Welnenix.DataAccessLayer
 {
@@ -161,7 +161,7 @@ namespace Welnenix.DataAccessLayer
             get { return null != DB.GetUDL(DB_Database.WELNENIX_USER);}
         }
 
-        public static bool IsValidUserDatabaseUDL(Welnenix.Platform.UDL udl)
+        public static bool IsValidUserDatabaseUDL(UDL udl)
         {
             if (udl.IsValidServerOrServerNInstanceName == false || udl.IsValidDataBaseName == false)
                 return false;
@@ -243,7 +243,7 @@ namespace Welnenix.DataAccessLayer
 
         #region Internal Methods
 
-        private static void SetSharedDatabase(Welnenix.Platform.UDL udl)
+        private static void SetSharedDatabase(UDL udl)
         {
             UDL newUDL = (UDL)udl.Clone();
             newUDL.DataBase = "Welnenix SharedData";
@@ -270,7 +270,7 @@ namespace Welnenix.DataAccessLayer
 
         private static bool LoadDefaultCredentials(bool bVerfyCredential)
         {
-            var udl = Welnenix.Platform.UDL.UDLReadInFromFile(DALSettings.DEFAULT_CREDENTIAL_UDL_FILENAME_N_PATH);
+            var udl = UDL.UDLReadInFromFile(DALSettings.DEFAULT_CREDENTIAL_UDL_FILENAME_N_PATH);
             if (udl == null)
                 return false;
 
@@ -301,12 +301,12 @@ namespace Welnenix.DataAccessLayer
             if (_defaultCredential == null)
                 return false;
 
-            Welnenix.Platform.UDL udl = new Welnenix.Platform.UDL();
+            UDL udl = new UDL();
             udl.ServerOrServerNInstance = _defaultCredential.ServerOrServerNInstance;
             udl.Username = _defaultCredential.User;
             // The password is written as held in memory, with no encryption step.
             udl.Password = _defaultCredential.Password;
-            return Welnenix.Platform.UDL.UDLWriteOutToToFile(DALSettings.DEFAULT_CREDENTIAL_UDL_FILENAME_N_PATH, udl);
+            return UDL.UDLWriteOutToToFile(DALSettings.DEFAULT_CREDENTIAL_UDL_FILENAME_N_PATH, udl);
         }
 
         #endregion

@@ -45,10 +45,9 @@ namespace Welnenix.DataAccessLayer
                 return false;
             try
             {
-                // Enum.Parse here is case-sensitive, so "Master" is not treated as a default
-                // database while "master" is.
-                Enum.Parse(typeof(DataType.SQLDefaultDatabase), strDatabaseName);
-                return true;
+                // Case-sensitive, so "Master" is not treated as a default database while "master"
+                // is; a number such as "1" is a plain name.
+                return Enum.IsDefined(typeof(DataType.SQLDefaultDatabase), strDatabaseName);
             }
             catch (Exception) { }
             return false;

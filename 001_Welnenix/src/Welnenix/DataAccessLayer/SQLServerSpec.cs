@@ -394,6 +394,8 @@ namespace Welnenix.DataAccessLayer
                 if (lstInstances.Count == 0)
                 {
                     // Check if the Local Installed Services has a MSSQL$ prefix
+                    // (Mono has no service list and throws NotImplementedException: none are listed then.)
+                    try {
                     foreach (System.ServiceProcess.ServiceController sc in System.ServiceProcess.ServiceController.GetServices())
                     {
                         if (sc.ServiceName.ToUpper().StartsWith("MSSQL$"))
@@ -408,6 +410,7 @@ namespace Welnenix.DataAccessLayer
                             lstInstances.Add(sLocalServer);
                         }
                     }
+                    } catch (NotImplementedException) { }
                 }
 
                 if (lstInstances.Count > 0)

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using Lytec.Platform;
-using Lytec.ViewFactory;
+using Welnenix.Platform;
+using static Welnenix.ViewFactory;
 
 
 namespace ValleRia.Modules.ARTool2

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lytec.ViewFactory;
+using Welnenix;
+using static Welnenix.ViewFactory;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using Infragistics.Win.UltraWinGrid;

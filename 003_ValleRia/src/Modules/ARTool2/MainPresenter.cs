@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Win32;
 using Welnenix.DataAccessLayer;
-using PelvoNor = Welnenix.Platform.DataModel;
+using Welnenix;
 using Welnenix.Legacy;
 using Welnenix.Platform;
 
@@ -344,7 +344,7 @@ namespace ValleRia.Modules.ARTool2
                     if (!await RunQueryAsync())
                         return;
 
-                    PelvoNor.ObjectStorage.Save(OptionStorageClass, LastFilterDataKey, User, User, Options.Serialize(), PelvoNor.ObjectStorage.SaveMode.InsertOrUpdate);
+                    PelvoNor.ObjectStorage.Save(OptionStorageClass, LastFilterDataKey, User, User, Options.Serialize(), PelvoNor.ObjectStorage.SaveMode.Both);
                 }
             }
             catch (Exception ex)
@@ -471,7 +471,7 @@ namespace ValleRia.Modules.ARTool2
                         tVal = tVal.Replace("$", "").Replace(",", "");
                     // Text columns are always quoted; other columns only when they still contain a
                     // comma.
-                    bool quoted = df.DataType == FieldType.Char || tVal.Contains(',');
+                    bool quoted = df.DataType == FieldType.Text || tVal.Contains(',');
                     if (quoted)
                         sb.Append('"');
                     sb.Append(tVal);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Lytec.Presenter;
+using ValleRia;
 
 namespace ValleRia.Modules.ARTool2
 {
@@ -431,7 +431,7 @@ namespace ValleRia.Modules.ARTool2
                 }
             };
 
-            HelpRequested += (s, a) => HTMLHelp.ShowHelp(this, HTMLHelp.HelpContext.HELP_ARTOOL2_MAIN);
+            HelpRequested += (s, a) => HTMLHelp.HTMLHelp.ShowHelp(this, HTMLHelp.HelpContext.HELP_ARTOOL2_MAIN);
         }
 
         object[] GetCheckedKeys(ListView ctl, ResultList r)

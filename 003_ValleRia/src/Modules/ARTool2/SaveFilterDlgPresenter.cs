@@ -17,12 +17,12 @@ namespace ValleRia.Modules.ARTool2 {
 			var json=Options.Serialize();
 			// InsertOnly fails when the user already has this name. Cancelling restores the old
 			// name, and confirming replaces the stored filter with the same json.
-			if (!PelvoNor.ObjectStorage.Save("ARTool2.OptionModel","custom:"+Options.FilterName,"",MainPresenter.User,json,PelvoNor.ObjectStorage.SaveMode.InsertOnly)) {
+			if (!PelvoNor.ObjectStorage.Save("ARTool2.OptionModel","custom:"+Options.FilterName,"",MainPresenter.User,json,PelvoNor.ObjectStorage.SaveMode.Insert)) {
 				if (!ViewFactory.MessageBox("Filter Already Exists","A filter with this name already exists.  This filter will be overwritten with your current selections.",Welnenix.ViewFactory.MessageBoxType.OkCancel)) {
 					Options.FilterName=origName;
 					return;
 				}
-				PelvoNor.ObjectStorage.Save("ARTool2.OptionModel","custom:"+Options.FilterName,"",MainPresenter.User,json,PelvoNor.ObjectStorage.SaveMode.ReplaceOnly);
+				PelvoNor.ObjectStorage.Save("ARTool2.OptionModel","custom:"+Options.FilterName,"",MainPresenter.User,json,PelvoNor.ObjectStorage.SaveMode.Update);
 			}
 			View.Close(Welnenix.ViewFactory.ModalResult.OK);
 		}}

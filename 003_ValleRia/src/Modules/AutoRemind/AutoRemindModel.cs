@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
 using Welnenix.DataAccessLayer;
-using Lytec.Legacy;
-using Lytec.Platform;
-using Lytec.ViewFactory;
+using Welnenix.Legacy;
+using Welnenix.Platform;
+using static Welnenix.ViewFactory;
 
 
 namespace ValleRia.Modules.AutoRemind
@@ -65,12 +65,12 @@ namespace ValleRia.Modules.AutoRemind
 
 		internal static bool CreateEdiReceiver(string userId, string password)
 		{
-			if (!CallIntoLegacyLytec.CreateEdiReceiverRecord(EdiReceiverId, EdiReceiverName)) {
+			if (!CallIntoLegacyWelnenix.CreateEdiReceiverRecord(EdiReceiverId, EdiReceiverName)) {
 				Presenter.ViewFactory.ShowError("Unable to create the EDI Receiver record");
 				return false;
 			}
 
-			using (LytecCon con = new LytecCon())
+			using (WelnenixCon con = new WelnenixCon())
 			using (DbStmt stmt = con.NewStmt()) {
 				stmt.AddPar("uid", userId);
 				stmt.AddPar("pwd", password);
@@ -88,7 +88,7 @@ namespace ValleRia.Modules.AutoRemind
 
 		private static Tuple<string, string, string> GetLoginInfo()
 		{
-			using (LytecCon con = new LytecCon())
+			using (WelnenixCon con = new WelnenixCon())
 			using (DbStmt stmt = con.NewStmt()) {
 				if (!stmt.Open("select [Submitter ID 1], [Submit Password 1], [URL] from [EDI Receiver] where [Code] = 'AUTOREMND'")) {
 					var presenter = new EnrollDlgPresenter();

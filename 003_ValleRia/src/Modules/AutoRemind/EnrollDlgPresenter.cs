@@ -1,6 +1,6 @@
-using Lytec.Legacy;
-using Lytec.Platform;
-using Lytec.ViewFactory;
+using Welnenix.Legacy;
+using Welnenix.Platform;
+using static Welnenix.ViewFactory;
 
 
 namespace ValleRia.Modules.AutoRemind

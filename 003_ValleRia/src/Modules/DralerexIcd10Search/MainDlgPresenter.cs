@@ -3,9 +3,8 @@ using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Threading.Tasks;
-using Lytec.Platform;
-using Lytec.ViewFactory;
-using Lytec.ViewFactory.Attributes;
+using Welnenix.Platform;
+using static Welnenix.ViewFactory;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 
@@ -109,7 +108,7 @@ namespace ValleRia.Modules.DralerexIcd10Search
 				var respJson = JObject.Parse(resp);
 				var status = (string) respJson["Status"];
 				if (status != "1") {
-					LytecLogging.Log_ApplicationError("RequestToken -> " + resp);
+					WelnenixLogging.Log_ApplicationError("RequestToken -> " + resp);
 					throw new Exception($"RequestToken returned status '{status}' ({(string) respJson["StatusMessage"]})");
 				}
 
@@ -167,7 +166,7 @@ namespace ValleRia.Modules.DralerexIcd10Search
 			}
 			catch (Exception ex) {
 				if (respStr != null) {
-					LytecLogging.Log_SupportDebug("RequestResults -> " + respStr);
+					WelnenixLogging.Log_SupportDebug("RequestResults -> " + respStr);
 				}
 
 				ViewFactory.ShowException(ex);

@@ -1,0 +1,4 @@
+-- Run once per practice after the 18.005 update: appointments whose series start is gone are no
+-- longer repeats.
+UPDATE [dbo].[Appointment] SET [Repeat ID] = NULL
+WHERE [Repeat ID] IS NOT NULL AND [Repeat ID] NOT IN (SELECT [Unique ID] FROM [dbo].[Appointment])

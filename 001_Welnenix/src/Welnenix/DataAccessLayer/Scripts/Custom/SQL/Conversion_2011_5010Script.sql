@@ -1,0 +1,1 @@
+-- The 2011 (5010) conversion: a new practice database gets these objects from its table and procedure scripts; nothing is left to convert.

@@ -1,0 +1,1 @@
+-- The 2014 (ICD-10) update: a new practice database gets these objects from its table and procedure scripts; nothing is left to convert.

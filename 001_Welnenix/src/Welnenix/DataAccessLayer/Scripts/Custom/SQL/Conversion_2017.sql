@@ -1,0 +1,1 @@
+-- The 2017 update: a new practice database gets these objects from its table and procedure scripts; nothing is left to convert.

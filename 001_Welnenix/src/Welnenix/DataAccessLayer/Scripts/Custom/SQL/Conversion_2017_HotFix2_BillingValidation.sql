@@ -1,0 +1,1 @@
+-- The 2017 hot fix 2: a new practice database gets these objects from its table and procedure scripts; nothing is left to convert.

@@ -1,0 +1,1 @@
+-- The triggers of a new practice database: the program relies on none.

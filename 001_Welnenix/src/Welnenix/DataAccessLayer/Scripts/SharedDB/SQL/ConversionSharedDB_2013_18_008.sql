@@ -1,0 +1,2 @@
+-- Runs at every start on Welnenix SharedData. The 18.008 shared tables come from the table
+-- scripts (SharedDB/Tables), so this conversion has nothing left to change.
