@@ -107,10 +107,10 @@ namespace ValleRia
 
 				String skinCount=s.ToString();
 
-				// The loop bound is parsed again on every pass. If the INI has no SkinCount, the
-				// fallback text "No Skins Found" reaches Int32.Parse, which throws
-				// FormatException.
-				for (int i=0;i<Int32.Parse(skinCount);i++)
+				// A catalogue without a SkinCount (or no catalogue) lists no skins.
+				int nSkinCount;
+				Int32.TryParse(skinCount, out nSkinCount);
+				for (int i=0;i<nSkinCount;i++)
 				{
                     Win32Functions.GetPrivateProfileString("Skin" + i.ToString(), "Name", "No Skin Found", sName, (uint)sName.Capacity, sIniName);
 					

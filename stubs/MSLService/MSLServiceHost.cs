@@ -11,7 +11,7 @@ namespace MSLService
     public class MSLServiceHost : IDisposable
     {
         public const string PipeName = "MSLService.RPC";
-        static readonly string Dir = Path.GetDirectoryName(typeof(MSLServiceHost).Assembly.Location);
+        static readonly string Dir = Path.GetDirectoryName(new Uri(typeof(MSLServiceHost).Assembly.CodeBase).LocalPath);
         public static readonly string ConfigPath = Path.Combine(Dir, "MSLService.config.txt");
         static readonly string HelperPath = Path.Combine(Dir, "MSLServiceApiHelper.dll");
         Thread listener;

@@ -14,7 +14,8 @@ namespace SqlServer
         internal SqliteConnection Con;
         internal string Db, LoginDb;
         internal bool InTx, NoCount;
-        internal int TranCount, RowCount, ErrorNo;
+        internal int TranCount, RowCount, ErrorNo, Spid;
+        internal readonly HashSet<string> TxTables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<int, string[]> prepared = new Dictionary<int, string[]>();
         readonly HashSet<string> attached = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         [ThreadStatic] internal static Session Cur;
@@ -84,8 +85,8 @@ namespace SqlServer
                         break;
                     }
                 }
-            } catch (SqlError e) {
-                Err(e); for (var a = e.Data["also"] as SqlError; a != null; a = a.Data["also"] as SqlError) Err(a);
+            } catch (Exception ex) when (!(ex is Attention)) {
+                var e = ex as SqlError ?? new SqlError(50000, ex.Message); ErrAll(e);
                 B(0x79); I32(status); Done(0xFE, 2, 0, 0); return;
             }
             B(0x79); I32(status);
@@ -96,7 +97,7 @@ namespace SqlServer
         }
 
         // ---- control flow
-        void RunList(List<St> l, Ctx c) { foreach (var s in l) { Run(s, c); if (c.Flow != 0) return; } }
+        void RunList(List<St> l, Ctx c) { foreach (var s in l) { if (AttnPending()) throw new Attention(); Run(s, c); if (c.Flow != 0) return; } }
 
         void Run(St s, Ctx c)
         {
@@ -175,7 +176,7 @@ namespace SqlServer
                         int n = r.FieldCount; decl = new string[n]; var names = new string[n];
                         for (int i = 0; i < n; i++) { names[i] = r.GetName(i); decl[i] = r.GetDataTypeName(i); }
                         while (r.Read()) { var row = new object[n]; for (int i = 0; i < n; i++) { try { row[i] = r.GetValue(i); } catch { row[i] = Convert.ToString(r.GetValue(i)); } } rows.Add(row); }
-                        cols = names.Select((nm, i) => Engine.Describe(Clean(nm), rows, decl[i], i)).ToArray();
+                        cols = names.Select((nm, i) => Engine.Describe(Clean(nm, decl[i], sql), rows, decl[i], i)).ToArray();
                         SendTable(cols, rows, c);
                     }
                     return 0;
@@ -183,11 +184,10 @@ namespace SqlServer
             }
         }
 
-        static string Clean(string n)
+        // SQLite names an unaliased expression after its text; SQL Server leaves it unnamed
+        static string Clean(string n, string decl, string sql)
         {
-            // SQLite names an unaliased expression after its text; SQL Server gives it no name
-            if (n.Contains("(") || n.Contains(" ") && !n.StartsWith("[")) return n.Contains("(") ? "" : n;
-            return n;
+            return string.IsNullOrEmpty(decl) && (n.Contains(" ") || n.Contains("(")) && !sql.Contains("[" + n + "]") && !sql.Contains("'" + n + "'") ? "" : n;
         }
 
         List<object[]> Rows(string sql, Ctx c, out string[] names)
@@ -231,14 +231,18 @@ namespace SqlServer
                     string msg = Convert.ToString(Eval(a[0], c)); int sev = a.Count > 1 ? Convert.ToInt32(Eval(a[1], c)) : 16;
                     if (sev > 10) throw new SqlError(50000, msg, sev); Info(msg); return;
                 }
-                case "WAITFOR": System.Threading.Thread.Sleep(TimeSpan.Parse(Convert.ToString(Eval(x.Skip(2).ToList(), c)))); return;
+                case "WAITFOR":
+                    for (var end = DateTime.Now + TimeSpan.Parse(Convert.ToString(Eval(x.Skip(2).ToList(), c)), Engine.Inv); DateTime.Now < end; System.Threading.Thread.Sleep(20))
+                        if (AttnPending()) throw new Attention();
+                    return;
                 case "GRANT": case "REVOKE": case "DENY": srv.Grant(this, x); return;
                 case "BACKUP": case "RESTORE": srv.BackupRestore(this, x, c); return;
                 case "DBCC":
                     if (x.Count > 3 && x[1].Is("DBREINDEX")) NonQuery("REINDEX " + Engine.Quote(x[3].S), c);
                     return;
             }
-            throw new SqlError(102, "Incorrect syntax near '" + x[0].S + "'.", 15);
+            if (x[0].K != 'w' && x[0].K != 'q') throw new SqlError(102, "Incorrect syntax near '" + x[0].S + "'.", 15);
+            var e = new List<T>(x); e.Insert(0, new T('w', "EXEC")); ExecStmt(e, c);   // a procedure call without EXEC
         }
 
         // splits "(a, b, c)" or "a, b, c" at top-level commas
@@ -303,6 +307,7 @@ namespace SqlServer
                     if (x[i + 1].S == "+=" || x[i + 1].S == "-=") { string op = x[i + 1].S.Substring(0, 1); x[i + 1] = new T('o', "="); x.InsertRange(i + 2, new[] { x[i], new T('o', op) }); }
             }
             int n = NonQuery(Tr(x, c), c);
+            if (InTx) { int q = 1; if (x[q].Is("TOP")) q = x[q + 1].S == "(" ? Match(x, q + 1) + 1 : q + 2; if (x[q].IsAny("INTO", "FROM")) q++; lock (TxTables) TxTables.Add(Name(ObjName(x, ref q))); }
             RowCount = n; DoneStmt(c, x[0].Is("INSERT") ? 0xC3 : x[0].Is("UPDATE") ? 0xC5 : 0xC4, n);
         }
 
@@ -311,7 +316,7 @@ namespace SqlServer
             foreach (var a in Args(x.Skip(1).ToList())) {
                 string v = a[0].S;
                 if (a.Count > 1 && a[1].Is("TABLE")) {
-                    c.Tables.Add(v); NonQuery("CREATE TEMP TABLE IF NOT EXISTS " + Engine.Quote(v) + " " + CreateTableBody(a.Skip(2).ToList(), c, false), c);
+                    c.Tables.Add(v); NonQuery("CREATE TEMP TABLE IF NOT EXISTS " + Engine.Quote(v) + " " + CreateTableBody(a.Skip(2).ToList(), c), c);
                     continue;
                 }
                 int eq = a.FindIndex(t => t.S == "=");
@@ -365,7 +370,7 @@ namespace SqlServer
                 var e = a; string pn = null;
                 if (e.Count > 2 && e[0].K == 'v' && e[1].S == "=") { pn = e[0].S; e = e.Skip(2).ToList(); }
                 bool isOut = e.Count > 1 && e.Last().IsAny("OUT", "OUTPUT"); if (isOut) e = e.Take(e.Count - 1).ToList();
-                object val = e.Count == 1 && e[0].Is("DEFAULT") ? (object)Missing.Value : e.Count == 1 && e[0].K == 'w' ? e[0].S : Eval(e, c);
+                object val = e.Count == 1 && e[0].Is("DEFAULT") ? (object)Missing.Value : e.Count == 1 && e[0].Is("NULL") ? null : e.Count == 1 && e[0].K == 'w' ? e[0].S : Eval(e, c);
                 args.Add(new KeyValuePair<string, object>(pn, val)); outs.Add(isOut); outVars.Add(isOut && e.Count == 1 && e[0].K == 'v' ? e[0].S : null);
             }
             var pc = new Ctx { Proc = true };
@@ -379,6 +384,12 @@ namespace SqlServer
         // runs a system or a stored procedure; named arguments carry their @name, positional ones null
         int CallProc(string name, List<KeyValuePair<string, object>> args, Ctx pc, List<bool> outs)
         {
+            bool nc = NoCount;
+            try { return CallProc2(name, args, pc); } finally { NoCount = nc; }
+        }
+
+        int CallProc2(string name, List<KeyValuePair<string, object>> args, Ctx pc)
+        {
             string n = name.StartsWith("dbo", StringComparison.OrdinalIgnoreCase) && name.Length > 3 && !name.StartsWith("dbo_") ? name : name;
             if (n.StartsWith("master", StringComparison.OrdinalIgnoreCase) && n.Length > 6 && !srv.HasProc(this, n)) n = n.Substring(6);
             if (n.StartsWith("dbo", StringComparison.OrdinalIgnoreCase) && !srv.HasProc(this, n)) n = n.Substring(3);
@@ -389,7 +400,7 @@ namespace SqlServer
             if (srv.SystemProc(this, n, args, pc)) return 0;
             var text = srv.ProcText(this, n);
             if (text == null) throw new SqlError(2812, "Could not find stored procedure '" + name + "'.");
-            var t = Engine.Lex(text); int i = 2;
+            var t = Engine.Lex(text); int i = 0;
             while (i < t.Count && !t[i].IsAny("PROC", "PROCEDURE")) i++;
             i++; while (i + 1 < t.Count && t[i + 1].S == ".") i += 2; i++;
             int asAt = i; int d = 0;

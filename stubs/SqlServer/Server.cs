@@ -61,11 +61,13 @@ namespace SqlServer
 
         public void Start()
         {
-            listener = new TcpListener(IPAddress.Loopback, port); listener.Start();
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
             new Thread(() => {
                 while (true) {
                     TcpClient c; try { c = listener.AcceptTcpClient(); } catch { return; }
-                    c.NoDelay = true; var s = new Session(this, c);
+                    c.NoDelay = true; c.LingerState = new LingerOption(true, 0);   // no TIME_WAIT on the port after Stop
+                    var s = new Session(this, c);
                     lock (L) sessions.Add(s);
                     new Thread(() => { s.Run(); lock (L) sessions.Remove(s); }) { IsBackground = true }.Start();
                 }
@@ -309,19 +311,6 @@ namespace SqlServer
                     else throw new SqlError(15248, "Either the parameter @objname is ambiguous or the claimed @objtype (" + t + ") is wrong.", 11);
                     s.Info("Caution: Changing any part of an object name could break scripts and stored procedures."); return true;
                 }
-                case "sp_defaultdb": {
-                    LoginInfo l; lock (L) logins.TryGetValue(S(a, 0, "loginame") ?? "", out l);
-                    if (l == null) throw new SqlError(15007, "'" + S(a, 0, "loginame") + "' is not a valid login or you do not have permission.");
-                    l.DefaultDb = S(a, 1, "defdb"); Save(); return true;
-                }
-                case "xp_dirtree": {
-                    string p = Host(S(a, 0, "directory") ?? ""); bool files = Convert.ToInt32(A(a, 2, "file") ?? 0) != 0;
-                    if (!Directory.Exists(p)) { s.SendTable(new[] { "subdirectory", "depth", "file" }, new List<object[]>(), c); return true; }
-                    var rows = Directory.GetDirectories(p).Select(d => new object[] { Path.GetFileName(d), 1, 0 }).ToList();
-                    if (files) rows.AddRange(Directory.GetFiles(p).Select(f => new object[] { Path.GetFileName(f), 1, 1 }));
-                    s.SendTable(files ? new[] { "subdirectory", "depth", "file" } : new[] { "subdirectory", "depth" }, files ? rows : rows.Select(r => r.Take(2).ToArray()).ToList(), c);
-                    return true;
-                }
             }
             return false;
         }
@@ -532,13 +521,20 @@ namespace SqlServer
                 case "sysdatabases": return ds.Select(d => new object[] { d.Name, d.Id, d.Owner, d.Created, d.Cmpt, Show(d.File) }).ToList();
                 case "sys.server_principals": return ls.Select(l => new object[] { l.Name, l.Id, l.Sid, l.Type, desc(l.Type), l.Disabled, l.Created, l.DefaultDb }).ToList();
                 case "sys.sql_logins": return ls.Where(l => l.Type == "S").Select(l => new object[] { l.Name, l.Id, l.Sid, l.Type, desc(l.Type), l.Disabled, l.Created, l.DefaultDb, false, false }).ToList();
-                case "syslogins": return ls.Where(l => l.Type != "R").Select(l => new object[] { l.Name, l.Sid, l.Name, l.DefaultDb, InRole(l.Name, "sysadmin") ? 1 : 0, l.Created }).ToList();
+                case "sys.dm_tran_locks": {
+                    Session[] all; lock (L) all = sessions.ToArray();
+                    foreach (var x in all.Where(z => z.Db != null)) {
+                        var d = Database(x.Db); if (d == null) continue;
+                        r.Add(new object[] { x.Spid, d.Id, 0, "DATABASE", "S" });
+                        lock (x.TxTables) r.AddRange(x.TxTables.Select(t => new object[] { x.Spid, d.Id, (long)Hash(t), "OBJECT", "IX" }));
+                    }
+                    return r;
+                }
                 case "sys.server_role_members": return ms.Where(m => logins.ContainsKey(m[0]) && logins.ContainsKey(m[1])).Select(m => new object[] { logins[m[0]].Id, logins[m[1]].Id }).ToList();
             }
             var db = Database(dbName); if (db == null) throw new SqlError(208, "Invalid object name '" + view + "'.");
-            if (view == "sysfiles" || view == "sys.database_files")
-                return view == "sysfiles" ? new List<object[]> { new object[] { 1, 1, Size(db.File) / 8192, -1, 10, 2, db.DataName, Show(db.File) }, new object[] { 2, 0, Size(db.Log) / 8192, -1, 10, 0x42, db.LogName, Show(db.Log) } }
-                    : new List<object[]> { new object[] { 1, 0, "ROWS", db.DataName, Show(db.File), "ONLINE" }, new object[] { 2, 1, "LOG", db.LogName, Show(db.Log), "ONLINE" } };
+            if (view == "sysfiles")
+                return new List<object[]> { new object[] { 1, 1, Size(db.File) / 8192, -1, 10, 2, db.DataName, Show(db.File) }, new object[] { 2, 0, Size(db.Log) / 8192, -1, 10, 0x42, db.LogName, Show(db.Log) } };
             bool own = db.Name.Equals(s.Db, StringComparison.OrdinalIgnoreCase);
             var c = own ? s.Con : Open(db.File);
             try {
@@ -550,9 +546,6 @@ namespace SqlServer
                 Func<IEnumerable<object[]>> cols = () => objs.Where(o => (string)o[1] == "U" || (string)o[1] == "V").SelectMany(o => Q(c, "SELECT cid, name, type, \"notnull\", dflt_value, pk FROM pragma_table_info(@p0)", o[0]).Select(p => new[] { o[0], o[1] }.Concat(p).ToArray()));
                 switch (view) {
                     case "sys.database_principals": return pr.Select(p => new object[] { p[0], p[1], p[2], (string)p[2] == "R" ? "DATABASE_ROLE" : "SQL_USER", p[4], SidOf((string)p[3]), Convert.ToInt32(p[1]) >= 16384 }).ToList();
-                    case "sysusers": return pr.Select(p => new object[] { p[1], p[0], SidOf((string)p[3]), (string)p[2] == "S" ? 1 : 0, (string)p[2] == "R" ? 1 : 0 }).ToList();
-                    case "sys.database_role_members": return Q(c, "SELECT role, member FROM __rolemembers").Select(m => new[] { pid((string)m[0]), pid((string)m[1]) }).Where(m => m[0] != null && m[1] != null).ToList();
-                    case "sys.schemas": return Q(c, "SELECT name, id, owner FROM __schemas ORDER BY id").Select(m => new[] { m[0], m[1], pid((string)m[2]) }).ToList();
                     case "sys.objects": return objRows(null).ToList();
                     case "sys.tables": return objRows("U").ToList();
                     case "sys.views": return objRows("V").ToList();
@@ -560,16 +553,12 @@ namespace SqlServer
                     case "sys.triggers": return objRows("TR").ToList();
                     case "sysobjects": return objs.Select(o => new object[] { o[0], Hash((string)o[0]), o[1], 1, o[1], 0 }).ToList();
                     case "information_schema.tables": return objs.Where(o => (string)o[1] == "U" || (string)o[1] == "V").Select(o => new object[] { db.Name, "dbo", o[0], (string)o[1] == "U" ? "BASE TABLE" : "VIEW" }).ToList();
-                    case "information_schema.views": return Q(c, "SELECT name, sql FROM sqlite_master WHERE type = 'view'").Select(v => new object[] { db.Name, "dbo", v[0], v[1] }).ToList();
-                    case "information_schema.routines": return Q(c, "SELECT name, type, text FROM __procs WHERE type IN ('P','FN')").Select(p => new object[] { db.Name, "dbo", p[0], (string)p[1] == "P" ? "PROCEDURE" : "FUNCTION", p[2] }).ToList();
                     case "sys.indexes": return Q(c, "SELECT tbl_name, name, sql FROM sqlite_master WHERE type = 'index' AND tbl_name NOT LIKE '\\_\\_%' ESCAPE '\\'").Select((x, k) => new object[] { Hash((string)x[0]), ((string)x[1]).Substring(((string)x[1]).IndexOf('.') + 1), k + 2, x[2] == null || ((string)x[2]).Contains("UNIQUE"), x[2] == null }).ToList();
                 }
                 var cl = cols().ToList();
                 Func<object, string> bt = t => ((string)t ?? "").Split('(')[0].Trim().ToLowerInvariant() == "integer" ? "int" : ((string)t ?? "").Split('(')[0].Trim().ToLowerInvariant();
                 Func<object, int?> len = t => { var m = System.Text.RegularExpressions.Regex.Match((string)t ?? "", @"\((-?\d+)"); return m.Success && ((string)t).ToLower().Contains("char") || m.Success && ((string)t).ToLower().Contains("binary") ? int.Parse(m.Groups[1].Value) : ((string)t ?? "").ToLower().Contains("text") ? 2147483647 : (int?)null; };
                 switch (view) {
-                    case "sys.columns": return cl.Select(p => new object[] { Hash((string)p[0]), p[3], Convert.ToInt32(p[2]) + 1, len(p[4]) ?? 8, Convert.ToInt64(p[5]) == 0, ((string)p[4]).Equals("INTEGER", StringComparison.OrdinalIgnoreCase) && Convert.ToInt64(p[7]) == 1 }).ToList();
-                    case "syscolumns": return cl.Select(p => new object[] { Hash((string)p[0]), p[3], Convert.ToInt32(p[2]) + 1, len(p[4]) ?? 8, Convert.ToInt64(p[5]) == 0 ? 1 : 0 }).ToList();
                     case "information_schema.columns": return cl.Select(p => new object[] { db.Name, "dbo", p[0], p[3], Convert.ToInt32(p[2]) + 1, p[6], Convert.ToInt64(p[5]) == 0 ? "YES" : "NO", bt(p[4]), len(p[4]), null, null }).ToList();
                 }
             } finally { if (!own) c.Dispose(); }

@@ -19,6 +19,7 @@ namespace SqlServer
     partial class Session
     {
         readonly Server srv;
+        internal Server Srv { get { return srv; } }
         readonly TcpClient tcp;
         readonly Stream ns;
         const int PacketSize = 4096;
@@ -29,7 +30,8 @@ namespace SqlServer
         static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
         static readonly Encoding U = Encoding.Unicode;
 
-        public Session(Server s, TcpClient c) { srv = s; tcp = c; ns = c.GetStream(); }
+        static int spids = 50;
+        public Session(Server s, TcpClient c) { srv = s; tcp = c; ns = c.GetStream(); Spid = System.Threading.Interlocked.Increment(ref spids); }
 
         public void Run()
         {
@@ -49,11 +51,23 @@ namespace SqlServer
                             case 6: o.SetLength(0); Done(0xFD, 0x20, 0, 0); break;
                             default: throw new SqlError(0, "Unsupported TDS packet type " + type, 20);
                         }
-                    } catch (SqlError e) { Err(e); Done(0xFD, 2, 0, 0); }
+                    } catch (Attention) {
+                        o.SetLength(0); attn = false; Read(out type, out status); Done(0xFD, 0x20, 0, 0);
+                    } catch (SqlError e) { ErrAll(e); Done(0xFD, 2, 0, 0); } catch (Exception e) when (!(e is IOException || e is SocketException || e is ObjectDisposedException)) { Err(new SqlError(50000, e.Message)); Done(0xFD, 2, 0, 0); }
                     Flush();
                 }
             } catch (IOException) { } catch (ObjectDisposedException) { } catch (SocketException) { }
             finally { Close(); }
+        }
+
+        class Attention : Exception { }
+        bool attn;
+        bool AttnPending()
+        {
+            try {
+                if (!attn && tcp.Client.Available >= 8) { var h = new byte[8]; tcp.Client.Receive(h, 0, 8, SocketFlags.Peek); attn = h[0] == 6; }
+            } catch (SocketException) { }
+            return attn;
         }
 
         public void Close() { try { tcp.Close(); } catch { } CloseDb(); }
@@ -104,6 +118,7 @@ namespace SqlServer
 
         internal void Done(int token, int status, int cmd, long count) { B(token); U16(status); U16(cmd); I64(count); }
 
+        internal void ErrAll(SqlError e) { for (; e != null; e = e.Data["also"] as SqlError) Err(e); }
         internal void Err(SqlError e) { Msg(0xAA, e.Number, e.Class, e.Message); }
         internal void Info(string text) { Msg(0xAB, 0, 0, text); }
         void Msg(int token, int num, int cls, string text)
@@ -167,7 +182,7 @@ namespace SqlServer
         {
             if (!InTx) { if (commit) throw new SqlError(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION."); throw new SqlError(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION."); }
             if (commit && --TranCount > 0) return;
-            Exec0(commit ? "COMMIT" : "ROLLBACK"); InTx = false; TranCount = 0;
+            Exec0(commit ? "COMMIT" : "ROLLBACK"); InTx = false; TranCount = 0; TxTables.Clear();
             EnvB(commit ? 9 : 10, new byte[0], txDesc);
         }
 
@@ -203,12 +218,6 @@ namespace SqlServer
         {
             int t = r.Byte(), len;
             switch (t) {
-                case 0x30: return (long)r.Byte();
-                case 0x34: return (long)(short)r.U16();
-                case 0x38: return (long)r.I32();
-                case 0x7F: return r.I64();
-                case 0x32: return r.Byte() != 0;
-                case 0x3E: return BitConverter.ToDouble(r.Get(8), 0);
                 case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24: {
                     r.Byte(); len = r.Byte(); if (len == 0) return DBNull.Value;
                     if (t == 0x26) return len == 1 ? r.Byte() : len == 2 ? (short)r.U16() : len == 4 ? r.I32() : r.I64();
@@ -225,15 +234,6 @@ namespace SqlServer
                     int sign = r.Byte(); var mag = r.Get(len - 1); var b16 = new byte[16]; Array.Copy(mag, b16, Math.Min(12, mag.Length));
                     return new decimal(BitConverter.ToInt32(b16, 0), BitConverter.ToInt32(b16, 4), BitConverter.ToInt32(b16, 8), sign == 0, (byte)scale);
                 }
-                case 0x28: case 0x29: case 0x2A: case 0x2B: {
-                    int scale = t == 0x28 ? 0 : r.Byte(); len = r.Byte(); if (len == 0) return DBNull.Value;
-                    int tl = t == 0x28 ? 0 : scale <= 2 ? 3 : scale <= 4 ? 4 : 5; long tm = 0;
-                    for (int i = 0; i < tl; i++) tm |= (long)r.Byte() << (8 * i);
-                    var time = TimeSpan.FromTicks(tm * (long)Math.Pow(10, 7 - scale));
-                    if (t == 0x29) return new DateTime(1900, 1, 1).Add(time);
-                    int dd = r.Byte() | r.Byte() << 8 | r.Byte() << 16; var dt = new DateTime(1, 1, 1).AddDays(dd).Add(time);
-                    if (t == 0x2B) { r.U16(); } return dt;
-                }
                 case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD: {
                     int max = r.U16(); bool txt = t != 0xA5 && t != 0xAD; if (txt) r.Get(5);
                     byte[] b;
@@ -243,10 +243,6 @@ namespace SqlServer
                     } else { len = r.U16(); if (len == 0xFFFF) return DBNull.Value; b = r.Get(len); }
                     if (!txt) return b;
                     return t == 0xE7 || t == 0xEF ? U.GetString(b) : Encoding.GetEncoding(1252).GetString(b);
-                }
-                case 0x23: case 0x63: case 0x22: {
-                    r.I32(); if (t != 0x22) r.Get(5); len = r.I32(); if (len == -1) return DBNull.Value;
-                    var b = r.Get(len); return t == 0x22 ? (object)b : t == 0x63 ? U.GetString(b) : Encoding.GetEncoding(1252).GetString(b);
                 }
             }
             throw new SqlError(8016, "The incoming tabular data stream (TDS) remote procedure call (RPC) protocol stream is incorrect. Type 0x" + t.ToString("X2") + " is not supported.");

@@ -13,7 +13,7 @@ namespace SqlServer
     {
         internal HashSet<string> used = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         static readonly HashSet<string> Hints = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "NOLOCK", "ROWLOCK", "UPDLOCK", "HOLDLOCK", "READPAST", "TABLOCK", "TABLOCKX", "PAGLOCK", "READUNCOMMITTED", "READCOMMITTED", "SERIALIZABLE", "XLOCK", "INDEX", "NOEXPAND", "REPEATABLEREAD", "FASTFIRSTROW" };
-        internal static readonly HashSet<string> BareCatalogs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "sysdatabases", "sysfiles", "sysobjects", "syscolumns", "syslogins", "sysusers" };
+        internal static readonly HashSet<string> BareCatalogs = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "sysdatabases", "sysfiles", "sysobjects" };
 
         internal static int Match(List<T> t, int k)
         {
@@ -67,7 +67,7 @@ namespace SqlServer
                         case "@@TRANCOUNT": t.Add(new T('n', TranCount.ToString())); continue;
                         case "@@VERSION": t.Add(new T('s', Server.VersionText)); continue;
                         case "@@SERVERNAME": t.Add(new T('s', Environment.MachineName)); continue;
-                        case "@@SPID": t.Add(new T('n', (51 + (GetHashCode() & 0xFFF)).ToString())); continue;
+                        case "@@SPID": t.Add(new T('n', Spid.ToString())); continue;
                         case "@@FETCH_STATUS": t.Add(new T('n', "-1")); continue;
                     }
                     if (c.Tables.Contains(x.S)) { t.Add(new T('q', x.S)); continue; }
@@ -79,7 +79,7 @@ namespace SqlServer
                 if (call) {
                     int close = Match(src, i + 1);
                     var args = Args(src.GetRange(i + 1, close - i));
-                    Func<int, string> lit = k => args.Count > k && args[k].Count == 1 && args[k][0].K == 's' ? args[k][0].S : null;
+                    Func<int, string> lit = k => args.Count > k && args[k].Count == 1 && args[k][0].K == 's' ? args[k][0].S : args.Count > k && args[k].Count == 1 && args[k][0].K == 'v' && c.V.ContainsKey(args[k][0].S) ? Convert.ToString(c.V[args[k][0].S]) : null;
                     switch (u) {
                         case "ISNULL": t.Add(new T('w', "ifnull")); continue;
                         case "LEFT": t.Add(new T('w', "tleft")); continue;
@@ -330,24 +330,16 @@ namespace SqlServer
             { "sysdatabases", "name nvarchar(128), dbid smallint, sid varbinary(85), crdate datetime, cmptlevel tinyint, filename nvarchar(260)" },
             { "sys.server_principals", "name nvarchar(128), principal_id int, sid varbinary(85), type char(1), type_desc nvarchar(60), is_disabled bit, create_date datetime, default_database_name nvarchar(128)" },
             { "sys.sql_logins", "name nvarchar(128), principal_id int, sid varbinary(85), type char(1), type_desc nvarchar(60), is_disabled bit, create_date datetime, default_database_name nvarchar(128), is_policy_checked bit, is_expiration_checked bit" },
-            { "syslogins", "name nvarchar(128), sid varbinary(85), loginname nvarchar(128), dbname nvarchar(128), sysadmin int, createdate datetime" },
             { "sys.server_role_members", "role_principal_id int, member_principal_id int" },
             { "sys.database_principals", "name nvarchar(128), principal_id int, type char(1), type_desc nvarchar(60), default_schema_name nvarchar(128), sid varbinary(85), is_fixed_role bit" },
-            { "sysusers", "uid smallint, name nvarchar(128), sid varbinary(85), issqluser int, issqlrole int" },
-            { "sys.database_role_members", "role_principal_id int, member_principal_id int" },
-            { "sys.schemas", "name nvarchar(128), schema_id int, principal_id int" },
             { "sys.objects", "name nvarchar(128), object_id int, schema_id int, parent_object_id int, type char(2), type_desc nvarchar(60), is_ms_shipped bit" },
             { "sys.tables", "" }, { "sys.views", "" }, { "sys.procedures", "" }, { "sys.triggers", "" },
             { "sysobjects", "name nvarchar(128), id int, xtype char(2), uid smallint, type char(2), parent_obj int" },
-            { "sys.columns", "object_id int, name nvarchar(128), column_id int, max_length smallint, is_nullable bit, is_identity bit" },
-            { "syscolumns", "id int, name nvarchar(128), colid smallint, length smallint, isnullable int" },
             { "sys.indexes", "object_id int, name nvarchar(128), index_id int, is_unique bit, is_primary_key bit" },
             { "information_schema.tables", "TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128), TABLE_TYPE varchar(10)" },
-            { "information_schema.views", "TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128), VIEW_DEFINITION nvarchar(4000)" },
-            { "information_schema.routines", "ROUTINE_CATALOG nvarchar(128), ROUTINE_SCHEMA nvarchar(128), ROUTINE_NAME nvarchar(128), ROUTINE_TYPE nvarchar(20), ROUTINE_DEFINITION nvarchar(4000)" },
             { "information_schema.columns", "TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128), COLUMN_NAME nvarchar(128), ORDINAL_POSITION int, COLUMN_DEFAULT nvarchar(4000), IS_NULLABLE varchar(3), DATA_TYPE nvarchar(128), CHARACTER_MAXIMUM_LENGTH int, NUMERIC_PRECISION tinyint, NUMERIC_SCALE int" },
             { "sysfiles", "fileid smallint, groupid smallint, size int, maxsize int, growth int, status int, name nvarchar(128), filename nvarchar(260)" },
-            { "sys.database_files", "file_id int, type tinyint, type_desc nvarchar(60), name nvarchar(128), physical_name nvarchar(260), state_desc nvarchar(60)" },
+            { "sys.dm_tran_locks", "request_session_id int, resource_database_id int, resource_associated_entity_id bigint, resource_type nvarchar(60), request_mode nvarchar(60)" },
         };
 
         void Materialize(string view, string db)

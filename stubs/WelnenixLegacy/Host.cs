@@ -162,6 +162,9 @@ namespace Welnenix.Legacy
             s_OpenPractice = databaseName;
             DB.dbShared.RunSQLCommandTextExecuteNonQuery("UPDATE [dbo].[Practice List] SET [Last Opened Date] = GETDATE() WHERE [Database Name] = @db", "db", databaseName);
             WelnenixLegacyOpenClosePractice.OpenPractice?.Invoke();
+            // As the native host does: the opened practice goes first in the INI's recent practices, then the menu is rebuilt.
+            Platform.INIFile.AddRecentPracticeEntry(DALSettings.DefaultCredential.ServerOrServerNInstance, databaseName, WelnenixSpec.GetPracticeNameFromPracticeList(databaseName));
+            Platform.ValleRiaCallback.LoadRecentFileAppMenu?.Invoke();
             return true;
         }
 

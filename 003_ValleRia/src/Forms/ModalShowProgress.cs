@@ -53,6 +53,15 @@ namespace ValleRia.Forms
         System.Threading.Thread _SpawnedProgressThread = null;
 
         ProgressBar_Intermediator IntermediatorObject;
+        Exception _TaskException;
+
+        public new System.Windows.Forms.DialogResult ShowDialog(IWin32Window owner)
+        {
+            System.Windows.Forms.DialogResult result = base.ShowDialog(owner);
+            if (_TaskException != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(_TaskException).Throw();
+            return result;
+        }
 
         public ModalShowProgress()
         {
@@ -201,7 +210,9 @@ namespace ValleRia.Forms
         private void ThreadStarterProgressStart()
         {
             IntermediatorObject = new ProgressBar_Intermediator(this.lblSubTask, this.progressBar);
-            _DialogResult = _Intermediator(ref IntermediatorObject);
+            // An exception of the task closes the window and is thrown again to the caller of ShowDialog.
+            try { _DialogResult = _Intermediator(ref IntermediatorObject); }
+            catch (Exception e) when (!(e is System.Threading.ThreadAbortException)) { _TaskException = e; _DialogResult = System.Windows.Forms.DialogResult.Abort; }
 
             // Set before Close so that FormClosing lets the close through. Invoke moves Close onto
             // the UI thread.

@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Welnenix.Tests")]
+
 namespace ValleRia
 {
     /// <summary>

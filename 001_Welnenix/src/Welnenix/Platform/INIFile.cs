@@ -116,6 +116,13 @@ namespace Welnenix.Platform
             KeepRecent(e => !e.DatabaseName.Equals(databaseName, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>Puts the practice first in the recent practices, dropping its earlier entry on that server.</summary>
+        public static void AddRecentPracticeEntry(string serverOrServerNInstance, string databaseName, string practiceName)
+        {
+            var entry = new RecentPracticeEntry { ServerOrServerNInstance = serverOrServerNInstance ?? "", DatabaseName = databaseName, PracticeName = practiceName ?? "" };
+            KeepRecent(e => !(e.DatabaseName.Equals(databaseName, StringComparison.OrdinalIgnoreCase) && e.ServerOrServerNInstance.Equals(entry.ServerOrServerNInstance, StringComparison.OrdinalIgnoreCase)), entry);
+        }
+
         public static void ClearAllRecentPracticeEntriesIfTheyPointToOtherInstance(string serverOrServerNInstance)
         {
             KeepRecent(e => e.ServerOrServerNInstance.Equals(serverOrServerNInstance ?? "", StringComparison.OrdinalIgnoreCase));
@@ -135,12 +142,14 @@ namespace Welnenix.Platform
             return list;
         }
 
-        private static void KeepRecent(Func<RecentPracticeEntry, bool> keep)
+        private static void KeepRecent(Func<RecentPracticeEntry, bool> keep, RecentPracticeEntry first = null)
         {
             lock (s_Lock)
             {
                 var all = Read();
                 var kept = ReadRecent(all).Where(keep).ToList();
+                if (first != null)
+                    kept.Insert(0, first);
                 foreach (string k in all.Keys.Where(k => k.StartsWith(RECENT + "\n")).ToList())
                     all.Remove(k);
                 for (int i = 0; i < kept.Count; i++)

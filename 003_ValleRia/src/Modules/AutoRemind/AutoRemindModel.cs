@@ -37,7 +37,7 @@ namespace ValleRia.Modules.AutoRemind
 
 		public static void LaunchEnrollment()
 		{
-			Process.Start("https://lytec.autoremind.us/#/?system=dralerex&username=");
+			Browser.Open("https://lytec.autoremind.us/#/?system=dralerex&username=");
 		}
 
 
@@ -59,7 +59,7 @@ namespace ValleRia.Modules.AutoRemind
 
 			url = url + "#/?system=dralerex&username=" + loginInfo.Item1.Trim() + "&password=" + loginInfo.Item2.Trim() +
 				"&" + parms;
-			Process.Start(url);
+			Browser.Open(url);
 		}
 
 

@@ -15,7 +15,7 @@ namespace ValleRia.Modules.DralerexIcd10Search {
 			panel.Controls.Add(new Label { Text="Select the ICD-10 code on the selector page, then press OK.", AutoSize=true, Location=new Point(12,10) });
 			var link=new LinkLabel { Name="BrowserLinkCtl", Text=Presenter.BrowserUrl, AutoSize=false, AutoEllipsis=true, Width=440, Location=new Point(12,36) };
 			link.Click+=(s,a)=>{
-				try { Process.Start(Presenter.BrowserUrl); }
+				try { AutoRemind.Browser.Open(Presenter.BrowserUrl); }
 				catch (Exception e) { ViewFactory.ShowException(e); }
 			};
 			panel.Controls.Add(link);

@@ -1,0 +1,20 @@
+#!/usr/bin/env bash
+# Starts Welnenix as a user runs it: builds, starts the stand-in services in the background (SQL Server on
+# 127.0.0.1:1433, the MSL connectivity service, the ICD-10 lookup service on 127.0.0.1:5100), then Welnenix.exe
+# under Mono with the server and login on its command line. Extra arguments go to Welnenix.exe.
+# WELNENIX_DATA (default ~/.welnenix) keeps the databases; WELNENIX_SA_PASSWORD (default below) is sa's password.
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build Welnenix.slnx -v q -nologo >/dev/null
+data=${WELNENIX_DATA:-$HOME/.welnenix}
+sa=${WELNENIX_SA_PASSWORD:-Welnenix#2026}
+mkdir -p "$data/sql"
+pids=()
+trap 'kill "${pids[@]}" 2>/dev/null || true' EXIT
+mono stubs/SqlServer/bin/Debug/SqlServer.exe "$data/sql" "$sa" & pids+=($!)
+(cd stubs/MSLService/bin/Debug && exec mono MSLService.exe) & pids+=($!)
+(cd stubs/Icd10Lookup/bin/Debug && exec mono Icd10Lookup.exe 5100) & pids+=($!)
+sleep 2
+cd 002_Welnenix/bin/Debug
+mono Welnenix.exe /Server:127.0.0.1 /Login:sa "/Password:$sa" "$@"
