@@ -1,5 +1,6 @@
 // Stand-in for the report viewer control: a page view holding a tab with the report's parameter values above a
-// grid of the rows its command SQL returns. The viewer switches it is given are kept.
+// grid of the rows its command SQL returns, drawn when it is given its parameters and when it loads. The viewer
+// switches it is given are kept.
 using System;
 using System.Windows.Forms;
 using CrystalDecisions.CrystalReports.Engine;
@@ -27,7 +28,7 @@ namespace CrystalDecisions.Windows.Forms
         public ParameterFields ParameterFieldInfo
         {
             get { return parameterFieldInfo; }
-            set { parameterFieldInfo = value; if (Created) ShowReport(); }
+            set { parameterFieldInfo = value; ShowReport(); }
         }
 
         public int ActiveViewIndex { get; set; }

@@ -16,6 +16,7 @@ namespace SqlServer
         public T(char k, string s) { K = k; S = s; }
         public bool Is(string w) { return K == 'w' && string.Equals(S, w, StringComparison.OrdinalIgnoreCase); }
         public bool IsAny(params string[] w) { return K == 'w' && w.Any(x => string.Equals(S, x, StringComparison.OrdinalIgnoreCase)); }
+        public bool O(string s) { return K == 'o' && S == s; }
         public string U { get { return K == 'w' ? S.ToUpperInvariant() : S; } }
         public override string ToString()
         {
@@ -89,19 +90,19 @@ namespace SqlServer
         public static List<St> Parse(List<T> t)
         {
             int i = 0; var l = new List<St>();
-            while (true) { while (i < t.Count && t[i].S == ";") i++; if (i >= t.Count) break; l.Add(Stmt(t, ref i)); }
+            while (true) { while (i < t.Count && t[i].O(";")) i++; if (i >= t.Count) break; l.Add(Stmt(t, ref i)); }
             return l;
         }
 
         static St Stmt(List<T> t, ref int i)
         {
-            while (i < t.Count && t[i].S == ";") i++;
+            while (i < t.Count && t[i].O(";")) i++;
             if (i >= t.Count) return new St { Kind = "BLOCK", Body = new List<St>() };
             T a = t[i]; T b = i + 1 < t.Count ? t[i + 1] : new T('o', "");
             if (a.Is("IF") || a.Is("WHILE")) {
                 i++; var s = new St { Kind = a.U, X = Simple(t, ref i, "IF") };
                 s.Body = new List<St> { Stmt(t, ref i) };
-                int j = i; while (j < t.Count && t[j].S == ";") j++;
+                int j = i; while (j < t.Count && t[j].O(";")) j++;
                 if (a.Is("IF") && j < t.Count && t[j].Is("ELSE")) { i = j + 1; s.Else = new List<St> { Stmt(t, ref i) }; }
                 return s;
             }
@@ -110,7 +111,7 @@ namespace SqlServer
                 var s = new St { Kind = tr ? "TRY" : "BLOCK", Body = Block(t, ref i) };
                 if (tr) {
                     if (i < t.Count && t[i].Is("TRY")) i++;
-                    while (i < t.Count && t[i].S == ";") i++;
+                    while (i < t.Count && t[i].O(";")) i++;
                     if (i + 1 < t.Count && t[i].Is("BEGIN") && t[i + 1].Is("CATCH")) { i += 2; s.Else = Block(t, ref i); if (i < t.Count && t[i].Is("CATCH")) i++; }
                 }
                 return s;
@@ -132,7 +133,7 @@ namespace SqlServer
         {
             var l = new List<St>();
             while (true) {
-                while (i < t.Count && t[i].S == ";") i++;
+                while (i < t.Count && t[i].O(";")) i++;
                 if (i >= t.Count) return l;
                 if (t[i].Is("END")) { i++; return l; }
                 l.Add(Stmt(t, ref i));
@@ -145,12 +146,12 @@ namespace SqlServer
             if (first) i++;
             for (; i < t.Count; i++) {
                 T x = t[i]; string p = i > st ? t[i - 1].U : "";
-                if (x.S == "(") depth++;
-                else if (x.S == ")") depth--;
+                if (x.O("(")) depth++;
+                else if (x.O(")")) depth--;
                 else if (x.Is("CASE")) cs++;
                 else if (x.Is("END") && cs > 0) { cs--; continue; }
                 if (depth != 0 || cs != 0) continue;
-                if (x.S == ";") { i++; break; }
+                if (x.O(";")) { i++; break; }
                 if (grant && x.IsAny("TO", "FROM")) to = true;
                 if (x.K != 'w' || !Starts.Contains(x.S)) continue;
                 if (grant && !to) continue;
@@ -163,7 +164,7 @@ namespace SqlServer
                 if (u == "ROLLBACK" && p == "WITH") continue;
                 break;
             }
-            return t.GetRange(st, i - st).Where(x => x.S != ";" || x.K != 'o').ToList();
+            return t.GetRange(st, i - st).Where(x => !x.O(";") || x.K != 'o').ToList();
         }
 
         // ---- result typing

@@ -248,11 +248,11 @@ namespace SqlServer
         // splits "(a, b, c)" or "a, b, c" at top-level commas
         internal static List<List<T>> Args(List<T> x)
         {
-            if (x.Count > 0 && x[0].S == "(" && x.Last().S == ")") x = x.GetRange(1, x.Count - 2);
+            if (x.Count > 0 && x[0].O("(") && x.Last().O(")") && Match(x, 0) == x.Count - 1) x = x.GetRange(1, x.Count - 2);
             var r = new List<List<T>>(); var cur = new List<T>(); int d = 0;
             foreach (var t in x) {
-                if (t.K == 'o' && t.S == "(") d++; else if (t.K == 'o' && t.S == ")") d--;
-                if (d == 0 && t.K == 'o' && t.S == ",") { r.Add(cur); cur = new List<T>(); } else cur.Add(t);
+                if (t.K == 'o' && t.O("(")) d++; else if (t.K == 'o' && t.O(")")) d--;
+                if (d == 0 && t.K == 'o' && t.O(",")) { r.Add(cur); cur = new List<T>(); } else cur.Add(t);
             }
             if (cur.Count > 0) r.Add(cur);
             return r;
@@ -262,7 +262,7 @@ namespace SqlServer
         {
             int from = Find(x, 1, "FROM"), into = Find(x, 1, "INTO");
             int s = 1; if (x.Count > s && x[s].IsAny("DISTINCT", "ALL")) s++;
-            if (x.Count > s + 1 && x[s].K == 'v' && x[s + 1].S == "=") {
+            if (x.Count > s + 1 && x[s].K == 'v' && x[s + 1].O("=")) {
                 // SELECT @a = expr, @b = expr FROM ...
                 var items = Args(x.GetRange(s, (from < 0 ? x.Count : from) - s));
                 var q = new List<T>(x.GetRange(0, s));
@@ -286,7 +286,7 @@ namespace SqlServer
         {
             int d = 0;
             for (int i = start; i < x.Count; i++) {
-                if (x[i].S == "(") d++; else if (x[i].S == ")") d--;
+                if (x[i].O("(")) d++; else if (x[i].O(")")) d--;
                 else if (d == 0 && x[i].Is(w)) return i;
             }
             return -1;
@@ -302,12 +302,12 @@ namespace SqlServer
                 // SET a.[col] = ... -> SET [col] = ...
                 int set = Find(x, 1, "SET"), end = Find(x, set + 1, "FROM"); if (end < 0) end = Find(x, set + 1, "WHERE"); if (end < 0) end = x.Count;
                 for (int i = end - 3; i > set; i--)
-                    if ((x[i].K == 'w' || x[i].K == 'q') && x[i + 1].S == "." && (x[i + 2].K == 'w' || x[i + 2].K == 'q') && i + 3 < x.Count && (x[i + 3].S == "=" || x[i + 3].S == "+=") && (x[i - 1].S == "," || i - 1 == set)) x.RemoveRange(i, 2);
+                    if ((x[i].K == 'w' || x[i].K == 'q') && x[i + 1].O(".") && (x[i + 2].K == 'w' || x[i + 2].K == 'q') && i + 3 < x.Count && (x[i + 3].O("=") || x[i + 3].O("+=")) && (x[i - 1].O(",") || i - 1 == set)) x.RemoveRange(i, 2);
                 for (int i = set + 1; i < end - 1; i++)
-                    if (x[i + 1].S == "+=" || x[i + 1].S == "-=") { string op = x[i + 1].S.Substring(0, 1); x[i + 1] = new T('o', "="); x.InsertRange(i + 2, new[] { x[i], new T('o', op) }); }
+                    if (x[i + 1].O("+=") || x[i + 1].O("-=")) { string op = x[i + 1].S.Substring(0, 1); x[i + 1] = new T('o', "="); x.InsertRange(i + 2, new[] { x[i], new T('o', op) }); }
             }
             int n = NonQuery(Tr(x, c), c);
-            if (InTx) { int q = 1; if (x[q].Is("TOP")) q = x[q + 1].S == "(" ? Match(x, q + 1) + 1 : q + 2; if (x[q].IsAny("INTO", "FROM")) q++; lock (TxTables) TxTables.Add(Name(ObjName(x, ref q))); }
+            if (InTx) { int q = 1; if (x[q].Is("TOP")) q = x[q + 1].O("(") ? Match(x, q + 1) + 1 : q + 2; if (x[q].IsAny("INTO", "FROM")) q++; lock (TxTables) TxTables.Add(Name(ObjName(x, ref q))); }
             RowCount = n; DoneStmt(c, x[0].Is("INSERT") ? 0xC3 : x[0].Is("UPDATE") ? 0xC5 : 0xC4, n);
         }
 
@@ -319,7 +319,7 @@ namespace SqlServer
                     c.Tables.Add(v); NonQuery("CREATE TEMP TABLE IF NOT EXISTS " + Engine.Quote(v) + " " + CreateTableBody(a.Skip(2).ToList(), c), c);
                     continue;
                 }
-                int eq = a.FindIndex(t => t.S == "=");
+                int eq = a.FindIndex(t => t.O("="));
                 c.V[v] = eq > 0 ? Coerce(Eval(a.Skip(eq + 1).ToList(), c), a[a[1].Is("AS") ? 2 : 1].S) : null;
                 c.V["%type" + v] = a[a[1].Is("AS") ? 2 : 1].S;
             }
@@ -356,19 +356,19 @@ namespace SqlServer
         void ExecStmt(List<T> x, Ctx c)
         {
             int i = 1; string retVar = null;
-            if (x.Count > 2 && x[1].K == 'v' && x[2].S == "=") { retVar = x[1].S; i = 3; }
-            if (x[i].S == "(") {   // EXEC ('dynamic sql')
+            if (x.Count > 2 && x[1].K == 'v' && x[2].O("=")) { retVar = x[1].S; i = 3; }
+            if (x[i].O("(")) {   // EXEC ('dynamic sql')
                 RunText(Convert.ToString(Eval(x.Skip(i).ToList(), c)), new Ctx(), c.Proc); return;
             }
             var name = new StringBuilder();
-            while (i < x.Count && (x[i].K == 'w' || x[i].K == 'q' || x[i].S == ".")) {
-                if (x[i].S == "." || (i + 1 < x.Count && x[i + 1].S == ".")) { i++; continue; }
+            while (i < x.Count && (x[i].K == 'w' || x[i].K == 'q' || x[i].O("."))) {
+                if (x[i].O(".") || (i + 1 < x.Count && x[i + 1].O("."))) { i++; continue; }
                 name.Append(x[i].S); i++;
             }
             var args = new List<KeyValuePair<string, object>>(); var outs = new List<bool>(); var outVars = new List<string>();
             foreach (var a in Args(x.Skip(i).ToList())) {
                 var e = a; string pn = null;
-                if (e.Count > 2 && e[0].K == 'v' && e[1].S == "=") { pn = e[0].S; e = e.Skip(2).ToList(); }
+                if (e.Count > 2 && e[0].K == 'v' && e[1].O("=")) { pn = e[0].S; e = e.Skip(2).ToList(); }
                 bool isOut = e.Count > 1 && e.Last().IsAny("OUT", "OUTPUT"); if (isOut) e = e.Take(e.Count - 1).ToList();
                 object val = e.Count == 1 && e[0].Is("DEFAULT") ? (object)Missing.Value : e.Count == 1 && e[0].Is("NULL") ? null : e.Count == 1 && e[0].K == 'w' ? e[0].S : Eval(e, c);
                 args.Add(new KeyValuePair<string, object>(pn, val)); outs.Add(isOut); outVars.Add(isOut && e.Count == 1 && e[0].K == 'v' ? e[0].S : null);
@@ -402,13 +402,13 @@ namespace SqlServer
             if (text == null) throw new SqlError(2812, "Could not find stored procedure '" + name + "'.");
             var t = Engine.Lex(text); int i = 0;
             while (i < t.Count && !t[i].IsAny("PROC", "PROCEDURE")) i++;
-            i++; while (i + 1 < t.Count && t[i + 1].S == ".") i += 2; i++;
+            i++; while (i + 1 < t.Count && t[i + 1].O(".")) i += 2; i++;
             int asAt = i; int d = 0;
-            for (; asAt < t.Count; asAt++) { if (t[asAt].S == "(") d++; else if (t[asAt].S == ")") d--; else if (d == 0 && t[asAt].Is("AS")) break; }
+            for (; asAt < t.Count; asAt++) { if (t[asAt].O("(")) d++; else if (t[asAt].O(")")) d--; else if (d == 0 && t[asAt].Is("AS")) break; }
             var ps = Args(t.GetRange(i, asAt - i).TakeWhile(z => !z.Is("WITH")).ToList());
             for (int k = 0; k < ps.Count; k++) {
                 var p = ps[k]; string pn = p[0].S; int typeAt = p.Count > 1 && p[1].Is("AS") ? 2 : 1; string type = p.Count > typeAt ? p[typeAt].S : null;
-                int eq = p.FindIndex(z => z.S == "=");
+                int eq = p.FindIndex(z => z.O("="));
                 int ai = args.FindIndex(a => a.Key != null && a.Key.Equals(pn, StringComparison.OrdinalIgnoreCase));
                 if (ai < 0 && k < args.Count && args[k].Key == null) ai = k;
                 object v;

@@ -1,4 +1,4 @@
-// Stands in for a Microsoft SQL Server instance on 127.0.0.1:1433: the master store (databases, logins with
+// Stands in for a Microsoft SQL Server instance on port 1433 of this machine: the master store (databases, logins with
 // passwords, server role members), database users and procedures, the system procedures and server DDL the
 // project uses, and BACKUP/RESTORE as file copies. Usage: SqlServer.exe <dataFolder> <saPassword>
 using System;
@@ -61,7 +61,8 @@ namespace SqlServer
 
         public void Start()
         {
-            listener = new TcpListener(IPAddress.Loopback, port);
+            listener = new TcpListener(IPAddress.Any, port);   // all addresses, as SQL Server: the program swaps 127.0.0.1 for the host name
+            int on = 1; try { setsockopt((int)listener.Server.Handle, 1, 2, ref on, 4); } catch (Exception) { }   // SO_REUSEADDR alone: Mono's ReuseAddress also sets SO_REUSEPORT
             listener.Start();
             new Thread(() => {
                 while (true) {
@@ -74,6 +75,8 @@ namespace SqlServer
             }) { IsBackground = true }.Start();
         }
 
+        [System.Runtime.InteropServices.DllImport("libc")] static extern int setsockopt(int fd, int level, int name, ref int value, int len);
+
         public void Stop()
         {
             try { listener.Stop(); } catch { }
@@ -85,7 +88,7 @@ namespace SqlServer
         {
             if (args.Length < 2) { Console.Error.WriteLine("usage: SqlServer.exe <dataFolder> <saPassword>"); Environment.Exit(2); }
             new Server(args[0], args[1]).Start();
-            Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:1433, data in " + Path.GetFullPath(args[0]));
+            Console.WriteLine("SQL Server stand-in listening on port 1433, data in " + Path.GetFullPath(args[0]));
             Thread.Sleep(Timeout.Infinite);
         }
 
@@ -339,7 +342,7 @@ namespace SqlServer
         static Dictionary<string, T> Opts(List<T> x)
         {
             var d = new Dictionary<string, T>(StringComparer.OrdinalIgnoreCase);
-            foreach (var a in Session.Args(x)) if (a.Count >= 3 && a[1].S == "=") d[a[0].S] = a[2]; else if (a.Count > 0) d[a[0].S] = a.Count > 1 ? a[1] : null;
+            foreach (var a in Session.Args(x)) if (a.Count >= 3 && a[1].O("=")) d[a[0].S] = a[2]; else if (a.Count > 0) d[a[0].S] = a.Count > 1 ? a[1] : null;
             return d;
         }
 
@@ -442,7 +445,7 @@ namespace SqlServer
             if (Database(name) != null) throw new SqlError(1801, "Database '" + name + "' already exists. Choose a different database name.");
             var files = new List<string[]>();   // logical name, path
             for (int k = 0; k < x.Count; k++)
-                if (x[k].S == "(" && k > 0 && x[k - 1].IsAny("ON", ",")) {
+                if (x[k].O("(") && k > 0 && x[k - 1].IsAny("ON", ",")) {
                     var o = Opts(x.GetRange(k, Session.Match(x, k) - k + 1));
                     files.Add(new[] { o.ContainsKey("NAME") ? o["NAME"].S : null, o.ContainsKey("FILENAME") ? Host(o["FILENAME"].S) : null });
                 }

@@ -17,7 +17,7 @@ namespace SqlServer
 
         internal static int Match(List<T> t, int k)
         {
-            for (int d = 0; k < t.Count; k++) { if (t[k].K == 'o' && t[k].S == "(") d++; else if (t[k].K == 'o' && t[k].S == ")" && --d == 0) return k; }
+            for (int d = 0; k < t.Count; k++) { if (t[k].K == 'o' && t[k].O("(")) d++; else if (t[k].K == 'o' && t[k].O(")") && --d == 0) return k; }
             return t.Count - 1;
         }
 
@@ -36,11 +36,11 @@ namespace SqlServer
             Func<string, string, T> cat = (view, db) => { cats.Add(new[] { view.ToLowerInvariant(), db ?? Db }); return new T('q', "~" + view.ToLowerInvariant() + "@" + (db ?? Db)); };
             for (int i = 0; i < src.Count; i++) {
                 T x = src[i], nx = i + 1 < src.Count ? src[i + 1] : new T('o', ""), pv = i > 0 ? src[i - 1] : new T('o', "");
-                if ((x.K == 'w' || x.K == 'q') && nx.S == "." && pv.S != "." && !x.S.StartsWith("#")) {
+                if ((x.K == 'w' || x.K == 'q') && nx.O(".") && !pv.O(".") && !x.S.StartsWith("#")) {
                     var p = new List<string> { x.S }; int j = i + 1;
-                    while (j < src.Count && src[j].S == ".") {
+                    while (j < src.Count && src[j].O(".")) {
                         if (j + 1 < src.Count && (src[j + 1].K == 'w' || src[j + 1].K == 'q')) { p.Add(src[j + 1].S); j += 2; }
-                        else if (j + 1 < src.Count && src[j + 1].S == ".") { p.Add(""); j++; }
+                        else if (j + 1 < src.Count && src[j + 1].O(".")) { p.Add(""); j++; }
                         else break;
                     }
                     int n = p.Count; Func<int, bool> dbo = k => p[k] == "" || p[k].Equals("dbo", StringComparison.OrdinalIgnoreCase);
@@ -58,7 +58,7 @@ namespace SqlServer
                     i = j - 1; continue;
                 }
                 if (x.K == 'q' && x.S.StartsWith("#") || x.K == 'w' && x.S.StartsWith("#")) { t.Add(new T('q', x.S)); continue; }
-                if ((x.K == 'w' || x.K == 'q') && BareCatalogs.Contains(x.S) && nx.S != "(" && pv.S != ".") { t.Add(cat(x.S, null)); continue; }
+                if ((x.K == 'w' || x.K == 'q') && BareCatalogs.Contains(x.S) && !nx.O("(") && !pv.O(".")) { t.Add(cat(x.S, null)); continue; }
                 if (x.K == 'v') {
                     switch (x.S.ToUpperInvariant()) {
                         case "@@ROWCOUNT": t.Add(new T('n', RowCount.ToString())); continue;
@@ -73,9 +73,9 @@ namespace SqlServer
                     if (c.Tables.Contains(x.S)) { t.Add(new T('q', x.S)); continue; }
                     used.Add(x.S); t.Add(new T('v', x.S.ToLowerInvariant())); continue;
                 }
-                if (x.K == 'o' && x.S == "(" && Hints.Contains(nx.S) && i + 2 < src.Count && src[i + 2].S == ")" && pv.K != 'w') { i += 2; continue; }
+                if (x.K == 'o' && x.O("(") && Hints.Contains(nx.S) && i + 2 < src.Count && src[i + 2].O(")") && pv.K != 'w') { i += 2; continue; }
                 if (x.K != 'w') { t.Add(x); continue; }
-                string u = x.U; bool call = nx.S == "(";
+                string u = x.U; bool call = nx.O("(");
                 if (call) {
                     int close = Match(src, i + 1);
                     var args = Args(src.GetRange(i + 1, close - i));
@@ -87,13 +87,13 @@ namespace SqlServer
                         case "DATEADD": case "DATEDIFF": case "DATEPART": case "DATENAME":
                             t.Add(x); t.Add(nx); t.Add(new T('s', src[i + 2].S.ToLowerInvariant())); i += 2; continue;
                         case "CONVERT": {
-                            int comma = i + 2; while (comma < close && src[comma].S != ",") comma++;
+                            int comma = i + 2; while (comma < close && !src[comma].O(",")) comma++;
                             var type = string.Join("", src.GetRange(i + 2, comma - i - 2).Select(z => z.S));
                             src.RemoveRange(i, comma - i); src.InsertRange(i, new[] { new T('w', "tconvert"), new T('o', "("), new T('s', type) });
                             i--; continue;
                         }
                         case "CAST": {
-                            int asAt = close; for (int k = close - 1, d = 0; k > i; k--) { if (src[k].S == ")") d++; else if (src[k].S == "(") d--; else if (d == 0 && src[k].Is("AS")) { asAt = k; break; } }
+                            int asAt = close; for (int k = close - 1, d = 0; k > i; k--) { if (src[k].O(")")) d++; else if (src[k].O("(")) d--; else if (d == 0 && src[k].Is("AS")) { asAt = k; break; } }
                             var type = string.Join("", src.GetRange(asAt + 1, close - asAt - 1).Select(z => z.S));
                             var expr = src.GetRange(i + 2, asAt - i - 2);
                             src.RemoveRange(i, close - i + 1);
@@ -116,13 +116,14 @@ namespace SqlServer
                     case "SYSTEM_USER": t.Add(new T('s', Login)); continue;
                     case "COLLATE": t.Add(x); t.Add(new T('w', src[i + 1].S.Contains("_CS") || src[i + 1].S.EndsWith("_BIN") ? "BINARY" : "NOCASE")); i++; continue;
                     case "WITH":
-                        if (nx.S == "(" && i + 2 < src.Count && Hints.Contains(src[i + 2].S)) { i = Match(src, i + 1); continue; }
+                        if (nx.O("(") && i + 2 < src.Count && Hints.Contains(src[i + 2].S)) { i = Match(src, i + 1); continue; }
                         break;
                 }
                 t.Add(x);
             }
             Top(t);
             Cat(t, 0, t.Count, false);
+            Ci(t);
             foreach (var k in cats) Materialize(k[0], k[1]);
             return string.Join(" ", t);
         }
@@ -132,7 +133,7 @@ namespace SqlServer
         {
             for (int i = 1; i < t.Count; i++) {
                 if (!t[i].Is("TOP") || !t[i - 1].IsAny("SELECT", "DISTINCT", "ALL", "DELETE", "UPDATE")) continue;
-                int e = t[i + 1].S == "(" ? Match(t, i + 1) : i + 1;
+                int e = t[i + 1].O("(") ? Match(t, i + 1) : i + 1;
                 var n = t.GetRange(i + 1, e - i); int cut = e - i + 1; bool pct = e + 1 < t.Count && t[e + 1].Is("PERCENT");
                 if (pct) cut++;
                 if (e + 2 < t.Count && t[e + 1 + (pct ? 1 : 0)].Is("WITH") && t[e + 2 + (pct ? 1 : 0)].Is("TIES")) cut += 2;
@@ -140,12 +141,26 @@ namespace SqlServer
                 if (pct || !t[i - 1].IsAny("SELECT", "DISTINCT", "ALL")) continue;
                 int k = i, d = 0;
                 for (; k < t.Count; k++) {
-                    if (t[k].S == "(") d++; else if (t[k].S == ")" && --d < 0) break;
+                    if (t[k].O("(")) d++; else if (t[k].O(")") && --d < 0) break;
                     else if (d == 0 && t[k].IsAny("UNION", "EXCEPT", "INTERSECT")) break;
                 }
                 var lim = new List<T> { new T('w', "LIMIT") }; lim.AddRange(n); t.InsertRange(k, lim);
             }
         }
+
+        // SQL Server compares text case-insensitively; a column keeps NOCASE from its definition, an expression gets it here
+        static void Ci(List<T> t)
+        {
+            bool upd = t.Count > 0 && t[0].Is("UPDATE"), inSet = false; int d = 0;
+            for (int i = 1; i < t.Count; i++) {
+                T x = t[i];
+                if (x.O("(")) d++; else if (x.O(")")) d--;
+                if (upd && d == 0 && x.IsAny("SET", "FROM", "WHERE")) inSet = x.Is("SET");
+                if (x.K != 'o' || !CmpOps.Contains(x.S) || i < 2 || inSet && d == 0 && (t[i - 2].O(",") || t[i - 2].Is("SET"))) continue;
+                t.InsertRange(i, new[] { new T('w', "COLLATE"), new T('w', "NOCASE") }); i += 2;
+            }
+        }
+        static readonly HashSet<string> CmpOps = new HashSet<string> { "=", "<>", "!=", "<", ">", "<=", ">=" };
 
         static readonly HashSet<string> CatKw = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "AND", "OR", "NOT", "WHEN", "THEN", "ELSE", "END", "SELECT", "FROM", "WHERE", "AS", "ON", "SET", "BY", "HAVING", "IN", "LIKE", "IS", "BETWEEN", "JOIN", "INNER", "OUTER", "CROSS", "VALUES", "ORDER", "GROUP", "UNION", "INTO", "LIMIT", "DISTINCT", "ESCAPE", "INSERT", "UPDATE", "DELETE", "EXISTS", "ASC", "DESC", "CASE" };
         static readonly HashSet<string> CatDelim = new HashSet<string> { ",", "=", "<>", "!=", "<", ">", "<=", ">=", ";" };
@@ -159,7 +174,7 @@ namespace SqlServer
             Action close = () => { if (segStr && plus.Count > 0) foreach (var p in plus) t[p] = new T('o', "||"); if (!whenSeg) any |= segStr; plus.Clear(); segStr = false; };
             for (int k = a; k < b; k++) {
                 T x = t[k];
-                if (x.K == 'o' && x.S == "(") {
+                if (x.K == 'o' && x.O("(")) {
                     int m = Match(t, k); bool s = Cat(t, k + 1, m, false);
                     if (k > a && t[k - 1].K == 'w') {
                         string f = t[k - 1].S;
@@ -252,7 +267,7 @@ namespace SqlServer
         internal static string ObjName(List<T> x, ref int i)
         {
             string n = x[i].S; i++;
-            while (i + 1 < x.Count && x[i].S == "." ) { i++; if (x[i].S == ".") continue; n = x[i].S; i++; }
+            while (i + 1 < x.Count && x[i].O(".") ) { i++; if (x[i].O(".")) continue; n = x[i].S; i++; }
             return n;
         }
 
@@ -268,7 +283,7 @@ namespace SqlServer
                 if (!isCons(e)) { o.Add(ColumnDef(e, c, e[0].S == ident)); continue; }
                 int k = e[0].Is("CONSTRAINT") ? 2 : 0;
                 if (!e[k].IsAny("PRIMARY", "UNIQUE")) continue;   // foreign keys and checks are not enforced
-                int p = e.FindIndex(k, z => z.S == "(");
+                int p = e.FindIndex(k, z => z.O("("));
                 var cols = Args(e.GetRange(p, Match(e, p) - p + 1)).Select(a => a[0].S).ToList();
                 if (ident != null && e[k].Is("PRIMARY") && cols.Count == 1 && cols[0].Equals(ident, StringComparison.OrdinalIgnoreCase)) continue;
                 o.Add((e[k].Is("PRIMARY") && ident == null ? "PRIMARY KEY" : "UNIQUE") + " (" + string.Join(", ", cols.Select(Engine.Quote)) + ")");
@@ -281,7 +296,7 @@ namespace SqlServer
             var sb = new StringBuilder(Engine.Quote(e[0].S)); int k = 1;
             if (k < e.Count && e[k].Is("AS")) return sb.ToString();   // computed column: kept as a plain column
             string type = k < e.Count ? e[k].S : ""; k++;
-            if (k < e.Count && e[k].S == "(") { int m = Match(e, k); type += "(" + string.Join(",", e.GetRange(k + 1, m - k - 1).Where(z => z.S != ",").Select(z => z.Is("max") ? "-1" : z.S)) + ")"; k = m + 1; }
+            if (k < e.Count && e[k].O("(")) { int m = Match(e, k); type += "(" + string.Join(",", e.GetRange(k + 1, m - k - 1).Where(z => !z.O(",")).Select(z => z.Is("max") ? "-1" : z.S)) + ")"; k = m + 1; }
             if (ident) return sb + " INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL";
             string lt = type.ToLowerInvariant(); bool text = lt.Contains("char") || lt.Contains("text") || lt == "sysname";
             if (lt == "timestamp" || lt == "rowversion") type = "varbinary(8)";
@@ -297,10 +312,10 @@ namespace SqlServer
                 else if (z.Is("DEFAULT")) {
                     int s = ++k;
                     if (k < e.Count && e[k].Is("NULL")) k++;
-                    else { int d = 0; for (; k < e.Count; k++) { if (e[k].S == "(") d++; else if (e[k].S == ")") d--; else if (d == 0 && e[k].K == 'w' && ColKw.Contains(e[k].S)) break; } }
+                    else { int d = 0; for (; k < e.Count; k++) { if (e[k].O("(")) d++; else if (e[k].O(")")) d--; else if (d == 0 && e[k].K == 'w' && ColKw.Contains(e[k].S)) break; } }
                     sb.Append(" DEFAULT (" + Tr(e.GetRange(s, k - s), c) + ")");
                 }
-                else if (z.S == "(") k = Match(e, k) + 1;
+                else if (z.O("(")) k = Match(e, k) + 1;
                 else k++;
             }
             if (text && !coll) sb.Append(" COLLATE NOCASE");

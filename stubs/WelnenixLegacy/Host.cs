@@ -30,25 +30,46 @@ namespace Welnenix.Legacy
             Current = this;
         }
 
+        // The host's printed reports show in its report preview window; the Edit commands act on the focused window.
+        static readonly HashSet<MfcCommand> s_Previews = new HashSet<MfcCommand> { MfcCommand.ID_FILE_ACCOUNTANTS_TOOLS_DAYSHEET_REPORT,
+            MfcCommand.ID_FILE_ACCOUNTANTS_TOOLS_JOURNAL_REPORT, MfcCommand.ID_RPT_BILL_SMALLBAL_WRITE_OFF, MfcCommand.ID_REPORT_AUDIT_TRAIL,
+            MfcCommand.ID_REPORTS_STATEMENTS_PREMAIL, MfcCommand.ID_REPORTSECURITYPROFILEREPORT, MfcCommand.ID_REPORTS_PATIENT_LABELS,
+            MfcCommand.ID_REPORTS_INSURANCE_LABELS, MfcCommand.ID_REPORTS_FACILITY_LABELS, MfcCommand.ID_REPORTS_REFERRING_PROVIDER_LABELS,
+            MfcCommand.ID_REPORTS_LABELS, MfcCommand.ID_REPORT_BIL_INSURANCE_LAG, MfcCommand.ID_REPORT_CUSTOM_PRINT, MfcCommand.ID_REPORT_RPTSELECT };
+        internal static readonly Dictionary<MfcCommand, string> EditKeys = new Dictionary<MfcCommand, string> {
+            { MfcCommand.ID_EDIT_UNDO, "UndoButton" }, { MfcCommand.ID_EDIT_CUT, "CutButton" }, { MfcCommand.ID_EDIT_COPY, "CopyButton" },
+            { MfcCommand.ID_EDIT_PASTE, "PasteButton" }, { MfcCommand.ID_EDIT_SELECT_ALL, "SelectAllButton" }, { MfcCommand.ID_EDIT_FIND, "FindButton" },
+            { MfcCommand.ID_EDIT_REPLACE, "ReplaceButton" }, { MfcCommand.ID_EDIT_COPY_RECORD, "CopyRecordButton" },
+            { MfcCommand.ID_EDIT_CUT_RECORD, "CutRecordButton" }, { MfcCommand.ID_EDIT_PASTE_RECORD, "PasteRecordButton" } };
+        readonly List<Form> _views = new List<Form>();
+
         public Form LaunchDialogOrView(MfcCommand command)
         {
+            if (EditKeys.ContainsKey(command)) { CallIntoLegacyWelnenix.Edit(command); return null; }
             int formType = command == MfcCommand.ID_PATIENT_NOTE ? 3 : command == MfcCommand.ID_ARMANAGEMENT_NOTES ? 2
-                : command == MfcCommand.ID_SLA_NARR ? 5 : GenericView;
+                : command == MfcCommand.ListJournals ? 4 : command == MfcCommand.ID_SLA_NARR ? 5 : s_Previews.Contains(command) ? 6 : GenericView;
             return Launch(formType, command, command.ToString());
         }
 
+        /// <summary>As the host does for each form it has the creator make: its properties, then its own window inside it.</summary>
         internal Form Launch(int formType, MfcCommand command, string title)
         {
             if (FormObjectCreator.CreateForm == null) return null;
             Form form = FormObjectCreator.CreateForm(formType);
-            if (formType == GenericView)
-            {
-                FormObjectCreator.SetInitialProperties?.Invoke(Size.Empty, true, title, StartLastKnown, title);
-                form.Controls.Add(new ViewCtrl(command, title));
-            }
+            FormObjectCreator.SetInitialProperties?.Invoke(Size.Empty, true, title, StartLastKnown, title);
+            // The notes and preview forms hand over their panels as they are made; the host's window goes into the first.
+            Panel[] panels = formType == 2 ? WelnenixLegacyCollectionNotes.Panels : formType == 3 ? WelnenixLegacyPatientNotes.Panels
+                : formType == 4 ? WelnenixLegacyJournalNotes.Panels : formType == 5 ? WelnenixLegacyInsuranceNarrativeNotesView.Panels
+                : formType == 6 ? WelnenixLegacyReportPreview.Panels : null;
+            if (formType == GenericView || panels != null) (panels?[0] ?? (Control)form).Controls.Add(new ViewCtrl(command, title));
+            _views.Add(form);
+            form.FormClosed += (s, e) => _views.Remove(form);
             form.Show();
             return form;
         }
+
+        /// <summary>The host closes its views before the practice they show.</summary>
+        internal void CloseViews() { foreach (Form f in _views.ToList()) f.Close(); }
 
         public Form LaunchSpecificForm()
         {
@@ -96,6 +117,7 @@ namespace Welnenix.Legacy
             Controls.Add(_window);
         }
 
+        internal string Content => _window.Text;
         internal void ShowData(string data) { _window.Text = data == null ? _caption : _caption + Environment.NewLine + data; }
 
         public IntPtr GetDialogHandle() { return _window.Handle; }
@@ -171,6 +193,7 @@ namespace Welnenix.Legacy
         public static bool ClosePractice()
         {
             if (s_OpenPractice == null) return true;
+            MfcAppAdapter.Current?.CloseViews();
             CloseAllEvent?.Invoke(null, EventArgs.Empty);
             WelnenixLegacyOpenClosePractice.ClosePractice?.Invoke();
             DALSettings.ResetUserDatabase();
@@ -304,7 +327,37 @@ namespace Welnenix.Legacy
         public static bool SendHookMessageToSpecificWindow(int hWnd, int msg, int wParam, int lParam) { return false; }
         public static void SendAfxMessageToFocusedWindow(int msg, int wParam, int lParam) { }
         public static void ShowSplashScreen(bool show) { }
-        public static void GetEditMenuEnableDisable(bool enable) { }
+        /// <summary>The Edit tools the active window can use: all text edits in a text box, Copy in a host view; the host keeps no records to find.</summary>
+        public static void GetEditMenuEnableDisable(bool enable)
+        {
+            Control focus = Focused(out ViewCtrl view);
+            foreach (var kv in MfcAppAdapter.EditKeys)
+                WelnenixRibbonBtEnableDisable.RibbonButtonShowHide?.Invoke(kv.Value, enable && (focus is TextBoxBase && kv.Key <= MfcCommand.ID_EDIT_SELECT_ALL
+                    || view != null && kv.Key == MfcCommand.ID_EDIT_COPY));
+        }
+
+        static Control Focused(out ViewCtrl view)
+        {
+            Form child = FormObjectCreator.MainForm?.ActiveMdiChild;
+            Control focus = child?.ActiveControl;
+            while (focus is ContainerControl c && c.ActiveControl != null) focus = c.ActiveControl;
+            view = null;
+            for (var all = new Stack<Control>(child == null ? new Control[0] : new Control[] { child }); all.Count > 0 && view == null;)
+                foreach (Control x in all.Pop().Controls) { view = view ?? x as ViewCtrl; all.Push(x); }
+            return focus;
+        }
+
+        internal static void Edit(MfcCommand command)
+        {
+            Control focus = Focused(out ViewCtrl view);
+            if (focus is TextBoxBase t)
+            {
+                if (command == MfcCommand.ID_EDIT_UNDO) t.Undo(); else if (command == MfcCommand.ID_EDIT_CUT) t.Cut();
+                else if (command == MfcCommand.ID_EDIT_COPY) t.Copy(); else if (command == MfcCommand.ID_EDIT_PASTE) t.Paste();
+                else if (command == MfcCommand.ID_EDIT_SELECT_ALL) t.SelectAll();
+            }
+            else if (view != null && command == MfcCommand.ID_EDIT_COPY) Clipboard.SetText(view.Content);
+        }
         public static void RefreshCalendarToolbar() { }
         public static void RefreshAppointmentDetailToolbar() { }
         /// <summary>Converts the host's old form files; this host has none.</summary>

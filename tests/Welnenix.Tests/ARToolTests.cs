@@ -10,29 +10,20 @@ using ValleRia.Modules.ARTool2;
 using Welnenix.DataAccessLayer;
 using Welnenix.Legacy;
 using Xunit;
-using static Welnenix.DataAccessLayer.SQLServerSpec;
 
 namespace Welnenix.Tests
 {
     /// <summary>
-    /// A practice with known billings, made once: provider P1 has billing 1 (IN1, 100 charged 10 days ago, 30 paid) and
+    /// A practice with known billings, made once through the New Practice dialog: provider P1 has billing 1 (IN1, 100 charged 10 days ago, 30 paid) and
     /// billing 2 (IN2, 200, 45 days ago); P2 has billing 3 (IN1, 50, 100 days ago) and billing 4 (patient owes 80, 200 days ago).
     /// </summary>
-    public class ARPractice
+    public class ARPractice : IDisposable
     {
         static string s_Db;
-        public readonly string Db = s_Db = "ARTool " + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public ARPractice()
         {
-            SecureDAL.ForceInternal = true;
-            var credential = new DataType.SQLLoginCredential(SqlServerFixture.ServerName, SqlServerFixture.SaUser, SqlServerFixture.SaPassword);
-            Assert.True(SQLWelnenixSpec.PracticeDatabaseCreate(credential, Db, credential.Password));
-            var dbCredential = credential.WithDatabaseName(Db);
-            Assert.True(SQLWelnenixSpec.ExecuteWelnenix_2010_DatabaseTableCreation_Script(dbCredential));
-            Assert.True(SQLWelnenixSpec.ExecuteWelnenix_2011_BuildViews_Script(dbCredential));
-            Assert.True(SQLWelnenixSpec.ExecuteConversion_2011_Update_Script(dbCredential, string.Empty, null));
-            Use();
+            s_Db = PracticeTests.CreateAndOpenPractice("AR Tracking " + Guid.NewGuid().ToString("N").Substring(0, 6));
             Exec("insert into [Provider]([Code],[Last Name],[First Name]) values('P1','Adams','Ann'),('P2','Baker','Bob')",
                 "insert into [Insurance]([Code],[Name]) values('IN1','Acme Health'),('IN2','Best Care')",
                 "insert into [Patient]([Chart Number],[Last Name],[First Name]) values('CH1','Smith','John'),('CH2','Jones','Mary')",
@@ -44,12 +35,14 @@ namespace Welnenix.Tests
                 "(1,1,0,'OV',@d10,100,100),(1,1,1,'INSP',@d10,0,-30),(2,1,0,'OV',@d45,200,200),(3,1,0,'OV',@d100,50,50),(4,1,0,'OV',@d200,80,80)");
         }
 
+        /// <summary>Opens the practice again if another test closed it.</summary>
         public void Use()
         {
-            var udl = new UDL();
-            udl.Parse(string.Format("Data Source={0};Initial Catalog={1};User ID={2};Password={3}", SqlServerFixture.ServerName, Db, SqlServerFixture.SaUser, SqlServerFixture.SaPassword));
-            DB.SetUDL(DB_Database.WELNENIX_USER, udl);
+            if (!CallIntoLegacyWelnenix.IsPracticeOpened() || DB.dbUser.UDL.DataBase != s_Db)
+                Assert.True(TestShell.Invoke(() => CallIntoLegacyWelnenix.OpenPractice(s_Db)));
         }
+
+        public void Dispose() { TestShell.Invoke(() => CallIntoLegacyWelnenix.ClosePractice()); }
 
         public static void Exec(params string[] sql)
         {
@@ -137,10 +130,12 @@ namespace Welnenix.Tests
 
         static bool Idle(MainPresenter p) { return Ui(() => !((Form)p.View).UseWaitCursor); }
 
-        /// <summary>Opens the window as the ribbon key does and waits for the aging.</summary>
+        /// <summary>Opens the window from the ribbon and waits for the aging.</summary>
         static MainPresenter Launch()
         {
-            Ui(() => { MainPresenter.Launch(); return 0; });
+            CallIntoLegacyWelnenix.RegisteredUser = "A/R Tests";
+            try { Ui(() => { TestShell.RibbonItem("ARManagement2Button").PerformClick(); return 0; }); }
+            finally { CallIntoLegacyWelnenix.RegisteredUser = null; }
             MainPresenter p = null;
             Until(() => (p = Ui(() => Application.OpenForms.OfType<MainView>().FirstOrDefault()?.Presenter)) != null
                 && Ui(() => (p.ResultGroups.Count > 0 ? p.ResultGroups[0] : p.BillingResults).Values) != null && Idle(p));
@@ -218,6 +213,10 @@ namespace Welnenix.Tests
                 Assert.Contains("Filter: Patients", p.FilterText);
                 Assert.IsType<ResponsibleResultList>(p.ResultGroups[1]);
                 Assert.Equal(new object[] { "Baker, Bob", "P2", 0m, 0m, 0m, 0m, 80m, 80m, 1m, 0m, 1m, "P2" }, Row(p.ResultGroups[0], "P2"));
+                var queued = Menu(p, p.ResultGroups[0], new[] { RowOf(p.ResultGroups[0], "P2") }, "Add Patients to Statement");
+                ConfirmOk();
+                Assert.True(Done(queued));
+                Assert.Equal(new[] { new object[] { "CH2", "0", "" } }, ARPractice.Rows("select [Chart], [Letter Type], [Added By] from [Collection Letter Queue]"));
 
                 Ui(() => { p.OnSelectFiltersAsync(); return 0; });
                 Answer(f => f is FilterDlgView, f => f.BeginInvoke((Action)(() => Click(f, "DeleteCtl"))));
@@ -300,7 +299,7 @@ namespace Welnenix.Tests
                 TestShell.MainForm.BeginInvoke((Action)(() => p.OnGroupExport(0)));
                 Answer(f => f.Text == "Export Results", f =>
                 {
-                    f.Controls.Find("fileNameComboBox", true).Concat(f.Controls.OfType<ComboBox>()).First().Text = file;
+                    f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;  // the file name box
                     Click(f, "Save");
                 });
                 Until(() => File.Exists(file) && Idle(p));

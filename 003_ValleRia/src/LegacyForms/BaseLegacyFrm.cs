@@ -220,8 +220,9 @@ namespace ValleRia.LegacyForms
         private void BaseLegacyFrm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Saved only for lastknown, under GetWindowName(). If SetInitialProperties was never
-            // given a name, the default name is used.
-            if (GetInitStartPosition() == CSharpFormStartPosition.lastknown)
+            // given a name, the default name is used. Mono raises this for MDI children already
+            // disposed when the main window closes; they have no window left to measure.
+            if (GetInitStartPosition() == CSharpFormStartPosition.lastknown && !IsDisposed)
                 CallIntoLegacyWelnenix.SaveWindowPosition(this.Handle, this.GetWindowName());
         }
 

@@ -87,7 +87,7 @@ namespace ValleRia.LegacyForms
             this.Controls.Add(this.pnlReportPreviewButtons);
             this.Controls.Add(this.pnlReportPreview);
             this.Name = "ReportPreviewFrm";
-            this.Text = "ReportPreviewFrm";
+            this.Text = "UNINITIALIZED TEXT";
             this.ResumeLayout(false);
 
         }

@@ -428,7 +428,7 @@ namespace ValleRia.LegacyForms
             this.Controls.Add(this.pnlAppointmentButtons);
             this.Controls.Add(this.pnlAppointmentGrid);
             this.Name = "ScheduleAppointmentsFrm";
-            this.Text = "ScheduleAppointmentsFrm";
+            this.Text = "UNINITIALIZED TEXT";
             this.Deactivate += new System.EventHandler(this.ScheduleAppointmentsFrm_Deactivate);
             this.Load += new System.EventHandler(this.OnLoad);
             this.Activated += new System.EventHandler(this.ScheduleAppointmentsFrm_Activated);

@@ -26,8 +26,8 @@ namespace ValleRia.Modules.ARTool2 {
 			using (WelnenixCon con=new WelnenixCon())
 			using (DbTran tr=new DbTran(con))
 			using (DbStmt s=con.NewStmt()) {
-				s.AddPar("status",status);
 				foreach (int billing in billings) {
+					s.AddPar("status",status);
 					s.AddPar("billing",billing);
 					changed+=s.Exec(level==CollectionStatusLevel.Billing
 						? "update [Billing Header] set [Collection Status] = @status where [Billing] = @billing and isnull([Collection Status], '') <> @status"

@@ -17,10 +17,10 @@ namespace ValleRia.Modules.ARTool2 {
 			using (WelnenixCon con=new WelnenixCon())
 			using (DbTran tr=new DbTran(con))
 			using (DbStmt s=con.NewStmt()) {
-				s.AddPar("type",(int)type);
-				s.AddPar("user",user);
-				s.AddPar("now",DateTime.Now);
 				foreach (int billing in billings) {
+					s.AddPar("type",(int)type);
+					s.AddPar("user",user);
+					s.AddPar("now",DateTime.Now);
 					s.AddPar("billing",billing);
 					added+=s.Exec("insert into [Collection Letter Queue]([Chart],[Letter Type],[Date Added],[Added By])"+
 						" select bh.[Chart], @type, @now, @user from [Billing Header] bh where bh.[Billing] = @billing"+
