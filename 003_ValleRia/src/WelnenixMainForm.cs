@@ -140,6 +140,7 @@ namespace ValleRia
 
 			WelnenixLegacyAllRemainingCallbacks.AssignShowCrystalReportFunc(ZendaVel.ReportsView.ShowReport);
 			Global.BillFlashSpec.BFlash.OnEPayTokenOperationCompleted  += BFlash_OnEPayTokenOperationCompleted;
+			Global.BillFlashSpec.BFlash.OnShowInBrowserRequested += BFlash_OnShowInBrowserRequested;
         }
 
 
@@ -172,7 +173,7 @@ namespace ValleRia
                 // Each pass sleeps about one second, so the 360-pass cap gives roughly six minutes
                 // of waiting; the loop also ends as soon as the completion event has stored a
                 // result.
-                while (IntermediatorObj.UserCancelled == false && m_BillFlashPollCount < BILLFLASH_TRY_N_AMOUNT_OF_TIME_IN_SECONDS)
+                while (IntermediatorObj.UserCancelled == false && m_BillFlashPollCount < BILLFLASH_TRY_N_AMOUNT_OF_TIME_IN_SECONDS && m_CurrentBillFlashToken == token)
                 {
                     if (m_CurrentBillFlashToken_Result != null)
                     {

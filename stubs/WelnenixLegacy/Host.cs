@@ -320,7 +320,8 @@ namespace Welnenix.Legacy
 
         // The host's own windows take no part in the shell's key and mouse handling here: it has no splash screen, lock
         // screen or plug-ins, and its views are plain windows the shell's messages reach directly.
-        public static void ProcessPluginMessages(int msg, int wParam, int lParam) { }
+        /// <summary>The main window's messages; when it is asked to close, the host closes its practice first, as it does on exit.</summary>
+        public static void ProcessPluginMessages(int msg, int wParam, int lParam) { if (msg == 0x10 /* WM_CLOSE */) ClosePractice(); }
         public static bool IsScreenLocked() { return false; }
         public static bool SendSplashScreenMessage(int hWnd, int msg, int wParam, int lParam) { return false; }
         public static bool SendHookMessageToFocusedWindow(int msg, int wParam, int lParam) { return false; }
@@ -383,7 +384,7 @@ namespace Welnenix.Legacy
         #endregion
 
         #region BillFlash (the practice's ePay credentials are the answer of the host's BillFlash set-up dialog)
-        public static bool AreBillFlashCredentialsSet() { return LegacySettings.Answer("BillFlash") is JArray a && a.Count > 0; }
+        public static bool AreBillFlashCredentialsSet() { return IsPracticeOpened() && LegacySettings.Answer("BillFlash") is JArray a && a.Count > 0; }
 
         public static void RetrieveBillFlashPracticeInformation(ref string p1, ref string p2, ref string p3, ref string p4,
             ref string p5, ref string p6, ref string p7, ref string p8)

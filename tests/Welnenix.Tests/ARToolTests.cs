@@ -88,6 +88,8 @@ namespace Welnenix.Tests
 
         public void Dispose()
         {
+            // A failed step may leave a dialog open: close it first, then the window.
+            Ui(() => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); return 0; });
             Ui(() => { foreach (var f in Application.OpenForms.OfType<MainView>().ToList()) f.Close(); return 0; });
             LegacySettings.FilePath = null;
             File.Delete(_settings);
@@ -198,7 +200,7 @@ namespace Welnenix.Tests
             try
             {
                 var p = Launch();
-                Ui(() => { p.OnSelectFiltersAsync(); return 0; });
+                TestShell.MainForm.BeginInvoke((Action)p.OnSelectFiltersAsync);
                 Answer(f => f is FilterDlgView, f =>
                 {
                     ((RadioButton)f.Controls.Find("PatientAgingCtl", true)[0]).Checked = true;
@@ -218,7 +220,7 @@ namespace Welnenix.Tests
                 Assert.True(Done(queued));
                 Assert.Equal(new[] { new object[] { "CH2", "0", "" } }, ARPractice.Rows("select [Chart], [Letter Type], [Added By] from [Collection Letter Queue]"));
 
-                Ui(() => { p.OnSelectFiltersAsync(); return 0; });
+                TestShell.MainForm.BeginInvoke((Action)p.OnSelectFiltersAsync);
                 Answer(f => f is FilterDlgView, f => f.BeginInvoke((Action)(() => Click(f, "DeleteCtl"))));
                 Answer(f => f.Text == "Delete Filter", f => Click(f, "OK"));
                 Answer(f => f is FilterDlgView && ((ComboBox)f.Controls.Find("SavedFiltersCtl", true)[0]).Items.Count == 0, f => Click(f, "CancelButton"));

@@ -96,8 +96,8 @@ namespace Welnenix.Tests
             {
                 var link = f.Controls.Find("BrowserLinkCtl", true).Single();
                 typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { EventArgs.Empty });
-                string url = FakeBrowser.Opened(_server.BaseUrl, 1).Last();
-                Assert.Equal(link.Text, url);
+                Assert.StartsWith(_server.BaseUrl + "/?k=", link.Text);
+                string url = FakeBrowser.Opened(link.Text, 1).Single();
                 using (var web = new WebClient())
                 {
                     var href = Regex.Match(web.DownloadString(url), "href=\"(/select[^\"]*code=R51)\"");

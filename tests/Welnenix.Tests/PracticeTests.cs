@@ -78,8 +78,10 @@ namespace Welnenix.Tests
             }
         }
 
-        /// <summary>Clicks the ribbon tool on the UI thread; each step then runs once, in order, on the top window when its type or caption matches.</summary>
-        static void Drive(string tool, params Step[] steps)
+        static void Drive(string tool, params Step[] steps) { Drive(() => TestShell.RibbonItem(tool).PerformClick(), steps); }
+
+        /// <summary>Runs the action (a ribbon click) on the UI thread; each step then runs once, in order, on the top window when its type or caption matches.</summary>
+        static void Drive(Action action, params Step[] steps)
         {
             Exception error = null;
             int next = 0;
@@ -89,16 +91,16 @@ namespace Welnenix.Tests
                 var timer = new Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
                 {
-                    // The window of the last step must be on top again or gone, not merely closing.
+                    // A window the last step closed must be gone, not merely hidden while its modal loop ends.
                     var top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                    if (next == steps.Length || top == null || (last != null && last != top && last.IsHandleCreated && !last.IsDisposed)
+                    if (next == steps.Length || top == null || (last != null && !last.Visible && last.IsHandleCreated && !last.IsDisposed)
                         || (top.GetType().Name != steps[next].Item1 && top.Text != steps[next].Item1)) return;
                     var step = steps[next++].Item2;
                     last = top;
                     top.BeginInvoke((Action)(() => { try { step(top); } catch (Exception ex) { error = error ?? ex; top.Close(); } }));
                 };
                 timer.Start();
-                try { TestShell.RibbonItem(tool).PerformClick(); }
+                try { action(); }
                 finally { timer.Dispose(); }
                 return 0;
             });
@@ -116,7 +118,6 @@ namespace Welnenix.Tests
         static void Select(Form f, string db)
         {
             var grid = (DataGridView)C(f, "dataGridViewPracticeDBs");
-            Console.WriteLine("DBG db=[" + db + "] rows=" + string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Database Name"].Value)) + " forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.Text)));
             grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Database Name"].Value == db).Cells[0];
         }
 
@@ -141,7 +142,7 @@ namespace Welnenix.Tests
             bool listed = false;
             Drive("OpenPracticeAppMenuButton",
                 new Step("ModalShowPracticeList", f => Click(f, "btnNewPractice")),
-                new Step("ModalNewPractice", f => { C(f, "txtPracticeName").Text = name; db = C(f, "txtDatabaseName").Text; var t0 = DateTime.Now; Click(f, "btnOK"); Console.WriteLine("DBG2 " + (DateTime.Now - t0) + " " + SQLDatabase.DatabaseExists(Sa, db) + " [" + WelnenixSpec.GetPracticeNameFromPracticeList(db) + "] " + DALSettings.DefaultCredential.ServerOrServerNInstance + " " + Error(f, "txtPracticeName") + "|" + Error(f, "txtDatabaseName") + "|" + f.DialogResult + "|" + f.Visible); }),
+                new Step("ModalNewPractice", f => { C(f, "txtPracticeName").Text = name; db = C(f, "txtDatabaseName").Text; Click(f, "btnOK"); }),
                 new Step("ModalShowPracticeList", f => { listed = ListShows(f, db); Select(f, db); Click(f, "btnOpenPractice"); }));
             Assert.True(listed);
             Assert.Equal(name, WelnenixSpec.GetPracticeNameFromPracticeList(db));
@@ -203,6 +204,23 @@ namespace Welnenix.Tests
             Assert.Equal(new[] { "Enter a Practice Name|Invalid Database Name", "|A Database with this Name already exists on the SQL Server",
                 "|This Database is already in the Practice List" }, errors);
             Assert.False(SQLDatabase.DatabaseExists(Sa, listedOnly));
+        }
+
+        [Fact]
+        public void LegacyMoveDialogRefusesNoneAndHandsBackTheCheckedDatabases()
+        {
+            string[] picked = null;
+            Drive(() => picked = DALDialogs.DialogLetUserSelectDatabases(new[] { "Old A", "Old B", "Old C" }),
+                new Step("ModalDALLegacyDBMove", f => { Click(f, "btnSelectNone"); Click(f, "btnMove"); }),
+                new Step("No Database Selected", f => Click(f, "OK")),
+                new Step("ModalDALLegacyDBMove", f =>
+                {
+                    var list = (CheckedListBox)C(f, "lstDatabases");
+                    list.SetItemChecked(0, true);
+                    list.SetItemChecked(2, true);
+                    Click(f, "btnMove");
+                }));
+            Assert.Equal(new[] { "Old A", "Old C" }, picked);
         }
     }
 }

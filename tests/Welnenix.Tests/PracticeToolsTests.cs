@@ -117,19 +117,20 @@ namespace Welnenix.Tests
             Exec("insert into PendingPatient ([Assigned Provider],[Last Name],[First Name],[Chart Number]) values ('DR1','Baker','Ann','BAKAN000')");
             Func<PendingPatients> list = () => TestShell.MainForm.MdiChildren.OfType<PendingPatients>().Single();
             Func<string[]> names = () => TestShell.Invoke(() => C<ListView>(list(), "ListCtl").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray());
-            Action<string> select = name => TestShell.Invoke(() => C<ListView>(list(), "ListCtl").Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == name).Selected = true);
+            Action<string> select = name => TestShell.Invoke(() => C<ListView>(list(), "ListCtl").Items.Cast<ListViewItem>().Count(i => (i.Selected = i.SubItems[1].Text == name)));
 
             Tool("PendingPatientsListButton");
             // The test shell's main form is never shown: its MDI child is loaded, and its buttons clicked, as the shell loads the main form.
-            TestShell.Invoke(() => Raise(list(), "OnLoad"));
+            TestShell.Invoke(() => C<ListView>(list(), "ListCtl").Handle == IntPtr.Zero ? null : Raise(list(), "OnLoad"));
             Assert.Equal(new[] { "Baker", "Carter" }, names());
 
             select("Carter");
-            TestShell.Invoke(() => { Raise(C<Button>(list(), "EditCtl"), "OnClick"); return 0; });
+            Ui(() => Raise(C<Button>(list(), "EditCtl"), "OnClick"));
             Assert.Equal("1", Row("select RecordLocked from PendingPatient where [Last Name]='Carter'", "RecordLocked"));
             var info = PendingPatientInfo.Inst;
             Assert.NotNull(info);
-            Assert.Contains(TestShell.Invoke(() => TestShell.MainForm.MdiChildren.Select(f => f.Text).ToList()), t => t == "Patients");
+            // The legacy Patients dialog opens with the panel at its right edge.
+            Assert.Equal(info.Left, TestShell.Invoke(() => TestShell.MainForm.MdiChildren.Single(f => f.Text == "Patients").Right));
             // Mono's WebBrowser has no engine and drops the text; the page is built again as Setup built it.
             string page;
             using (var con = new WelnenixCon())

@@ -30,11 +30,13 @@ namespace Welnenix.Tests
         {
             lock (s_Lock)
             {
-                if (s_Users++ > 0)
-                    return;
-                s_DataFolder = Path.Combine(Path.GetTempPath(), "sqlstandin-" + Guid.NewGuid().ToString("N"));
-                s_Server = new SqlServer.Server(s_DataFolder, SaPassword);
-                s_Server.Start();
+                if (s_Users == 0)
+                {
+                    s_DataFolder = Path.Combine(Path.GetTempPath(), "sqlstandin-" + Guid.NewGuid().ToString("N"));
+                    s_Server = new SqlServer.Server(s_DataFolder, SaPassword);
+                    s_Server.Start();
+                }
+                s_Users++;
             }
         }
 

@@ -42,6 +42,8 @@ namespace ValleRia.Forms
 
             s_BFBrowserInstance.Show();
             s_BFBrowserInstance.BrowserCtrl.Url = new Uri(url);
+            // A WebBrowser without an engine (Mono) drops the address; the caption then shows it.
+            if (s_BFBrowserInstance.BrowserCtrl.Url == null) s_BFBrowserInstance.Text = title + " - " + url;
 
             //Update the form start position
             FrmFunctions.SetToPosition(s_BFBrowserInstance,

@@ -89,7 +89,8 @@ namespace ValleRia.LegacyForms
 
         public IntPtr GetDialogHandle()
         {
-            return _ApplyPatientPaymentRemitPanel.GetAssociatedDialogLegacyHandle();
+            // A form made without the strip has no remit dialog to match (the main form asks every payment form).
+            return _ApplyPatientPaymentRemitPanel == null ? IntPtr.Zero : _ApplyPatientPaymentRemitPanel.GetAssociatedDialogLegacyHandle();
         }
 
         public void RefreshRemitPanel()

@@ -193,8 +193,9 @@ namespace ValleRia.LegacyForms
         private void BaseLegacyFrm_Deactivate(object sender, System.EventArgs e)
         {
             // Ribbon edit buttons are disabled only when this is the sole MDI child. With other
-            // children open they are left as they are.
-            if (Global.MainForm.MdiChildren.Length == 1)
+            // children open they are left as they are. Mono has already taken a closing child out
+            // of MdiChildren here.
+            if (Global.MainForm.MdiChildren.Length <= 1)
             {
                 RibbonTools.EnableDisableRibbonButton("CopyButton", false);
                 RibbonTools.EnableDisableRibbonButton("CopyButton", false);
@@ -217,12 +218,12 @@ namespace ValleRia.LegacyForms
                 Global.MainFormSpec.RefreshTitle(false);
         }
 
-        private void BaseLegacyFrm_FormClosed(object sender, FormClosedEventArgs e)
+        private void BaseLegacyFrm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Saved only for lastknown, under GetWindowName(). If SetInitialProperties was never
-            // given a name, the default name is used. Mono raises this for MDI children already
-            // disposed when the main window closes; they have no window left to measure.
-            if (GetInitStartPosition() == CSharpFormStartPosition.lastknown && !IsDisposed)
+            // given a name, the default name is used. Saved while closing: Mono has already
+            // disposed an MDI child's window when it raises FormClosed.
+            if (GetInitStartPosition() == CSharpFormStartPosition.lastknown)
                 CallIntoLegacyWelnenix.SaveWindowPosition(this.Handle, this.GetWindowName());
         }
 
@@ -255,7 +256,7 @@ namespace ValleRia.LegacyForms
             this.Deactivate += new System.EventHandler(this.BaseLegacyFrm_Deactivate);
             this.Load += new System.EventHandler(this.OnLoad);
             this.Activated += new System.EventHandler(this.BaseLegacyFrm_Activated);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.BaseLegacyFrm_FormClosed);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BaseLegacyFrm_FormClosing);
             this.TextChanged += new System.EventHandler(this.BaseLegacyFrm_TextChanged);
             this.ResumeLayout(false);
         }
