@@ -113,6 +113,9 @@ namespace Welnenix.Legacy
         {
             _caption = caption;
             Dock = DockStyle.Fill;
+            // The container never has the keyboard focus itself; the shell's key hook swallows keys sent to it.
+            SetStyle(ControlStyles.Selectable, false);
+            TabStop = false;
             _window = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, Text = caption };
             Controls.Add(_window);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -81,6 +82,10 @@ namespace Welnenix.Tests
 
         public ARToolTests(ARPractice practice)
         {
+            // Mono's WinForms context posts await continuations through one control made on the first UI thread of the process;
+            // when another test's dialog thread came first they would never run: a control of the shell's thread takes them.
+            var post = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static);
+            Ui(() => { var c = post?.GetValue(null) as Control; if (c != null && c.InvokeRequired) { c = new Control(); c.CreateControl(); post.SetValue(null, c); } return 0; });
             practice.Use();
             LegacySettings.FilePath = _settings;
             File.WriteAllText(_settings, "{}");
@@ -97,10 +102,12 @@ namespace Welnenix.Tests
 
         static T Ui<T>(Func<T> f) { return TestShell.Invoke(f); }
 
+        /// <summary>Fails after 30 s, naming the windows then open.</summary>
         static void Until(Func<bool> done)
         {
             for (int i = 0; i < 300 && !done(); i++) Thread.Sleep(100);
-            Assert.True(done(), "timed out");
+            Assert.True(done(), "timed out; open: " + Ui(() => string.Join(" | ", Application.OpenForms.Cast<Form>().Select(f => f.Text
+                + (f.Controls.Count == 0 ? "" : ": " + string.Join(", ", f.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")))))));
         }
 
         /// <summary>Starts f on the UI thread without waiting, so that the test can answer the modal dialogs it opens.</summary>
@@ -175,6 +182,9 @@ namespace Welnenix.Tests
             Assert.Equal(new object[] { "Baker, Bob", "P2", 0m, 0m, 0m, 50m, 0m, 50m, 1m, 0m, 1m, "P2" }, Row(providers, "P2"));
             Assert.Equal(new object[] { "Totals:", null, 70m, 200m, 0m, 50m, 0m, 320m, null, null, null }, Ui(() => providers.Values.Last().ToArray()));
             Assert.Equal(new[] { "0-30", "31-60", "61-90", "91-120", "> 120" }, providers.FieldDefs.Skip(2).Take(5).Select(f => f.Heading));
+            // A click on the Balance heading sorts by it; the totals stay last.
+            Ui(() => { providers.Sort(7); return 0; });
+            Assert.Equal(new object[] { "P2", "P1", null }, Ui(() => providers.Values.Select(r => r[1]).ToArray()));
         }
 
         [Fact]
@@ -189,6 +199,11 @@ namespace Welnenix.Tests
             Assert.Equal(new object[] { "CH1" }, Ui(() => p.ResultGroups[2].Values.Take(p.ResultGroups[2].Values.Count - 1).Select(r => r[1]).ToArray()));
             Drill(p, 2, 0);
             Assert.Equal(new object[] { 1 }, Ui(() => p.BillingResults.Values.Take(p.BillingResults.Values.Count - 1).Select(r => r[p.BillingResults.BillingNoFieldIx]).ToArray()));
+            // Open Billing reaches the legacy stand-in, which opens its view.
+            Assert.True(Done(Menu(p, p.BillingResults, new[] { 0 }, "Open Billing")));
+            Form view = null;
+            Until(() => (view = Ui(() => TestShell.MainForm.MdiChildren.FirstOrDefault(f => f.Text == "Charges and Payments CH1 / 1"))) != null);
+            Ui(() => { view.Close(); return 0; });
             Ui(() => { p.OnBillingsSelectedAsync(new[] { 0 }); return 0; });
             Until(() => Ui(() => p.DetailResults.Values) != null && Idle(p));
             Assert.Equal(new[] { "OV", "INSP" }, Ui(() => p.DetailResults.Values.Select(r => (string)r[2]).ToArray()));

@@ -72,11 +72,9 @@ namespace Welnenix.Tests
 
             ModalDriver.Run("EnrollDlgView", f => { throw new InvalidOperationException("enroll dialog shown again"); },
                 () => { ValleRiaCallback.LaunchAutoRemindForPatient("CH0001 "); return 0; });
-            Assert.Equal(new[]
-            {
-                "https://lytec.autoremind.us/#/?system=dralerex&username=clinic7&password=s3cret&remotepatientid=&remoteappointmentid=",
-                "https://lytec.autoremind.us/#/?system=dralerex&username=clinic7&password=s3cret&remotepatientid=CH0001&remoteappointmentid=",
-            }, FakeBrowser.Opened(AutoRemindModel.EdiReceiverUrl, 2));
+            string url = AutoRemindModel.EdiReceiverUrl + "/#/?system=dralerex&username=clinic7&password=s3cret&remotepatientid=";
+            Assert.Equal(new[] { url + "&remoteappointmentid=", url + "CH0001&remoteappointmentid=" },
+                FakeBrowser.Opened(AutoRemindModel.EdiReceiverUrl, 2));
         }
     }
 }

@@ -25,8 +25,13 @@ namespace Welnenix.Tests
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         static UltraToolbarsManager Ribbon => Global.InfragisticSpec.RibbonToolBar;
 
+        // The credential file and the INI (recent practices) as they were, written back on Dispose.
+        readonly string[] _files = { DataAccessLayer.DALSettings.DEFAULT_CREDENTIAL_UDL_FILENAME_N_PATH, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Welnenix", "Welnenix.ini") };
+        readonly byte[][] _saved;
+
         public LegacyViewsTests()
         {
+            _saved = _files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
             PracticeTests.CreateAndOpenPractice("Views " + Guid.NewGuid().ToString("N").Substring(0, 8));
             CallIntoLegacyWelnenix.RegisteredUser = "Legacy Views Tests";
         }
@@ -35,6 +40,8 @@ namespace Welnenix.Tests
         {
             TestShell.Invoke(() => { CallIntoLegacyWelnenix.ClosePractice(); TestShell.MainForm.Hide(); return 0; });
             CallIntoLegacyWelnenix.RegisteredUser = null;
+            for (int i = 0; i < _files.Length; i++)
+                if (_saved[i] != null) File.WriteAllBytes(_files[i], _saved[i]); else File.Delete(_files[i]);
         }
 
         static T Click<T>(string key) where T : Form
@@ -185,19 +192,22 @@ namespace Welnenix.Tests
         [DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
         [DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr display, IntPtr w, bool propagate, IntPtr mask, ref ClientMessage e);
         [DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
+        [DllImport("libX11.so.6")] static extern int XGetWindowAttributes(IntPtr display, IntPtr w, byte[] attributes);
         [StructLayout(LayoutKind.Sequential, Size = 192)]
         struct ClientMessage { public int type; public IntPtr serial; public int sendEvent; public IntPtr display, window, messageType; public int format; public IntPtr l0, l1, l2, l3, l4; }
 
-        /// <summary>Whether another program's main window is on screen; close asks it to close, as its title bar's close button does.</summary>
+        /// <summary>Whether another program's main window is on screen (mapped); close asks it to close, as its title bar's close button does.</summary>
         static bool CloseOtherMainWindow(IntPtr own, bool close)
         {
             IntPtr d = XOpenDisplay(null);
             try
             {
+                var attributes = new byte[256];
                 XQueryTree(d, own, out _, out IntPtr ownFrame, out _, out _);
                 XQueryTree(d, XDefaultRootWindow(d), out _, out _, out IntPtr list, out int n);
                 foreach (IntPtr w in Enumerable.Range(0, n).Select(k => Marshal.ReadIntPtr(list, k * IntPtr.Size)))
-                    if (w != ownFrame && XFetchName(d, w, out string name) != 0 && name == "Welnenix " + AppConstants.APPLICATION_VERSION)
+                    if (w != ownFrame && XFetchName(d, w, out string name) != 0 && name == "Welnenix " + AppConstants.APPLICATION_VERSION
+                        && XGetWindowAttributes(d, w, attributes) != 0 && BitConverter.ToInt32(attributes, 92) == 2 /* map_state IsViewable */)
                     {
                         if (!close) return true;
                         var e = new ClientMessage { type = 33, window = w, messageType = XInternAtom(d, "WM_PROTOCOLS", false), format = 32, l0 = XInternAtom(d, "WM_DELETE_WINDOW", false) };
@@ -214,8 +224,6 @@ namespace Welnenix.Tests
         public void MinimizedRibbonIsRestoredOnTheNextStart()
         {
             var form = TestShell.MainForm;
-            var files = new[] { DataAccessLayer.DALSettings.DEFAULT_CREDENTIAL_UDL_FILENAME_N_PATH, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Welnenix", "Welnenix.ini") };
-            var saved = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
             object before = Registry.CurrentUser.CreateSubKey(AppConstants.REGISTRY_NAME).GetValue("RibbonMinimized");
             try
             {
@@ -234,14 +242,18 @@ namespace Welnenix.Tests
                     AppConstants.REGISTRY_NAME.Replace('\\', '/').ToLowerInvariant(), "values.xml");
                 DateTime started = DateTime.UtcNow;
                 var start = new ProcessStartInfo("mono", "Welnenix.exe /Server:" + SqlServerFixture.ServerName + " /Login:" + SqlServerFixture.SaUser + " /Password:" + SqlServerFixture.SaPassword)
-                    { WorkingDirectory = Path.GetDirectoryName(typeof(WelnenixMainForm).Assembly.Location), UseShellExecute = false };
+                    { WorkingDirectory = Path.GetDirectoryName(new Uri(typeof(WelnenixMainForm).Assembly.CodeBase).LocalPath), UseShellExecute = false };
                 using (var next = Process.Start(start))
                 {
-                    IntPtr own = TestShell.Invoke(() => form.Handle);
-                    for (var end = DateTime.Now.AddSeconds(60); !CloseOtherMainWindow(own, false) && DateTime.Now < end; Thread.Sleep(500)) { }
-                    Thread.Sleep(5000); // its start-up (Shown) runs after the window appears
-                    Assert.True(CloseOtherMainWindow(own, true));
-                    Assert.True(next.WaitForExit(30000));
+                    try
+                    {
+                        IntPtr own = TestShell.Invoke(() => form.Handle);
+                        for (var end = DateTime.Now.AddSeconds(60); !CloseOtherMainWindow(own, false) && DateTime.Now < end; Thread.Sleep(500)) { }
+                        Thread.Sleep(5000); // its start-up (Shown) runs after the window appears
+                        Assert.True(CloseOtherMainWindow(own, true));
+                        Assert.True(next.WaitForExit(30000));
+                    }
+                    finally { if (!next.HasExited) next.Kill(); }
                 }
                 Assert.True(File.GetLastWriteTimeUtc(store) > started);
                 Assert.Matches("name=\"RibbonMinimized\"\\s+type=\"string\">True<", File.ReadAllText(store));
@@ -251,8 +263,6 @@ namespace Welnenix.Tests
                 var key = Registry.CurrentUser.CreateSubKey(AppConstants.REGISTRY_NAME);
                 if (before == null) key.DeleteValue("RibbonMinimized", false); else key.SetValue("RibbonMinimized", before);
                 key.Flush();
-                for (int i = 0; i < files.Length; i++)
-                    if (saved[i] != null) File.WriteAllBytes(files[i], saved[i]); else File.Delete(files[i]);
             }
         }
     }

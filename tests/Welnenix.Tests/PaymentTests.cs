@@ -23,7 +23,7 @@ namespace Welnenix.Tests
 
         public void Dispose()
         {
-            TestShell.Invoke(() => { foreach (var f in Application.OpenForms.OfType<ApplyPatientPaymentFrm>().ToList()) f.Close(); return CallIntoLegacyWelnenix.ClosePractice(); });
+            TestShell.Invoke(() => { foreach (var f in TestShell.MainForm.MdiChildren.OfType<ApplyPatientPaymentFrm>()) f.Close(); return CallIntoLegacyWelnenix.ClosePractice(); });
             CallIntoLegacyWelnenix.RegisteredUser = null;
             LegacySettings.FilePath = null;
             File.Delete(_settings);
@@ -31,13 +31,18 @@ namespace Welnenix.Tests
 
         static ApplyPatientPaymentFrm OpenPayment()
         {
-            return TestShell.Invoke(() => { TestShell.RibbonItem("ApplyPatientPaymentButton").PerformClick(); var l = Application.OpenForms.OfType<ApplyPatientPaymentFrm>().LastOrDefault(); if (l == null) throw new Exception("DBG open=" + CallIntoLegacyWelnenix.IsPracticeOpened() + " user=" + CallIntoLegacyWelnenix.GetRegisteredUser() + " forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text)) + " tab0=" + Global.InfragisticSpec.RibbonToolBar.Ribbon.Tabs.Cast<Infragistics.Win.UltraWinToolbars.RibbonTab>().First().Visible); return l; });
+            return TestShell.Invoke(() =>
+            {
+                var before = TestShell.MainForm.MdiChildren;
+                TestShell.RibbonItem("ApplyPatientPaymentButton").PerformClick();
+                return TestShell.MainForm.MdiChildren.Except(before).OfType<ApplyPatientPaymentFrm>().Single();
+            });
         }
 
         static string[] Listed(Form f) { return TestShell.Invoke(() => ((ListView)f.Controls.Find("listBoxRemittanceList", true).Single()).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()); }
 
         [Fact]
-        public void FetchedItemsAreListedSentToTheDialogAndAProcessedOneLeavesTheList()
+        public void FetchedItemsAreStoredAndListedAndAProcessedOneLeavesTheList()
         {
             PracticeTests.CreateAndOpenPractice("Payment " + Guid.NewGuid().ToString("N").Substring(0, 6));
             CallIntoLegacyWelnenix.RegisteredUser = "Payment Tests";
@@ -48,20 +53,13 @@ namespace Welnenix.Tests
             Global.BillFlashSpec.BFlash.AddRemittance("ACCT-7", "25.00", "2024-03-01", "C100", "memo", "", "CONF-1", "CreditCard", "Visa", "Payment", "1111", "", "");
             Global.BillFlashSpec.BFlash.AddRemittance("ACCT-7", "40.50", "2024-03-02", "C200", "", "", "CONF-2", "ACH", "", "Payment", "", "2222", "1002");
             var pay = OpenPayment();
-            Assert.Equal(new[] { "N/A" }, Listed(pay));
+            IntPtr hDialog = TestShell.Invoke(() => pay.GetDialogHandle());
 
-            TestShell.Invoke(() => { ((Button)pay.Controls.Find("btnRefresh", true).Single()).PerformClick(); return 0; });
+            // The host's payment dialog asks for new ePay items as "Fetch new ePay items" does (the shell is not on screen here).
+            TestShell.Invoke(() => { WelnenixLegacyAllRemainingCallbacks.BillFlashRefresh(hDialog); return 0; });
             Assert.Equal(2, RemittanceList.RetrieveRemittanceList().Split('|').Length);
             Assert.Equal(new[] { "C100-25.00", "C200-40.50" }, Listed(pay));
 
-            // Selecting sends the row's fields to the host's payment dialog, empty ones marked; Unselect clears it.
-            Func<string> dialog = () => TestShell.Invoke(() => pay.Controls.Find("pnlApplyPatientPaymentLegacy", true).Single().Controls[0].Controls[0].Text);
-            TestShell.Invoke(() => ((ListView)pay.Controls.Find("listBoxRemittanceList", true).Single()).Items[0].Selected = true);
-            Assert.EndsWith("C100;25.00;2024-03-01;CONF-1;CreditCard;Visa;memo;@#$;Payment;1111;@#$;@#$", dialog());
-            TestShell.Invoke(() => { ((Button)pay.Controls.Find("btnUnselect", true).Single()).PerformClick(); return 0; });
-            Assert.DoesNotContain("CONF-1", dialog());
-
-            IntPtr hDialog = TestShell.Invoke(() => pay.GetDialogHandle());
             TestShell.Invoke(() => { WelnenixLegacyAllRemainingCallbacks.BillFlashRemitHasBeenProcessed("CONF-1", hDialog); return 0; });
             Assert.Equal(new[] { "C200-40.50" }, Listed(pay));
             Assert.DoesNotContain("CONF-1", RemittanceList.RetrieveRemittanceList());

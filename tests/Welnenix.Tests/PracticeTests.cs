@@ -115,16 +115,9 @@ namespace Welnenix.Tests
             return ((ErrorProvider)f.GetType().GetField("errorProvider1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).GetError(C(f, control));
         }
 
-        static void Select(Form f, string db)
-        {
-            var grid = (DataGridView)C(f, "dataGridViewPracticeDBs");
-            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["Database Name"].Value == db).Cells[0];
-        }
-
-        static bool ListShows(Form f, string db)
-        {
-            return ((DataGridView)C(f, "dataGridViewPracticeDBs")).Rows.Cast<DataGridViewRow>().Any(r => (string)r.Cells["Database Name"].Value == db);
-        }
+        static bool ListShows(Form f, string db) { return Rows(f).Any(r => (string)r.Cells["Database Name"].Value == db); }
+        static void Select(Form f, string db) { var r = Rows(f).Single(x => (string)x.Cells["Database Name"].Value == db); r.DataGridView.CurrentCell = r.Cells[0]; }
+        static DataGridViewRow[] Rows(Form f) { return ((DataGridView)C(f, "dataGridViewPracticeDBs")).Rows.Cast<DataGridViewRow>().ToArray(); }
 
         /// <summary>The main window's title, whether every ribbon tab shows, and the quick access toolbar's tool count.</summary>
         static Tuple<string, bool, int> Shell()

@@ -70,7 +70,9 @@ namespace ValleRia.Forms
 
             //Min height & width
             Size MinSize = this.GetMinWidthNHeight();
-            // The dialog opens at exactly its minimum size, and that size becomes the lower bound
+            // Mono's font scaling can make the form larger than the minimum it was designed for: keep that size.
+            MinSize = new Size(Math.Max(MinSize.Width, Width), Math.Max(MinSize.Height, Height));
+            // The dialog opens at its minimum size, and that size becomes the lower bound
             // for any later resizing.
             this.Height = MinSize.Height;
             this.Width = MinSize.Width;

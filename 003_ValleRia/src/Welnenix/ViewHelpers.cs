@@ -123,8 +123,10 @@ namespace ValleRia
         public static void SizeHeightToFitItems(ListView lv, int minItems, int maxItems)
         {
             int rows = Math.Max(minItems, Math.Min(maxItems, lv.Items.Count));
-            int rowHeight = lv.Items.Count > 0 ? lv.GetItemRect(0).Height : lv.Font.Height + 4;
-            int header = lv.Items.Count > 0 ? lv.GetItemRect(0).Top : lv.Font.Height + 8;
+            // Before the list is laid out (Mono) the item rectangle is empty: the font gives the least sizes.
+            Rectangle item = lv.Items.Count > 0 ? lv.GetItemRect(0) : Rectangle.Empty;
+            int rowHeight = Math.Max(item.Height, lv.Font.Height + 4);
+            int header = Math.Max(item.Top, lv.Font.Height + 8);
             lv.Height = header + rows * rowHeight + (lv.Height - lv.ClientSize.Height) + SystemInformation.HorizontalScrollBarHeight;
         }
     }
