@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts Welnenix as a user runs it: builds, starts the stand-in services in the background (SQL Server on
 # 127.0.0.1:1433, the MSL connectivity service, the ICD-10 lookup service on 127.0.0.1:5100), then Welnenix.exe
-# under Mono with the server and login on its command line. Extra arguments go to Welnenix.exe.
+# under Mono with the server and login on its command line. Extra arguments go to Welnenix.exe; with --ask first, no
+# credentials are passed, so the program uses its saved credential file or asks for one in its credentials dialog.
 # WELNENIX_DATA (default ~/.welnenix) keeps the databases; WELNENIX_SA_PASSWORD (default below) is sa's password.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -17,4 +18,5 @@ mono stubs/SqlServer/bin/Debug/SqlServer.exe "$data/sql" "$sa" & pids+=($!)
 (cd stubs/Icd10Lookup/bin/Debug && exec mono Icd10Lookup.exe 5100) & pids+=($!)
 sleep 2
 cd 002_Welnenix/bin/Debug
-mono Welnenix.exe /Server:127.0.0.1 /Login:sa "/Password:$sa" "$@"
+if [ "${1:-}" = --ask ]; then shift; mono Welnenix.exe "$@"
+else mono Welnenix.exe /Server:127.0.0.1 /Login:sa "/Password:$sa" "$@"; fi

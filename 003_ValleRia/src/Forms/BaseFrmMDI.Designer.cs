@@ -41,7 +41,7 @@ namespace ValleRia.Forms
             this.Deactivate += new System.EventHandler(this.BaseFrmMDI_Deactivate);
             this.Load += new System.EventHandler(this.BaseFrmMDI_Load);
             this.Activated += new System.EventHandler(this.BaseFrmMDI_Activated);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.BaseFrmMDI_FormClosed);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BaseFrmMDI_FormClosing);
             this.TextChanged += new System.EventHandler(this.BaseFrmMDI_TextChanged);
             this.ResumeLayout(false);
 

@@ -123,10 +123,11 @@ namespace ValleRia.Forms
                 ValleRia.Skinning.SkinForm((Form) sender);
         }
 
-        private void BaseFrmMDI_FormClosed(object sender, FormClosedEventArgs e)
+        private void BaseFrmMDI_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The position is saved only for windows that reopen where they were left. The window
-            // name keys the saved entry.
+            // name keys the saved entry. Saved while closing: Mono has already disposed an MDI
+            // child's window when it raises FormClosed.
             if (GetInitStartPosition() == CSharpFormStartPosition.lastknown)
                 Welnenix.Legacy.CallIntoLegacyWelnenix.SaveWindowPosition(Handle, GetWindowName());
         }
@@ -167,7 +168,8 @@ namespace ValleRia.Forms
         {
             // With other children open, the next one's Activated handler refreshes the edit state.
             // When this is the last child, the buttons are cleared here.
-            if (Global.MainForm.MdiChildren.Length == 1)
+            // Mono has already taken a closing child out of MdiChildren here.
+            if (Global.MainForm.MdiChildren.Length <= 1)
             {
                 RibbonTools.EnableDisableRibbonButton("CopyButton", false);
                 RibbonTools.EnableDisableRibbonButton("CopyButton", false);
