@@ -382,6 +382,10 @@ namespace Welnenix.Legacy
         /// <summary>A message to a host dialog; the dialog's reply comes from LegacySettings under the message's name.</summary>
         public static object SendUniversalMessage(IntPtr hDialog, string message, object[] args)
         {
+            // The Patients dialog keeps the pending patient's side panel it is handed and closes it when it closes.
+            Form dialog = Control.FromHandle(hDialog)?.FindForm();
+            if (message == "LoadPendingPatient" && dialog != null && args.Length > 1 && args[1] is Form panel)
+                dialog.FormClosed += (s, e) => { if (!panel.IsDisposed) panel.Close(); };
             return LegacySettings.Answer(message)?.ToString() ?? "";
         }
         #endregion

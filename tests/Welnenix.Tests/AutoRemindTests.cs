@@ -11,7 +11,7 @@ using static Welnenix.DataAccessLayer.SQLServerSpec;
 
 namespace Welnenix.Tests
 {
-    [Collection("Database")]
+    [Collection("Shell")]
     public class AutoRemindTests
     {
         public AutoRemindTests()

@@ -72,6 +72,7 @@ namespace Welnenix.Tests
         }
     }
 
+    [Collection("Shell")]
     public class Icd10SearchTests : IDisposable
     {
         // The port of draleRexIcd10LookupUrl in App.config.

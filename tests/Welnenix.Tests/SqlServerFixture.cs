@@ -13,8 +13,15 @@ namespace Welnenix.Tests
     [CollectionDefinition("Database")]
     public class DatabaseCollection : ICollectionFixture<SqlServerFixture> { }
 
+    /// <summary>Tests that show windows share the main form; it is built first, so that its thread is the first UI
+    /// thread of the process, which Mono's WinForms hands asynchronous continuations to.</summary>
     [CollectionDefinition("Shell")]
-    public class ShellCollection : ICollectionFixture<SqlServerFixture> { }
+    public class ShellCollection : ICollectionFixture<SqlServerFixture>, ICollectionFixture<ShellFixture> { }
+
+    public class ShellFixture
+    {
+        public ShellFixture() { TestShell.Invoke(() => TestShell.MainForm.Handle); }
+    }
 
     public class SqlServerFixture : IDisposable
     {
