@@ -1,7 +1,9 @@
 // Stands in for the native legacy application hosted in-process (Welnenix.Legacy): its managed adapter, the calls into
 // it, and its views. A plain host: it keeps what it is handed, opens and closes practices on the default server and
 // calls the registered callbacks, shows its views as MDI children made by the registered form creator, keeps its
-// per-practice settings in the practice's ObjectStorage, and takes its dialogs' answers from LegacySettings:
+// per-practice settings in the practice's ObjectStorage, starts from its views' context menus what the native host starts
+// in the field (intake documents, AutoRemind, ICD-10 lookup, its reports, ePay payments), and takes its dialogs' answers
+// from LegacySettings:
 //   "Login": "<user code>", "UserSecurity": ["<denied MfcUserSecurity>", ...], "BillFlash": ["<account>", ... up to 8],
 //   "TranslateTable": { "Gender": [...], "TT_INSURANCE": [...] }, "AssignAgent": { "User", "Task", "DueDate" },
 //   "<message>": reply of a host dialog to SendUniversalMessage (e.g. "LoadPendingPatient").
@@ -116,12 +118,106 @@ namespace Welnenix.Legacy
             // The container never has the keyboard focus itself; the shell's key hook swallows keys sent to it.
             SetStyle(ControlStyles.Selectable, false);
             TabStop = false;
-            _window = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, Text = caption };
+            _window = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, Text = caption, ContextMenuStrip = HostMenu(command) };
             Controls.Add(_window);
         }
 
         internal string Content => _window.Text;
+        internal string RemitData;
         internal void ShowData(string data) { _window.Text = data == null ? _caption : _caption + Environment.NewLine + data; }
+
+        /// <summary>The commands of the host's own views that call the shell back, as its menus and buttons do in the field,
+        /// with the values the user enters in the host's entry dialog; what comes back shows in the view.</summary>
+        ContextMenuStrip HostMenu(MfcCommand command)
+        {
+            var menu = new ContextMenuStrip();
+            Action<string, string[], Action<string[]>> item = (text, fields, run) => menu.Items.Add(text, null, (s, e) => { string[] v = Ask(text, fields); if (v != null) run(v); });
+            switch (command)
+            {
+                case MfcCommand.Patients: case MfcCommand.ID_FILE_LIST_PATIENTS:
+                    item("Intake Documents", new[] { "Chart Number" }, v =>
+                    {
+                        object chart = v[0];
+                        ShowData("Intake documents of " + v[0] + ": " + Platform.ValleRiaReflect.LaunchDialog("PATIENT_INTAKE_VIEWER", ref chart));
+                    });
+                    item("AutoRemind", new[] { "Chart Number" }, v => Platform.ValleRiaCallback.LaunchAutoRemindForPatient(v[0]));
+                    break;
+                case MfcCommand.caform_scheduleappts:
+                    item("AutoRemind", new[] { "Appointment ID" }, v => { int id; if (int.TryParse(v[0], out id)) Platform.ValleRiaCallback.LaunchAutoRemindForAppointment(id); });
+                    break;
+                case MfcCommand.ID_DIAGNOSIS_CODE:
+                    item("ICD-10 Lookup", new[] { "ICD-9 Code", "ICD-10 Code" }, v =>
+                    {
+                        string[] found = Platform.ValleRiaCallback.LaunchDralerexIcd10Lookup(v[0], v[1]);
+                        ShowData(found == null ? "No ICD-10 code selected" : "ICD-10 code: " + string.Join(" ", found));
+                    });
+                    break;
+                case MfcCommand.ID_REPORT_RPTSELECT:
+                    item("Print Report", new[] { "Report" }, v =>
+                    {
+                        CrystalReportType report;
+                        if (Enum.TryParse(v[0], out report))
+                            ShowData(report + (WelnenixLegacyAllRemainingCallbacks.ShowCrystalReport((int)report, new string[0]) ? " run" : " cancelled"));
+                    });
+                    break;
+                case MfcCommand.ApplyPatientPayment:
+                    // An ePay payment taken here: the ePay page in the shell's browser, then the shell polls for its confirmation,
+                    // with the ePay list held; a confirmed payment goes into the list to be applied.
+                    item("Take ePay Payment", new[] { "Account No", "Amount" }, v =>
+                    {
+                        string token = Guid.NewGuid().ToString("N");
+                        WelnenixLegacyAllRemainingCallbacks.BillFlashRemitPanelEnableDisable(GetDialogHandle(), false);
+                        CallIntoLegacyWelnenix.s_BillFlash?.ShowInBrowser("about:blank?ePayToken=" + token);
+                        ePayTokenResult result = WelnenixLegacyAllRemainingCallbacks.BillFlashPooling(token);
+                        if (result != null)
+                        {
+                            WelnenixLegacyAllRemainingCallbacks.BillFlashInsertNew(v[1], DateTime.Today.ToString("yyyy-MM-dd"), v[0], "", "", result.token, "CreditCard", "", "Payment", "", "", "");
+                            WelnenixLegacyAllRemainingCallbacks.BillFlashRefresh(GetDialogHandle());
+                        }
+                        WelnenixLegacyAllRemainingCallbacks.BillFlashRemitPanelEnableDisable(GetDialogHandle(), true);
+                        ShowData("ePay payment " + token + (result == null ? ": not confirmed" : ": confirmed"));
+                    });
+                    // Posting the payment of the ePay item passed in ("account;amount;date;confirmation id;...") clears it from the list.
+                    menu.Items.Add("Apply ePay Item", null, (s, e) =>
+                    {
+                        if (RemitData == null) return;
+                        string confirmationId = RemitData.Split(';')[3];
+                        RemitData = null;
+                        WelnenixLegacyAllRemainingCallbacks.BillFlashRemitHasBeenProcessed(confirmationId, GetDialogHandle());
+                        ShowData("Applied ePay item " + confirmationId);
+                    });
+                    break;
+                default:
+                    return null;
+            }
+            return menu;
+        }
+
+        /// <summary>The host's entry dialog: a text box for each field (a list of the host's reports for "Report"); null when cancelled.</summary>
+        static string[] Ask(string title, string[] fields)
+        {
+            using (var form = new Form { Text = title, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent,
+                MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink })
+            {
+                var table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Padding = new Padding(8) };
+                var boxes = fields.Select(f =>
+                {
+                    Control box = f == "Report" ? new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 320 } : (Control)new TextBox { Width = 200 };
+                    (box as ComboBox)?.Items.AddRange(Enum.GetNames(typeof(CrystalReportType)).Skip(1).ToArray());
+                    table.Controls.Add(new Label { Text = f, AutoSize = true, Anchor = AnchorStyles.Left });
+                    table.Controls.Add(box);
+                    return box;
+                }).ToList();
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+                table.Controls.Add(ok);
+                table.Controls.Add(cancel);
+                form.Controls.Add(table);
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                return form.ShowDialog(FormObjectCreator.MainForm) == DialogResult.OK ? boxes.Select(b => b.Text).ToArray() : null;
+            }
+        }
 
         public IntPtr GetDialogHandle() { return _window.Handle; }
         public IntPtr GetViewHandle() { return _window.Handle; }
@@ -145,7 +241,7 @@ namespace Welnenix.Legacy
         static Form s_MainFrame;
         static string s_OpenPractice, s_CustomIniFile, s_PendingPatient, s_PendingChart;
         static int s_ScheduledTaskId;
-        static BillFlash s_BillFlash;
+        internal static BillFlash s_BillFlash;
         static readonly Dictionary<string, string> s_Settings = new Dictionary<string, string>();
         const string SETTINGS_CLASS = "WelnenixLegacy";
 
@@ -401,8 +497,15 @@ namespace Welnenix.Legacy
             p1 = at(0); p2 = at(1); p3 = at(2); p4 = at(3); p5 = at(4); p6 = at(5); p7 = at(6); p8 = at(7);
         }
 
-        public static void PassInRemitDataToApplyPatientPmtDialog(IntPtr hDialog, string data) { (Control.FromHandle(hDialog)?.Parent as ViewCtrl)?.ShowData(data); }
-        public static void UnselectRemitDataInApplyPatientPmtDialog(IntPtr hDialog) { (Control.FromHandle(hDialog)?.Parent as ViewCtrl)?.ShowData(null); }
+        public static void PassInRemitDataToApplyPatientPmtDialog(IntPtr hDialog, string data) { RemitData(hDialog, data); }
+        public static void UnselectRemitDataInApplyPatientPmtDialog(IntPtr hDialog) { RemitData(hDialog, null); }
+
+        static void RemitData(IntPtr hDialog, string data)
+        {
+            if (!(Control.FromHandle(hDialog)?.Parent is ViewCtrl view)) return;
+            view.RemitData = data;
+            view.ShowData(data);
+        }
         #endregion
     }
 
