@@ -1,6 +1,7 @@
-// Stand-in for the report engine's document model. There are no layout files: a report has the areas, sections
-// and objects it is given, one data source connection and one command table. It keeps the parameters and the data
-// source it is handed, runs its command SQL through its connection (SQL client), and prints the result.
+// Stand-in for the report engine's document model. Load takes a layout file by its name and reads nothing from it:
+// a report has the areas, sections and objects it is given, one data source connection and one command table. It
+// keeps the parameters and the data source it is handed, runs its command SQL through its connection (SQL client),
+// and prints the result.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -39,6 +39,21 @@ namespace Welnenix.Tests
         }
 
         [Fact]
+        public void ComClassAnswersOkWithTheArgumentsJoinedByChar11AndErrorForAnUnknownMethod()
+        {
+            var pairs = File.ReadAllLines(MSLServiceHost.ConfigPath).Where(l => l.Contains("=") && !l.StartsWith("#"))
+                .SelectMany(l => l.Split('=').Select(p => p.Trim()));
+            var com = new MSLServiceApiCom.MSLServiceApi();
+            using (var svc = new MSLServiceHost())
+            {
+                svc.Start();
+                Assert.True(com.IsServiceAvailable(Server));
+                Assert.Equal(string.Join("\u000B", new[] { "OK" }.Concat(pairs)), com.Call(Server, "GET.CONFIG.UIS", ""));
+                Assert.Equal("ERROR\u000BUNKNOWN\u000BUnknown request 'NO.SUCH.METHOD'", com.Call(Server, "NO.SUCH.METHOD", "a\u000Bb"));
+            }
+        }
+
+        [Fact]
         public void StoppedServiceIsNotAvailable()
         {
             var svc = new MSLServiceHost();

@@ -97,14 +97,22 @@ namespace Welnenix.Tests
         }
 
         [Fact]
-        public void LegacyRequestForAReportWithoutLayoutShowsTheCodesErrorAndTheProgramGoesOn()
+        public void ReportsWhoseLayoutIsLoadedByFileNameOpenTheViewer()
         {
-            // The practice analysis layout is found among the embedded layouts by file name; this build embeds none.
-            File.WriteAllText(_settings, @"{ ""Report.CR_PRACTICE_ANALYSIS"": { ""SQL"": ""SELECT 1"", ""FileName"": ""PracticeAnalysis.rpt"" } }");
-            bool shown = true;
-            Assert.Equal(new[] { "Crystal Report not implemented in LoadCrystalReportClass()" },
-                Run(() => shown = WelnenixLegacyAllRemainingCallbacks.ShowCrystalReport((int)CrystalReportType.CR_PRACTICE_ANALYSIS, null)));
-            Assert.False(shown);
+            // Practice analysis (a legacy request) and an aging report (the ribbon) find their embedded layouts by the file name given.
+            File.WriteAllText(_settings, @"{ ""Report.CR_PRACTICE_ANALYSIS"": { ""SQL"": ""SELECT [Chart Number] FROM [Patient]"", ""Title"": ""Practice Analysis"", ""FileName"": ""PracticeAnalysis.rpt"" },
+                ""Report.CR_AR_TOTALS_AGING_REPORT"": { ""SQL"": ""SELECT [Last Name] FROM [Patient]"", ""Title"": ""AR Totals Aging"", ""FileName"": ""ARTotalsAging.rpt"" } }");
+            bool shown = false;
+            Assert.Empty(Run(() => shown = WelnenixLegacyAllRemainingCallbacks.ShowCrystalReport((int)CrystalReportType.CR_PRACTICE_ANALYSIS, null)));
+            Assert.True(shown);
+            Assert.Empty(Run(() => Click("ARTotalsAgingReportButton")));
+
+            var views = TestShell.Invoke(() => TestShell.MainForm.MdiChildren.OfType<ReportsView>().ToDictionary(v => v.Text));
+            Assert.Equal(new[] { "AR Totals Aging", "Practice Analysis" }, views.Keys.OrderBy(k => k));
+            foreach (var view in views.Values)
+                Assert.Equal(3, TestShell.Invoke(() => All(view).OfType<DataGridView>().Single().RowCount));
+            // The aging layouts take the report title as a parameter.
+            Assert.Contains("_UAC_ReportTitle: AR Totals Aging", TestShell.Invoke(() => All(views["AR Totals Aging"]).OfType<TextBox>().Single().Lines));
         }
     }
 }
