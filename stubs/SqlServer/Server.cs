@@ -1,6 +1,7 @@
 // Stands in for a Microsoft SQL Server instance on port 1433 of this machine: the master store (databases, logins with
 // passwords, server role members), database users and procedures, the system procedures and server DDL the
-// project uses, and BACKUP/RESTORE as file copies. Usage: SqlServer.exe <dataFolder> <saPassword>
+// project uses, and BACKUP/RESTORE as file copies. A named instance has its own data folder and port, which the
+// Browser tells clients. Usage: SqlServer.exe <dataFolder> <saPassword> [<instance> <dataFolder> <port>]...
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +24,7 @@ namespace SqlServer
         static readonly string[] FixedRoles = { "sysadmin", "securityadmin", "serveradmin", "setupadmin", "processadmin", "diskadmin", "dbcreator", "bulkadmin" };
         static readonly string[] DbRoles = { "db_owner", "db_accessadmin", "db_securityadmin", "db_ddladmin", "", "db_backupoperator", "db_datareader", "db_datawriter", "db_denydatareader", "db_denydatawriter" };
 
-        readonly string folder; readonly int port;
+        readonly string folder, instance; readonly int port;
         readonly object L = new object();
         readonly Dictionary<string, LoginInfo> logins = new Dictionary<string, LoginInfo>(StringComparer.OrdinalIgnoreCase);
         readonly List<string[]> members = new List<string[]>();   // role, login
@@ -33,9 +34,9 @@ namespace SqlServer
 
         static Server() { Functions.Register(); }
 
-        public Server(string dataFolder, string saPassword, int port = 1433)
+        public Server(string dataFolder, string saPassword, int port = 1433, string instance = null)
         {
-            folder = Path.GetFullPath(dataFolder); this.port = port;
+            folder = Path.GetFullPath(dataFolder); this.port = port; this.instance = instance;
             Directory.CreateDirectory(folder);
             string master = Path.Combine(folder, "master.mdf");
             bool fresh = !File.Exists(master);
@@ -73,12 +74,14 @@ namespace SqlServer
                     new Thread(() => { s.Run(); lock (L) sessions.Remove(s); }) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
+            if (instance != null) Browser.Add(instance, port);
         }
 
         [System.Runtime.InteropServices.DllImport("libc")] static extern int setsockopt(int fd, int level, int name, ref int value, int len);
 
         public void Stop()
         {
+            if (instance != null) Browser.Remove(instance);
             try { listener.Stop(); } catch { }
             Session[] all; lock (L) all = sessions.ToArray();
             foreach (var s in all) s.Close();
@@ -86,9 +89,13 @@ namespace SqlServer
 
         public static void Main(string[] args)
         {
-            if (args.Length < 2) { Console.Error.WriteLine("usage: SqlServer.exe <dataFolder> <saPassword>"); Environment.Exit(2); }
+            if (args.Length < 2 || args.Length % 3 != 2) { Console.Error.WriteLine("usage: SqlServer.exe <dataFolder> <saPassword> [<instance> <dataFolder> <port>]..."); Environment.Exit(2); }
             new Server(args[0], args[1]).Start();
             Console.WriteLine("SQL Server stand-in listening on port 1433, data in " + Path.GetFullPath(args[0]));
+            for (int i = 2; i < args.Length; i += 3) {
+                new Server(args[i + 1], args[1], int.Parse(args[i + 2]), args[i]).Start();
+                Console.WriteLine("SQL Server stand-in instance " + args[i] + " listening on port " + args[i + 2] + ", data in " + Path.GetFullPath(args[i + 1]));
+            }
             Thread.Sleep(Timeout.Infinite);
         }
 

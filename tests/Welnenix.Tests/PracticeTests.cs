@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -197,6 +198,51 @@ namespace Welnenix.Tests
             Assert.Equal(new[] { "Enter a Practice Name|Invalid Database Name", "|A Database with this Name already exists on the SQL Server",
                 "|This Database is already in the Practice List" }, errors);
             Assert.False(SQLDatabase.DatabaseExists(Sa, listedOnly));
+        }
+
+        [Fact]
+        public void MigrateLegacyDatabasesCopiesAPracticeFromTheLegacyInstanceAndBrowseOffersIt()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "legacy-" + Guid.NewGuid().ToString("N"));
+            string db = "Old " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var legacy = new SqlServer.Server(folder, SqlServerFixture.SaPassword, 1435, SQLWelnenixSpec.WELNENIX_LEGACY_INSTANCE_NAME);
+            legacy.Start();
+            try
+            {
+                Assert.True(WelnenixSetup.Setup.Legacy(new DataType.SQLLoginCredential("127.0.0.1,1435", SqlServerFixture.SaUser, SqlServerFixture.SaPassword), new[] { db }));
+                // The check of a new server for the shared database may have looked for the legacy instance already;
+                // SqlClient keeps that failure for its connection string for some seconds.
+                SqlConnection.ClearAllPools();
+                string[] found = null, offered = null;
+                Drive("MigrateLegacyDatabasesMenuButton",
+                    new Step("ModalConfirmSACredential", f => { C(f, "txtPassword").Text = SqlServerFixture.SaPassword; Click(f, "btnOK"); }),
+                    new Step("ModalDALLegacyDBMove", f => { found = ((CheckedListBox)C(f, "lstDatabases")).CheckedItems.Cast<string>().ToArray(); Click(f, "btnMove"); }),
+                    new Step("Database Migration Succeeded", f => Click(f, "OK")));
+                Drive("OpenPracticeAppMenuButton",
+                    new Step("ModalShowPracticeList", f => Click(f, "btnBrowse")),
+                    new Step("ModalBrowsePractice", f => { offered = ((ListBox)C(f, "lstDatabases")).Items.Cast<string>().ToArray(); Click(f, "btnCancel"); }),
+                    new Step("ModalShowPracticeList", f => Click(f, "btnClose")));
+                Assert.Equal(new[] { db }, found);
+                Assert.Contains(db, offered);
+            }
+            finally
+            {
+                SqlConnection.ClearAllPools();
+                legacy.Stop();
+                try { Directory.Delete(folder, true); } catch (IOException) { }
+            }
+        }
+
+        [Fact]
+        public void AddTutorialsAttachesTheTutorialFromTheDataFolderListsItAndOpensIt()
+        {
+            const string tutorial = SQLWelnenixSpec.WELNENIX_TUTORIAL_DATABASE_NAME;
+            Assert.True(WelnenixSetup.Setup.Tutorial(Sa));
+            bool listed = false;
+            Drive("OpenPracticeAppMenuButton",
+                new Step("ModalShowPracticeList", f => { Click(f, "btnAddTutorials"); listed = ListShows(f, tutorial); Select(f, tutorial); Click(f, "btnOpenPractice"); }));
+            Assert.True(listed);
+            Assert.Equal(Title(tutorial), Shell().Item1);
         }
 
         [Fact]
