@@ -77,7 +77,7 @@ namespace Welnenix.DataAccessLayer
         // nice to encapsulate this and provide validation in nice helper functions
         public class SQLLoginCredential : IComparable
         {
-            private string _Password;
+            internal string _Password;
 
             public string ServerOrServerNInstance { get; private set; }
             public string User { get; private set; }
@@ -151,9 +151,8 @@ namespace Welnenix.DataAccessLayer
 
             public SQLLoginCredential WithServerName(string ServerName)
             {
-                // Passes Password rather than _Password, so outside the internal case the new
-                // credential holds the encrypted text.
-                return new SQLLoginCredential(ServerName, Instance, User, Password);
+                // Passes _Password, so the new credential always holds the plain text.
+                return new SQLLoginCredential(ServerName, Instance, User, _Password);
             }
 
             public bool IsValidUserName
@@ -222,12 +221,8 @@ namespace Welnenix.DataAccessLayer
         {
             public string Database { get; private set; }
 
-            /// <summary>
-            /// Copies the password through the Password property, so the stored value depends on
-            /// SecureDAL.IsInternal at this point.
-            /// </summary>
             public SQLLoginWithDBCredential(SQLLoginCredential credential, string strDatabase) :
-                base(credential.ServerOrServerNInstance, credential.User, credential.Password)
+                base(credential.ServerOrServerNInstance, credential.User, credential._Password)
             {
                 Database = strDatabase;
             }
@@ -240,7 +235,7 @@ namespace Welnenix.DataAccessLayer
 
             public SQLLoginCredential OmitDatabaseName()
             {
-                return new SQLLoginCredential(ServerOrServerNInstance, User, Password);
+                return new SQLLoginCredential(ServerOrServerNInstance, User, _Password);
             }
 
             public bool IsValidDatabaseName
@@ -628,13 +623,12 @@ namespace Welnenix.DataAccessLayer
                 // so if the permission is not CREATE DATABASE or the database is master, continue
                 if (databasePermissions[i] != SQLDatabasePermission.CREATE_DATABASE || bIsMasterDB)
                 {
-                    strText += SQLDatabasePermissionToSQL(databasePermissions[i]);
-                    // The separator is decided by the array position, not by how many permissions
-                    // were written, so a skipped final CREATE_DATABASE leaves a trailing comma.
-                    if (i != databasePermissions.Length - 1)
+                    // The separator is written only when a permission has already been written.
+                    if (!strText.EndsWith(" "))
                     {
                         strText += ",";
                     }
+                    strText += SQLDatabasePermissionToSQL(databasePermissions[i]);
                 }
             }
             if (Action == SQLPermissionAction.REVOKE)
