@@ -1160,7 +1160,12 @@ namespace Welnenix.DataAccessLayer
 
                 string[] dbs = DatabasesListAll(credential);
 
-                // Throws when DatabasesListAll returns null.
+                // Returns an empty list when DatabasesListAll returns null.
+                if (dbs == null)
+                {
+                    return dbList.ToArray();
+                }
+
                 foreach (string dbn in dbs)
                 {
                     if (!DataTypeValidation.IsSQLDefaultDatabase(dbn))
@@ -1341,13 +1346,15 @@ namespace Welnenix.DataAccessLayer
                     }
 
 
-                    // When no filename contained ".dat" there is nothing to retry, and control
-                    // falls to the final return true even though the attach failed.
+                    // When no filename contained ".dat" there is nothing to retry, and the
+                    // method returns false because the attach failed.
                     if (bTryAgain)
                     {
                         // Try to attach after changing filenames from dat to mdf
                         return DatabaseAttach(credential, DatabaseName, fileNames.ToArray());
                     }
+
+                    return false;
 
                 }
                 else if (bAttachFailed)
@@ -2119,8 +2126,7 @@ namespace Welnenix.DataAccessLayer
 
                     System.Collections.Generic.List<string> lstDatabases = new System.Collections.Generic.List<string>();
 
-                    // Throws if the database list came back null.
-                    foreach (string database in allDatabases)
+                    foreach (string database in allDatabases ?? new string[0])
                     {
                         if (WelnenixSpec.IsValidPracticeDBQuickCheck(credentialLegacy, database))
                         {
@@ -2337,6 +2343,11 @@ namespace Welnenix.DataAccessLayer
                 List<string> dbList = new List<string>();
 
                 string[] dbs = SQLServerSpec.SQLDatabase.DatabasesListAll(credential);
+
+                if (dbs == null)
+                {
+                    return dbList.ToArray();
+                }
 
                 foreach (string dbn in dbs)
                 {
@@ -2670,13 +2681,13 @@ namespace Welnenix.DataAccessLayer
                 {
                     double dblversion;
 
-                    if (double.TryParse(strVersion, out dblversion))
+                    if (double.TryParse(strVersion, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out dblversion))
                     {
                         // Adds 0.001 and formats to three decimals so the next step is selected.
                         // For example "18.005" becomes 18.006, which is written as "18.006". A
                         // value with no matching case goes to default and only stamps the version.
                         dblversion += 0.001;
-                        strVersion = dblversion.ToString("F03");
+                        strVersion = dblversion.ToString("F03", System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else
                     {
