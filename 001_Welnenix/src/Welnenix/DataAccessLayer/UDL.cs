@@ -13,6 +13,7 @@ namespace Welnenix.DataAccessLayer
     public class UDL : ICloneable
     {
         string _Password;
+        bool _PlainPassword;
 
         public string DataBase { get; set; }
         public string Username { get; set; }
@@ -21,7 +22,7 @@ namespace Welnenix.DataAccessLayer
         /// the Password segment of ConnectionString and Clone's callers all see ciphertext in that
         /// case.
         /// </summary>
-        public string Password { get { if(SecureDAL.IsInternal) return _Password; return Platform.Encryption.EncryptText(_Password); }
+        public string Password { get { if(SecureDAL.IsInternal || _PlainPassword) return _Password; return Platform.Encryption.EncryptText(_Password); }
             set { _Password = value; }
         }
 
@@ -71,9 +72,10 @@ namespace Welnenix.DataAccessLayer
                 {
                     if (DataTypeValidation.IsValidServerName(value))
                     {
-                        // InstanceName is left unchanged here, so a previously parsed instance
-                        // survives a later server-only value.
+                        // InstanceName is cleared here, so a previously parsed instance does not
+                        // survive a later server-only value.
                         ServerAddress = value;
+                        InstanceName = null;
                     }
                     else
                         throw new Exception("Invalid ServerAddressNInstance Value");
@@ -93,7 +95,7 @@ namespace Welnenix.DataAccessLayer
         }
 
         /// <summary>
-        /// Splits on ';' and '=' without quoting rules, so a value containing either character is
+        /// Splits on ';' and on the first '=' without quoting rules, so a value containing ';' is
         /// cut short; unknown keys and malformed pairs are skipped silently.
         /// </summary>
         public void Parse(string ConnectionString)
@@ -105,7 +107,7 @@ namespace Welnenix.DataAccessLayer
 
             foreach (string str in Splits)
             {
-                string[] singleSplit = str.Split(new char[] { '=' });
+                string[] singleSplit = str.Split(new char[] { '=' }, 2);
 
                 try
                 {
@@ -294,9 +296,13 @@ namespace Welnenix.DataAccessLayer
                 {
                     writer.WriteLine(Platform.Encryption.EncryptText("[oledb]"));
                     writer.WriteLine(Platform.Encryption.EncryptText("; Everything after this line is an OLE DB initstring"));
-                    // Password comes through the getter, so outside an internal caller the already
-                    // encrypted password is written and encrypted again with the line.
-                    writer.WriteLine(Platform.Encryption.EncryptText(udl.ConnectionStringLegacy));
+                    // Password is read as plain text here for any caller, and is encrypted with
+                    // the line.
+                    string sCS;
+                    udl._PlainPassword = true;
+                    try { sCS = udl.ConnectionStringLegacy; }
+                    finally { udl._PlainPassword = false; }
+                    writer.WriteLine(Platform.Encryption.EncryptText(sCS));
                     writer.Close();
                     stream.Close();
                 }
