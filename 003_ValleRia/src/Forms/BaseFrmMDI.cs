@@ -140,6 +140,7 @@ namespace ValleRia.Forms
             
             int xPosMouse = this.Width/2; //Center of client area
             int yPosMouse = SystemInformation.CaptionHeight/2; //Within the caption 
+            Cursor.Position = PointToScreen(new Point(xPosMouse, -yPosMouse));
             
             int dwData = 0;
             int dwExtraInfo = 0;
