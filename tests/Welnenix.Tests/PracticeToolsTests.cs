@@ -151,6 +151,11 @@ namespace Welnenix.Tests
             Ui(() => Raise(C<Button>(list(), "DeleteCtl"), "OnClick"), Box("Confirm Delete", "Yes"));
             Assert.Equal(new[] { "Carter" }, names());
             Assert.Null(Row("select RecId from PendingPatient where [Last Name]='Baker'", "RecId"));
+
+            // Closing the practice closes every list, not only the one opened last.
+            Tool("PendingPatientsListButton");
+            TestShell.Invoke(() => CallIntoLegacyWelnenix.ClosePractice());
+            Assert.Empty(TestShell.Invoke(() => TestShell.MainForm.MdiChildren.OfType<PendingPatients>().ToArray()));
         }
 
         [Fact]

@@ -166,9 +166,10 @@ namespace ValleRia.Forms
 
             if (formType != CSharp_MDIForms.NONE)
             {
+                BaseFrmMDI createdForm = _lastMDIFormCreated;
                 EventHandler eh = delegate
                 {
-                    _lastMDIFormCreated.Close();
+                    createdForm.Close();
                 };
 
                 // This handler closes the form when the legacy side raises CloseAllEvent. It is
