@@ -111,7 +111,8 @@ namespace ValleRia.Forms
             if (dataGridViewPracticeDBs == null)
                 return;
 
-            SelectedRowIndex = dataGridViewPracticeDBs.CurrentRow.Index;
+            if (dataGridViewPracticeDBs.CurrentRow != null)
+                SelectedRowIndex = dataGridViewPracticeDBs.CurrentRow.Index;
             foreach (DataGridViewColumn column in dataGridViewPracticeDBs.Columns)
             {
                 if (column.HeaderCell.SortGlyphDirection != SortOrder.None)
@@ -212,7 +213,8 @@ namespace ValleRia.Forms
             }
             else if (e.KeyCode == Keys.Delete)
             {
-                DeletePracticeDatabaseFromList(SelectedPracticeDatabaseName);
+                if (!Global.Settings.IsDBFilteredView)
+                    DeletePracticeDatabaseFromList(SelectedPracticeDatabaseName);
                 e.Handled = true;
             }
         }
