@@ -120,7 +120,7 @@ namespace ValleRia.Forms {
 			string doc = sr.ReadToEnd();
 			sr.Dispose();
 
-			bool isNew = s.S( "Chart Number", "" ) == ""; //either new or modified
+			bool isNew = s.S( "Chart Number", "" ).Trim() == ""; //either new or modified
 			StringBuilder sb = new StringBuilder();
 
 			if( isNew ) {
