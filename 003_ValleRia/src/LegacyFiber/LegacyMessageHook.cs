@@ -450,7 +450,8 @@ namespace ValleRia.LegacyFiber
          // Keys aimed straight at the view control are swallowed, unless it is a preview view.
          if (IsChildValid && 
             m.HWnd == viewCtrl.Handle && 
-            viewCtrl.IsSharpPreviewView() == false)
+            viewCtrl.IsSharpPreviewView() == false &&
+            !((int)wm >= 512 && (int)wm <= 526))
          {
             return true; // prevent the c# window from processing the keystrokes.  
          }
