@@ -162,6 +162,10 @@ namespace ValleRia.LegacyForms
                 if (s_bAllMinimized == true)
                     HideDocks();
             }
+            _ultraDockMgr.PaneDisplayed -= new Infragistics.Win.UltraWinDock.PaneDisplayedEventHandler(_ultraDockMgr_PaneDisplayed);
+            _ultraDockMgr.PaneHidden -= new Infragistics.Win.UltraWinDock.PaneHiddenEventHandler(_ultraDockMgr_PaneHidden);
+            s_pnlCalendar.Paint -= new System.Windows.Forms.PaintEventHandler(s_pnlCalendar_Paint);
+            s_pnlAppointmentDetail.Paint -= new System.Windows.Forms.PaintEventHandler(s_pnlAppointmentDetail_Paint);
         }
 
         private void ScheduleAppointmentsFrm_Deactivate(object sender, EventArgs e)
