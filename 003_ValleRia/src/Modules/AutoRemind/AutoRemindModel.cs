@@ -23,7 +23,7 @@ namespace ValleRia.Modules.AutoRemind
 
 		public static void LaunchPatient(string chartNo)
 		{
-			var parms = "remotepatientid=" + chartNo.Trim() + "&remoteappointmentid=";
+			var parms = "remotepatientid=" + Uri.EscapeDataString(chartNo.Trim()) + "&remoteappointmentid=";
 			DoLaunch(parms);
 		}
 
@@ -57,7 +57,7 @@ namespace ValleRia.Modules.AutoRemind
 				url += '/';
 			}
 
-			url = url + "#/?system=dralerex&username=" + loginInfo.Item1.Trim() + "&password=" + loginInfo.Item2.Trim() +
+			url = url + "#/?system=dralerex&username=" + Uri.EscapeDataString(loginInfo.Item1.Trim()) + "&password=" + Uri.EscapeDataString(loginInfo.Item2.Trim()) +
 				"&" + parms;
 			Browser.Open(url);
 		}
