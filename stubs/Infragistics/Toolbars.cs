@@ -129,6 +129,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal IEnumerable<ToolBase> Items => List.Cast<ToolBase>();
         internal ToolBase Find(string key) => Items.FirstOrDefault(t => t.Key == key);
         public ToolBase this[string key] => Find(key) ?? throw new KeyNotFoundException("No tool with key '" + key + "'");
+        public bool Exists(string key) => Find(key) != null;
         public void Add(ToolBase tool)
         {
             if (Find(tool.Key) != null) throw new ArgumentException("A tool with key '" + tool.Key + "' already exists");

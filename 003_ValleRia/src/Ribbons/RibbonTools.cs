@@ -290,7 +290,10 @@ namespace ValleRia.Ribbons
                 t.SharedProps.Caption = recePractice.PracticeName;
                 t.SharedProps.ToolTipText = recePractice.DatabaseName;
 
-                Global.InfragisticSpec.RibbonToolBar.Tools.Remove(t);
+                if (Global.InfragisticSpec.RibbonToolBar.Tools.Exists(strMFC))
+                {
+                    Global.InfragisticSpec.RibbonToolBar.Tools.Remove(Global.InfragisticSpec.RibbonToolBar.Tools[strMFC]);
+                }
                 Global.InfragisticSpec.RibbonToolBar.Tools.Add(t);
                 // AddTool refers to the tool by key, so the tool must already be registered with
                 // the toolbar, which the Add above does.
