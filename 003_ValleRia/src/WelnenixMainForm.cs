@@ -173,7 +173,7 @@ namespace ValleRia
                 // Each pass sleeps about one second, so the 360-pass cap gives roughly six minutes
                 // of waiting; the loop also ends as soon as the completion event has stored a
                 // result.
-                while (IntermediatorObj.UserCancelled == false && m_BillFlashPollCount < BILLFLASH_TRY_N_AMOUNT_OF_TIME_IN_SECONDS && m_CurrentBillFlashToken == token)
+                while (IntermediatorObj.UserCancelled == false && m_BillFlashPollCount < BILLFLASH_TRY_N_AMOUNT_OF_TIME_IN_SECONDS)
                 {
                     if (m_CurrentBillFlashToken_Result != null)
                     {
@@ -291,11 +291,11 @@ namespace ValleRia
 				if (result.token == m_CurrentBillFlashToken)
 				{
 					m_CurrentBillFlashToken_Result = result;
-					return;
 				}
+				return;
 			}
 			
-			//We're not waiting for this particular token anymore. Reset all tracking so progress bar loop quits early
+			//We're not waiting for any token. Reset all tracking
 			m_CurrentBillFlashToken        = string.Empty;
 			m_CurrentBillFlashToken_Result = null;
 			m_BillFlashPollCount           = 0;
@@ -494,7 +494,7 @@ namespace ValleRia
 			}
 			else
 			{
-				Global.Settings.NoServerChange = !INIFile.GetKeyValue(INIFile.IniKeyInCategory.NoServerChange, true);
+				Global.Settings.NoServerChange = INIFile.GetKeyValue(INIFile.IniKeyInCategory.NoServerChange, false);
 			}
 		}
 

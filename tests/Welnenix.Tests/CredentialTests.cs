@@ -179,6 +179,11 @@ namespace Welnenix.Tests
             Assert.Equal("Cancel", cancelText);
             Assert.False(exit);
             AssertDefaultIsSa();
+
+            // A server lock saved from the command line holds at the next start: F7 then asks nothing.
+            Start(_sa.Concat(new[] { "/CannotChgeSrv", "/SaveCmdLineToIni" }).ToArray(), out exit);
+            Start(new string[0], out exit);
+            Assert.Empty(Run(() => LytecMainActions.ShowDefaultCredentialDialogIfNeeded(true), out exit));
         }
 
         [Fact]

@@ -66,24 +66,22 @@ namespace Welnenix.Tests
         }
 
         /// <summary>Polls as the host does (on the UI thread, under the progress dialog) while the test completes a token.</summary>
-        static ePayTokenResult Poll(string token, string completes)
+        static ePayTokenResult Poll(string token, params string[] completes)
         {
             ePayTokenResult result = null;
             var done = new ManualResetEvent(false);
             TestShell.MainForm.BeginInvoke((Action)(() => { result = WelnenixLegacyAllRemainingCallbacks.BillFlashPooling(token); done.Set(); }));
             for (int i = 0; i < 50 && !TestShell.Invoke(() => Application.OpenForms.Cast<Form>().Any(f => f.Text.StartsWith("Polling BillFlash"))); i++) Thread.Sleep(100);
-            Global.BillFlashSpec.BFlash.CompleteToken(completes);
+            foreach (var completed in completes) Global.BillFlashSpec.BFlash.CompleteToken(completed);
             Assert.True(done.WaitOne(15000), "the poll did not end");
             return result;
         }
 
         [Fact]
-        public void APollReturnsTheResultOfItsTokenAndNothingWhenAnotherTokenCompletes()
+        public void APollReturnsTheResultOfItsTokenAndKeepsWaitingWhenAnotherTokenCompletes()
         {
             Assert.Equal("T1", Poll("T1", "T1").token);
-            Assert.Null(Poll("T2", "T3"));
-            // The abandoned token is given up with the service.
-            Assert.False(Global.BillFlashSpec.BFlash.CompleteToken("T2"));
+            Assert.Equal("T2", Poll("T2", "T3", "T2").token);
         }
     }
 }
