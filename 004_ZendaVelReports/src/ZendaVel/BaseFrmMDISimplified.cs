@@ -148,6 +148,9 @@ namespace ZendaVel
             var x = Width / 2;
             var y = SystemInformation.CaptionHeight / 2;
 
+            // The click goes to the cursor position, so the cursor is placed over the caption first.
+            Cursor.Position = PointToScreen(new Point(x, -y));
+
             Win32Functions.mouse_event(MouseEvent.LeftDown | MouseEvent.LeftUp, x, y, 0, 0);
         }
 
