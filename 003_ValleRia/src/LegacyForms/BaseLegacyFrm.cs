@@ -185,6 +185,7 @@ namespace ValleRia.LegacyForms
             int nX = Width / 2;
             // For example, width 300 and caption height 23 gives (150, 11).
             int nY = System.Windows.Forms.SystemInformation.CaptionHeight / 2;
+            Cursor.Position = PointToScreen(new Point(nX, -nY));
             Win32Functions.mouse_event(Win32.MouseEvent.MOUSEEVENTF_LEFTDOWN |
                                        Win32.MouseEvent.MOUSEEVENTF_LEFTUP,
                                        (long)nX, (long)nY, 0, 0);
