@@ -33,7 +33,7 @@ namespace ValleRia
         public static readonly ValleRia.CalendarSpec.CalendarDocks CalendarSpec = new ValleRia.CalendarSpec.CalendarDocks();
 
         public static void InitGlobals(Form wndMainForm, MdiClient mdiClient, MfcAppAdapter mfcAdapter, IntPtr legacyMainFrmHandle,
-            UltraToolbarsManager ultraToolbarsManager, UltraDockManager ultraDockManager, Panel CalendarDockWindow, Panel AppointeddtDockWindow)
+            UltraToolbarsManager ultraToolbarsManager, UltraDockManager ultraDockManager, Panel CalendarDockWindow, Panel AppointmentDetailsDockWindow)
         {
             MainForm = wndMainForm;
             MDIClient = mdiClient;
@@ -42,7 +42,7 @@ namespace ValleRia
             InfragisticSpec.RibbonToolBar = ultraToolbarsManager;
             InfragisticSpec.DockManager = ultraDockManager;
             CalendarSpec.CalendarDockPanel = CalendarDockWindow;
-            CalendarSpec.AppointmentDetailsDockPanel = AppointeddtDockWindow;
+            CalendarSpec.AppointmentDetailsDockPanel = AppointmentDetailsDockWindow;
         }
     }
 

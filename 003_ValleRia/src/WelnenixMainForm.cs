@@ -113,7 +113,7 @@ namespace ValleRia
 			}
 
 			Global.InitGlobals(wndMainForm: this, mdiClient: MDIClient, mfcAdapter: LegacyMFCApp, legacyMainFrmHandle: LegacyAppMainFrmHandle, ultraToolbarsManager: this.ultraToolbarsManager1,
-								ultraDockManager: this.ultraDockMgr, CalendarDockWindow: Calendar, AppointeddtDockWindow: AppointmentDetails);
+								ultraDockManager: this.ultraDockMgr, CalendarDockWindow: Calendar, AppointmentDetailsDockWindow: AppointmentDetails);
 			Global.MessagingHook = new LegacyFibers.LegacyMessageHook();
 
 			//Do some housekeeping after connecting to a new server

@@ -21,9 +21,9 @@ namespace ZendaVel.Reports
         public virtual ReportDocument CreateReport()
         {
             // Each call creates a new report and gives it this component's Site.
-            Dependent dependent1 = new Dependent();
-            dependent1.Site = base.Site;
-            return dependent1;
+            Dependent rpt = new Dependent();
+            rpt.Site = base.Site;
+            return rpt;
         }
 
         public virtual string GetCustomizedCacheKey(RequestContext request)

@@ -21,9 +21,9 @@ namespace ZendaVel.Reports
         public virtual ReportDocument CreateReport()
         {
             // A new report is created per call, and it receives this component's Site.
-            PatientsHoldCode code1 = new PatientsHoldCode();
-            code1.Site = base.Site;
-            return code1;
+            PatientsHoldCode rpt = new PatientsHoldCode();
+            rpt.Site = base.Site;
+            return rpt;
         }
 
         public virtual string GetCustomizedCacheKey(RequestContext request)

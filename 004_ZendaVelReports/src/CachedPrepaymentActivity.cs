@@ -21,9 +21,9 @@ namespace ZendaVel.Reports
         public virtual ReportDocument CreateReport()
         {
             // Creates a new report on each call and hands it this component's Site.
-            PrepaymentActivity activity1 = new PrepaymentActivity();
-            activity1.Site = base.Site;
-            return activity1;
+            PrepaymentActivity rpt = new PrepaymentActivity();
+            rpt.Site = base.Site;
+            return rpt;
         }
 
         public virtual string GetCustomizedCacheKey(RequestContext request)

@@ -21,9 +21,9 @@ namespace ZendaVel.Reports
         public virtual ReportDocument CreateReport()
         {
             // A fresh report is built on every call, and this component's Site is passed on to it.
-            ProcedureCodeAnalysisSummary summary1 = new ProcedureCodeAnalysisSummary();
-            summary1.Site = base.Site;
-            return summary1;
+            ProcedureCodeAnalysisSummary rpt = new ProcedureCodeAnalysisSummary();
+            rpt.Site = base.Site;
+            return rpt;
         }
 
         public virtual string GetCustomizedCacheKey(RequestContext request)

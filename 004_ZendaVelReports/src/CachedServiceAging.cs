@@ -21,9 +21,9 @@ namespace ZendaVel.Reports
         public virtual ReportDocument CreateReport()
         {
             // Builds a new report on every call and carries over this component's Site.
-            ServiceAging aging1 = new ServiceAging();
-            aging1.Site = base.Site;
-            return aging1;
+            ServiceAging rpt = new ServiceAging();
+            rpt.Site = base.Site;
+            return rpt;
         }
 
         public virtual string GetCustomizedCacheKey(RequestContext request)

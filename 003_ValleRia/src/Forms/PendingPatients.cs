@@ -153,8 +153,8 @@ namespace ValleRia.Forms {
 						while( s.Read() ) {
 							// ApptDate may be null and then shows blank. IntakeDate is formatted
 							// without a null check.
-							string dob = s.IsNull( "ApptDate" ) ? "" : s.T( "ApptDate" ).ToString( "MM/dd/yyyy hh:mm tt" );
-							string chgd = s.T( "IntakeDate" ).ToString( "MM/dd/yyyy hh:mm tt" );
+							string apptDate = s.IsNull( "ApptDate" ) ? "" : s.T( "ApptDate" ).ToString( "MM/dd/yyyy hh:mm tt" );
+							string intakeDate = s.T( "IntakeDate" ).ToString( "MM/dd/yyyy hh:mm tt" );
 							string sex;
 							if( !string.IsNullOrEmpty( s.S( "Sex" ) ) ) {
 								// "?" marks a gender code with no translation.
@@ -169,8 +169,8 @@ namespace ValleRia.Forms {
 									s.S("Middle Name", ""),
 									s.S("Date of Birth", ""),
 									sex,
-									dob,
-									chgd, }
+									apptDate,
+									intakeDate, }
 							) );
 							ListCtl.Items[ListCtl.Items.Count - 1].Tag = s.S( "RecId" );
 						}

@@ -218,7 +218,7 @@ namespace ValleRia.LegacyFiber
       }
       #endregion
 
-      #region Key Tion
+      #region Key Injection
 
       /// <summary>
       /// The main form is brought to the foreground and focused first, because SendInput delivers
@@ -482,11 +482,11 @@ namespace ValleRia.LegacyFiber
          }
 
          // The low 16 bits of wParam carry the virtual key code for key messages.
-         VK range = (VK)((UInt16)(int)m.WParam);
+         VK key = (VK)((UInt16)(int)m.WParam);
 
          // When Ctrl is released after a Ctrl+Tab, the timer restores the newly active child if it
          // arrived minimized. CONTROL_TAB_TIMER_INTERVAL ms gives the MDI switch time to finish.
-         if (wm == WM.KEYUP && range == VK.CONTROL && CtrlTabOccured)
+         if (wm == WM.KEYUP && key == VK.CONTROL && CtrlTabOccured)
          {
             CtrlTabOccured = false;
             StartControlTabTimer();
@@ -496,7 +496,7 @@ namespace ValleRia.LegacyFiber
          {
             case WM.KEYDOWN:
             case WM.KEYUP:
-               if (range == VK.TAB)
+               if (key == VK.TAB)
                {
                   if (IsControlHeldDown)
                   {
@@ -515,7 +515,7 @@ namespace ValleRia.LegacyFiber
                      return false;
                   }
                }
-               else if (range == VK.F1)
+               else if (key == VK.F1)
                {
                   // F1 in the calendar or appointment dock panels goes to the active scheduler
                   // instance. Everywhere else, F1 passes through.
@@ -536,12 +536,12 @@ namespace ValleRia.LegacyFiber
             case WM.SYSKEYDOWN:
             case WM.SYSKEYUP:
                {
-                  if (range == VK.F10)
+                  if (key == VK.F10)
                   {
                      // F10 passes through so the ribbon handles it natively.
                      return false; 
                   }
-                  else if(range == VK.SPACE)
+                  else if(key == VK.SPACE)
                   {
                      // The keys synthesized by SendInput come back through this filter. The flag,
                      // with its timestamp, keeps them from being re-sent while the first Alt+Space
@@ -555,7 +555,7 @@ namespace ValleRia.LegacyFiber
                         return true;
                      }
                   }
-                  else if (range == VK.F4 && wm == WM.SYSKEYDOWN)
+                  else if (key == VK.F4 && wm == WM.SYSKEYDOWN)
                   {
                      if (!_TryingToProccessAlt && IsAltHeldDown)
                      {
@@ -584,7 +584,7 @@ namespace ValleRia.LegacyFiber
 
          if (wm == WM.KEYDOWN)
          {
-            if (range == VK.F4)
+            if (key == VK.F4)
             {
                
 
@@ -597,7 +597,7 @@ namespace ValleRia.LegacyFiber
                   return true;
                }
             }
-            else if(range == VK.F6)
+            else if(key == VK.F6)
             {
                // Ctrl+F6 activates the next child in MdiChildren order and wraps around. Example:
                // with 3 children and index 2 active, index 0 is activated. The key is swallowed
@@ -656,14 +656,14 @@ namespace ValleRia.LegacyFiber
             {
                // A key that matches a ribbon hot key is left to Windows Forms. A legacy hot key is
                // pushed to the dialog or view. Control alone always counts as handled.
-               if (IsCSharpHotKey(range))
+               if (IsCSharpHotKey(key))
                {
                   return false;
                }
-               else if (IsLegacyHotKey(range))
+               else if (IsLegacyHotKey(key))
                {
                   IsHandled = SendLegacyHotKeyToViewOrDialog (ref m, viewCtrl);
-                  if (range == VK.CONTROL)
+                  if (key == VK.CONTROL)
                      IsHandled = true;
                }
 
@@ -673,20 +673,20 @@ namespace ValleRia.LegacyFiber
             else if (viewCtrl.IsViewCtrlMessage(ref m) &&
                      viewCtrl.HasDialogBars() == true &&
                      FormObjectCreator.DoesFormSupportCrossTabbing(Global.MainForm.ActiveMdiChild) == true &&
-                     range == VK.TAB)
+                     key == VK.TAB)
             {
                IsHandled = viewCtrl.PreProcessDialogBarMessage(ref m);
             }
             else if (IsDockBarMessage(ref m, viewCtrl))
             {
-               if (IsCSharpHotKey(range))
+               if (IsCSharpHotKey(key))
                {
                   return false;
                }
-               else if (IsLegacyHotKey(range))
+               else if (IsLegacyHotKey(key))
                {
                   IsHandled =  SendLegacyHotKeyToViewOrDialog(ref m, viewCtrl);
-                  if(range == VK.CONTROL)
+                  if(key == VK.CONTROL)
                      IsHandled = true;
                }
 
@@ -724,7 +724,7 @@ namespace ValleRia.LegacyFiber
          {
             case WM.SYSKEYUP:
                // A date popup keeps its own Alt handling, so no F10 is synthesized for it.
-               if (range == VK.MENU)
+               if (key == VK.MENU)
                {
                   if (!_AltKeyWasSendToLegacy)
                   {
@@ -742,7 +742,7 @@ namespace ValleRia.LegacyFiber
             // SYSKEYDOWN is always swallowed. A non-Alt key pressed with Alt held goes to the
             // legacy focused window, and the marker then blocks the ribbon F10 on Alt release.
             case WM.SYSKEYDOWN:
-               if (range != VK.MENU)
+               if (key != VK.MENU)
                {
                   if (IsAltHeldDown)
                   {

@@ -74,11 +74,11 @@ namespace ValleRia.Ribbons
                 return;
             }
 
-            var neInstList = INIFile.GetRecentPracticeEntries(Global.Settings.OnlyShowDatabases);
+            var recentPractices = INIFile.GetRecentPracticeEntries(Global.Settings.OnlyShowDatabases);
             // A null list leaves the existing recent-practice links untouched.
-            if (neInstList == null) { return; }
+            if (recentPractices == null) { return; }
 
-            CreateRecentFilesLinks(Global.InfragisticSpec.RibbonToolBar.Ribbon.ApplicationMenu, neInstList);
+            CreateRecentFilesLinks(Global.InfragisticSpec.RibbonToolBar.Ribbon.ApplicationMenu, recentPractices);
         }
 
         /// <summary>

@@ -1454,9 +1454,9 @@ namespace Welnenix.DataAccessLayer
 
                 DB_Default db = DB_Default.Create(credential);
 
-                DataType.NQRetVal _var = db.RunSQLCommandTextExecuteNonQuery(sSql);
+                DataType.NQRetVal nq = db.RunSQLCommandTextExecuteNonQuery(sSql);
 
-                bool bCreateFailed = _var.Type == DataType.NQRetValEnum.FAILED;
+                bool bCreateFailed = nq.Type == DataType.NQRetValEnum.FAILED;
 
                 bool bFileExistHoweverCouldBeAttachedOrNot = false;
 
@@ -1464,9 +1464,9 @@ namespace Welnenix.DataAccessLayer
                 {
                     // Error 1801 (the database already exists) rules out the attach fallback even
                     // when a file error is reported alongside it.
-                    if (!_var.GetAllErrorNumbers.Contains(1801))
+                    if (!nq.GetAllErrorNumbers.Contains(1801))
                     {
-                        if (_var.GetAllErrorNumbers.Contains(1802) || _var.GetAllErrorNumbers.Contains(5170) || _var.GetAllErrorNumbers.Contains(3092))
+                        if (nq.GetAllErrorNumbers.Contains(1802) || nq.GetAllErrorNumbers.Contains(5170) || nq.GetAllErrorNumbers.Contains(3092))
                         {
                             // 1801: Database already exists - skip this
                             // 1802: Files specified with create database failed, might be beacuse they already exist
@@ -1497,9 +1497,9 @@ namespace Welnenix.DataAccessLayer
                 if (!bCreateFailed || bFailedAndHandled)
                 {
                     // Set Compatibility Level to 100
-                    _var = db.RunSQLCommandTextExecuteNonQuery_SP("sp_dbcmptlevel", "dbname", DatabaseName, "new_cmptlevel", 100);
+                    nq = db.RunSQLCommandTextExecuteNonQuery_SP("sp_dbcmptlevel", "dbname", DatabaseName, "new_cmptlevel", 100);
 
-                    if (_var.Type == DataType.NQRetValEnum.FAILED)
+                    if (nq.Type == DataType.NQRetValEnum.FAILED)
                     {
                         return false;
                     }
@@ -2318,10 +2318,10 @@ namespace Welnenix.DataAccessLayer
                     if (type != null)
                     {
                         // The method is static so no instance is passed
-                        var objmethod = new object[] { SQLWelnenixSpec.WELNENIX_LEGACY_MASTER_USER_NAME, credentialLegacy.ServerOrServerNInstance };
+                        var methodArgs = new object[] { SQLWelnenixSpec.WELNENIX_LEGACY_MASTER_USER_NAME, credentialLegacy.ServerOrServerNInstance };
 
                         // Then Get the method
-                        strPasswd = (string)type.GetMethod("GetPasswordFromLegacyUserLoginsDB").Invoke(null, objmethod);
+                        strPasswd = (string)type.GetMethod("GetPasswordFromLegacyUserLoginsDB").Invoke(null, methodArgs);
                     }
                 }
 
@@ -2961,14 +2961,14 @@ namespace Welnenix.DataAccessLayer
                 db.Timeout_Command = 0;
                 for (int i = 0; i < lstScriptNames.Count; i++)
                 {
-                    ScriptStruc dataRow = lstScriptNames[i];
+                    ScriptStruc script = lstScriptNames[i];
 
-                    if (string.IsNullOrEmpty(dataRow.ScriptName) && string.IsNullOrEmpty(dataRow.InlineSQL))
+                    if (string.IsNullOrEmpty(script.ScriptName) && string.IsNullOrEmpty(script.InlineSQL))
                     {
                         continue;
                     }
 
-                    string[] sql = ResourceHelper.GenericGetExecutableSqlTextForScript(dataRow);
+                    string[] sql = ResourceHelper.GenericGetExecutableSqlTextForScript(script);
 
                     foreach (string sqlit in sql)
                     {

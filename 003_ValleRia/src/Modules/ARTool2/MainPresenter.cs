@@ -594,7 +594,7 @@ namespace ValleRia.Modules.ARTool2
             // Permissions are read on every menu open, so a change takes effect without
             // restarting.
             Boolean tAssignSec =      CallIntoLegacyWelnenix.ToolsSecurityIsUserAllowed(MfcUserSecurity.CollectionsEditProvAssignTaskDue);
-            Boolean tMgmCollNotel =   CallIntoLegacyWelnenix.ToolsSecurityIsUserAllowed(MfcUserSecurity.ACH_Payment);
+            Boolean tOpenBillingSec = CallIntoLegacyWelnenix.ToolsSecurityIsUserAllowed(MfcUserSecurity.ACH_Payment);
             Boolean tOpenInsSec =     CallIntoLegacyWelnenix.ToolsSecurityIsUserAllowed(MfcUserSecurity.InsMgmtFinancial);
             Boolean tCollNoteSec =    CallIntoLegacyWelnenix.ToolsSecurityIsUserAllowed(MfcUserSecurity.AddCollectionNote);
             Boolean tMgmPatientSec =  CallIntoLegacyWelnenix.ToolsSecurityIsUserAllowed(MfcUserSecurity.PatMgmtAccounting);
@@ -679,7 +679,7 @@ namespace ValleRia.Modules.ARTool2
             }
             else if (results is BillingResultList)
             {
-                ret.Add(new MainView.ContextMenuEnt(ctMmOpenBilling, tMgmCollNotel? new ContextHandler(OnContextOpenBilling) : null, billings));
+                ret.Add(new MainView.ContextMenuEnt(ctMmOpenBilling, tOpenBillingSec? new ContextHandler(OnContextOpenBilling) : null, billings));
                 ret.Add(new MainView.ContextMenuEnt(ctMmCollDtls, OnContextCollectionDetails, billings));
                 ret.Add(new MainView.ContextMenuEnt(ctMmAddNote, tCollNoteSec? new ContextHandler(OnContextAddCollectionNote) : null, billings));
                 ret.Add(new MainView.ContextMenuEnt(ctMmAssign, tAssignSec? new ContextHandler(OnContextAssign) : null, billings));
@@ -698,7 +698,7 @@ namespace ValleRia.Modules.ARTool2
             }
             else if (results is DetailResultList)
             {
-                ret.Add(new MainView.ContextMenuEnt(ctMmOpenBilling, tMgmCollNotel? new ContextHandler(OnContextOpenBilling) : null, billings));
+                ret.Add(new MainView.ContextMenuEnt(ctMmOpenBilling, tOpenBillingSec? new ContextHandler(OnContextOpenBilling) : null, billings));
                 ret.Add(new MainView.ContextMenuEnt(ctMmCollDtls, OnContextCollectionDetails, billings));
                 ret.Add(new MainView.ContextMenuEnt(ctMmAddNote, tCollNoteSec? new ContextHandler(OnContextAddCollectionNote) : null, billings));
                 ret.Add(new MainView.ContextMenuEnt(ctMmAssign, tAssignSec? new ContextHandler(OnContextAssign) : null, billings));

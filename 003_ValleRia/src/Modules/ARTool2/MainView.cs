@@ -79,13 +79,13 @@ namespace ValleRia.Modules.ARTool2
             {
                 try
                 {
-                    int summaryIx = ActiveGroupIx();
+                    int groupIx = ActiveGroupIx();
                     // The group list is single-select. Passing -1 for the total row activates the
                     // whole group, as the skip-level link does.
-                    if (IsTotalRow(Presenter.ResultGroups[summaryIx], GroupListCtl, GroupListCtl.SelectedItems[0].Index))
-                        await Presenter.OnGroupActivatedAsync(summaryIx, -1);
+                    if (IsTotalRow(Presenter.ResultGroups[groupIx], GroupListCtl, GroupListCtl.SelectedItems[0].Index))
+                        await Presenter.OnGroupActivatedAsync(groupIx, -1);
                     else
-                        await Presenter.OnGroupActivatedAsync(summaryIx, GroupListCtl.SelectedItems[0].Index);
+                        await Presenter.OnGroupActivatedAsync(groupIx, GroupListCtl.SelectedItems[0].Index);
                 }
                 catch (Exception e)
                 {
@@ -436,7 +436,7 @@ namespace ValleRia.Modules.ARTool2
 
         object[] GetCheckedKeys(ListView ctl, ResultList r)
         {
-            return r.GetKeysForindices(ctl.CheckedIndices.Cast<int>().Select(ctlIx => (int)ctl.Items[ctlIx].Tag).ToArray());
+            return r.GetKeysForIndices(ctl.CheckedIndices.Cast<int>().Select(ctlIx => (int)ctl.Items[ctlIx].Tag).ToArray());
         }
 
         object GetSelectedKey(ListView ctl, ResultList r)

@@ -58,7 +58,7 @@ namespace ValleRia.Modules.ARTool2 {
 
 		public object GetKeyForIndex(int ix) => GetKeyValue(ix);
 
-		public object[] GetKeysForindices(int[] ix) => ix.Select(GetKeyValue).ToArray();
+		public object[] GetKeysForIndices(int[] ix) => ix.Select(GetKeyValue).ToArray();
 
 		public object[] GetDrilledKeys() => DrilledIx==null ? null : DrilledIx.Select(GetKeyValue).Where(k=>k!=null).ToArray();
 
