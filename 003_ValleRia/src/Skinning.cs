@@ -159,9 +159,9 @@ namespace ValleRia
                 IntPtr hWnd = s_MainForm.Handle;
                 if (hWnd == IntPtr.Zero || !Win32Functions.IsWindow(hWnd)) return;
 
-                skinFramework.EnableThemeDialogTexture((int)hWnd.ToInt32(), 6/*ENABLE_THEMEDIALOG_TEXTURE*/);
+                skinFramework.EnableThemeDialogTexture(hWnd.ToInt32(), 6/*ETDT_ENABLETAB*/);
 
-                skinFramework.ApplyWindow((int)hWnd.ToInt32());
+                skinFramework.ApplyWindow(hWnd.ToInt32());
 
                 // Order matters because the first substring found wins, and IndexOf is
                 // case-sensitive. Only Black and Blue map to their own scheme; anything else,
@@ -252,7 +252,7 @@ namespace ValleRia
                     }
 
                 }
-                skinFramework.ApplyWindow((int)userControl.Handle.ToInt32());
+                skinFramework.ApplyWindow(userControl.Handle.ToInt32());
 
             }
             catch (Exception eX)

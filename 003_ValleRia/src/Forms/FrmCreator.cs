@@ -147,15 +147,15 @@ namespace ValleRia.Forms
             switch (formType)
             {
                 case CSharp_MDIForms.WELNENIX_WEB_BROWSER:
-                    _lastMDIFormCreated = (BaseFrmMDI)new MaximizedWebBrowserFrm();
+                    _lastMDIFormCreated = new MaximizedWebBrowserFrm();
                     break;
 
                 case CSharp_MDIForms.PENDING_PATIENTS_LIST:
-                    _lastMDIFormCreated = (BaseFrmMDI)new PendingPatients();
+                    _lastMDIFormCreated = new PendingPatients();
                     break;
 
                 case CSharp_MDIForms.PENDING_PATIENT_INFO:
-                    _lastMDIFormCreated = (BaseFrmMDI)new PendingPatientInfo();
+                    _lastMDIFormCreated = new PendingPatientInfo();
                     break;
 
                 case CSharp_MDIForms.NONE:

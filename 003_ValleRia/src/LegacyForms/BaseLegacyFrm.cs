@@ -188,7 +188,7 @@ namespace ValleRia.LegacyForms
             Cursor.Position = PointToScreen(new Point(nX, -nY));
             Win32Functions.mouse_event(Win32.MouseEvent.MOUSEEVENTF_LEFTDOWN |
                                        Win32.MouseEvent.MOUSEEVENTF_LEFTUP,
-                                       (long)nX, (long)nY, 0, 0);
+                                       nX, nY, 0, 0);
         }
 
         private void BaseLegacyFrm_Deactivate(object sender, System.EventArgs e)

@@ -250,7 +250,7 @@ namespace ValleRia.Ribbons
                             }
                             else
                             {
-                                btn.SharedProps.ToolTipText = caption + " (" + hotKey.ToString() + ")";
+                                btn.SharedProps.ToolTipText = caption + " (" + hotKey + ")";
                             }
                         }
                         else
@@ -285,7 +285,7 @@ namespace ValleRia.Ribbons
                         stateBtn.SharedProps.AppearancesSmall.Appearance.Image = AddIcon(pImageName);
 
                         //On first load, set the default option to selected and disable it
-                        if (id.ToString() == "CalendarStateButton" || id.ToString() == "AppointmentDetailStateButton")
+                        if (id == "CalendarStateButton" || id == "AppointmentDetailStateButton")
                         {
                             stateBtn.SharedProps.Enabled = false;
                             stateBtn.Checked = true;
@@ -351,7 +351,7 @@ namespace ValleRia.Ribbons
                                     }
                                     else
                                     {
-                                        btn.SharedProps.ToolTipText = strCaption + " (" + strHotKey.ToString() + ")";
+                                        btn.SharedProps.ToolTipText = strCaption + " (" + strHotKey + ")";
                                     }
                                 }
                                 else

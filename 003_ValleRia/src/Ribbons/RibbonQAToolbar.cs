@@ -91,7 +91,7 @@ namespace ValleRia.Ribbons
 
                 // Each key is followed by a separator: A and B are saved as A|B|.
                 foreach (ToolBase t in objTools)
-                    strQATbarKeys = strQATbarKeys + t.Key.ToString() + "|";
+                    strQATbarKeys = strQATbarKeys + t.Key + "|";
 
                 CallIntoLegacyWelnenix.SaveQATbarSetting(strQATbarKeys);
             }
@@ -117,7 +117,7 @@ namespace ValleRia.Ribbons
                     {
                         // The trailing separator yields an empty last entry, which is skipped
                         // here.
-                        if (strCurKey.ToString() != "")
+                        if (strCurKey != "")
                             ((UltraToolbarBase)qatb).Tools.AddTool(strCurKey);
                     }
                     catch (Exception) { }

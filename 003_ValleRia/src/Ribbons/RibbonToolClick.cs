@@ -54,7 +54,7 @@ namespace ValleRia.Ribbons
                         // Recent-file keys carry the practice after a '^' separator, and the
                         // second piece is passed on. A key containing "RecentFile" with no '^'
                         // makes ElementAt(1) throw.
-                        LytecMainActions.OpenPracticeRecent(e.Tool.Key.Split('^').ElementAt(1).ToString());
+                        LytecMainActions.OpenPracticeRecent(e.Tool.Key.Split('^').ElementAt(1));
                         return;
                     }
                     //Insure that Main Menu Tabs are Enabled when using particular Ribbon Buttons

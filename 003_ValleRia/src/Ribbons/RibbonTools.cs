@@ -52,7 +52,7 @@ namespace ValleRia.Ribbons
             {
                 // The Help tab stays visible with no practice open. The key is compared exactly,
                 // so renaming that tab's key would hide Help too.
-                if (tab.Key.ToString() != "Help")
+                if (tab.Key != "Help")
                 {
                     Global.InfragisticSpec.RibbonToolBar.Ribbon.Tabs[tab.Key].Visible = false;
                 }
@@ -336,7 +336,7 @@ namespace ValleRia.Ribbons
                     {
                         // A null exeFile cell arrives as an empty string, so such rows fall
                         // through to the EncoderPro check.
-                        if (!string.IsNullOrEmpty(pExeFileID.ToString()))
+                        if (!string.IsNullOrEmpty(pExeFileID))
                         {
                             toolbase.SharedProps.Enabled = IsExeFileExist(pExeFileID);
                         }

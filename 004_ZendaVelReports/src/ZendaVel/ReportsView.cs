@@ -1100,7 +1100,7 @@ namespace ZendaVel
             {
                 if (outerControls is CrystalDecisions.Windows.Forms.PageView)
                 {
-                    var innerControls = ((CrystalDecisions.Windows.Forms.PageView)outerControls).Controls;
+                    var innerControls = outerControls.Controls;
                     // Takes the first child of the PageView to be the page TabControl.
                     TabControl tabControl = (TabControl)innerControls[0];
                     if (hideControls == true)

@@ -103,7 +103,7 @@ namespace Welnenix.DataAccessLayer
             {
                 DataType.SQLServerVersion ver = SQLServerVersion(credential);
 
-                if ((int)ver > (int)DataType.SQLServerVersion.SQL_SERVER_2005)
+                if (ver > DataType.SQLServerVersion.SQL_SERVER_2005)
                 {
                     // SQL Server 2008 is returned true
                     return true;

@@ -312,7 +312,7 @@ namespace Welnenix.DataAccessLayer
             catch (Exception ex)
             {
                 // Failures are shown to the user and reported as false, not rethrown.
-                System.Windows.Forms.MessageBox.Show(ex.Message.ToString());
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
             return false;
         }
