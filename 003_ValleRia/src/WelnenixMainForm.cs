@@ -407,8 +407,7 @@ namespace ValleRia
 
 		private void WelnenixMainForm_Shown(object sender, System.EventArgs e)
 		{
-            string KeyString = AppConstants.REGISTRY_NAME;
-			RegistryKey myKey1 = Registry.CurrentUser.CreateSubKey(KeyString);
+			RegistryKey myKey1 = Registry.CurrentUser.CreateSubKey(AppConstants.REGISTRY_NAME);
 			if (myKey1 != null) 
 			{
 				object OVal = myKey1.GetValue("RibbonMinimized");
@@ -445,8 +444,7 @@ namespace ValleRia
 		/// </summary>
 		private void WelnenixMainForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
-            string KeyString = AppConstants.REGISTRY_NAME;
-			RegistryKey myKey1 = Registry.CurrentUser.CreateSubKey(KeyString);
+			RegistryKey myKey1 = Registry.CurrentUser.CreateSubKey(AppConstants.REGISTRY_NAME);
 			if (myKey1 != null) 
 			{
 				// Written as a string so the Shown handler can read it back with bool.TryParse.

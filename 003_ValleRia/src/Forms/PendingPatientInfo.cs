@@ -80,8 +80,7 @@ namespace ValleRia.Forms {
 			String modFlds = (string) CallIntoLegacyWelnenix.SendUniversalMessage(
 				((Welnenix.Legacy.ViewCtrl) PatEdit.Controls[0]).GetDialogHandle(), "LoadPendingPatient", new object[] { s.S( "RecId" ), this} );
 
-			string doc = GenerateInfoDoc( s, modFlds );
-			HtmlCtl.DocumentText = doc;
+			HtmlCtl.DocumentText = GenerateInfoDoc( s, modFlds );
 		}
 
 		protected override void OnClosed( EventArgs e ) {

@@ -312,8 +312,7 @@ namespace ValleRia.Ribbons
             // setting. With StartupPath "C:\App", setting "\Tools" and id "Foo", the path is
             // "C:\App\Tools\Foo.exe". A missing setting yields "C:\App\Foo.exe".
             var strAppPath = Application.StartupPath + ConfigurationManager.AppSettings.Get(pExeFileID) + "\\" + pExeFileID +".exe";
-            var bAppExists = File.Exists(strAppPath);
-            return bAppExists;
+            return File.Exists(strAppPath);
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace ZendaVel
             // The minimum size is the size the form was designed in; unless the
             // form covers the full parent, the maximum size is fixed to it as well.
 
-            var minAndMaxSize = new Size { Height = this.Size.Height, Width = this.Size.Width };
+            var minAndMaxSize = this.Size;
             // This is read before Size changes below, so the minimum, and the fixed maximum for
             // non-full forms, equal the size the form had on entry.
             this.MinimumSize = minAndMaxSize;
@@ -175,9 +175,8 @@ namespace ZendaVel
                 if (skinFramework != null)
                     skinFramework.ApplyWindow(form.Handle.ToInt32());
             }
-            catch (Exception er)
+            catch (Exception)
             {
-                string s = er.Message;
             }
         }
 

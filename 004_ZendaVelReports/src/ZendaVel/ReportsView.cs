@@ -609,7 +609,6 @@ namespace ZendaVel
                     {
                         foreach (ParameterField param in MainReportParams)
                         {
-                            string name = param.Name;
                             // Each parameter built by CreateParameter holds exactly one discrete
                             // value, so index 0 is the only value; a parameter built any other way
                             // would fail here.
@@ -793,8 +792,6 @@ namespace ZendaVel
             // GO THROUGH SUBREPORTS FOR SPECIAL COVER PAGE
             foreach (ReportDocument subReport in report.Subreports)
             {
-                string subRptName = subReport.Name; // E.G. "CoverPage.rpt"
-
                 // The cover page is found by the subreport's name, so renaming it in a layout
                 // turns off the options table.
                 if (subReport.Name == "CoverPage.rpt")
@@ -831,7 +828,6 @@ namespace ZendaVel
                             // and data versions.
                             for (int nFor = 0; nFor < mainInfo.Options.Count; nFor++)
                             {
-                                Guid rptGUID = view._GUID;
                                 string dataVersion = CallIntoLegacyWelnenix.Get_DATA_VERSION();
 
                                 dt.Rows.Add(new object[] { mainInfo.Options[nFor], mainInfo.Values[nFor], AppConstants.APPLICATION_VERSION + "." + dataVersion });
@@ -848,14 +844,11 @@ namespace ZendaVel
                 // GO THROUGH SUBREPORTS FOR SPECIAL QUERY
                 else if (subsInfo != null && subsInfo.Count > 0)
                 {
-                    bool subRptNameFound = false;
                     foreach (SubReportInfo subInfo in subsInfo)
                     {
                         bool found = (subReport.Name == subInfo.SubReport);
                         if (found)
                         {
-                            subRptNameFound = true;
-
                             if (!string.IsNullOrEmpty(subInfo.SubReportSQL))
                             {
                                 if (!SetReportSQL(report, subReport, subInfo.SubReportSQL))

@@ -1845,9 +1845,7 @@ namespace Welnenix.DataAccessLayer
             /// <returns>True if command did not fail, false otherwise.</returns>
             public static bool TableUserPermissionsAll(DataType.SQLLoginWithDBCredential credential, string Username, string TableName, DataType.SQLPermissionAction action)
             {
-                DataType.SQLTablePermission[] perms = DataType.SQLTablePermission_All();
-
-                return TableUserPermissions(credential, Username, TableName, perms, action);
+                return TableUserPermissions(credential, Username, TableName, DataType.SQLTablePermission_All(), action);
             }
 
             /// <summary>
@@ -2056,7 +2054,6 @@ namespace Welnenix.DataAccessLayer
                 // row.
                 foreach (DataRow dr in ret.Value.Tables[0].Rows)
                 {
-                    DataRow row = dr;
                     cntLock++;
                     break;
                 }

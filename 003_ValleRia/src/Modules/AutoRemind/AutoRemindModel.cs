@@ -23,15 +23,13 @@ namespace ValleRia.Modules.AutoRemind
 
 		public static void LaunchPatient(string chartNo)
 		{
-			var parms = "remotepatientid=" + Uri.EscapeDataString(chartNo.Trim()) + "&remoteappointmentid=";
-			DoLaunch(parms);
+			DoLaunch("remotepatientid=" + Uri.EscapeDataString(chartNo.Trim()) + "&remoteappointmentid=");
 		}
 
 
 		public static void LaunchAppointment(int apptId)
 		{
-			var parms = "remotepatientid=&remoteappointmentid=" + apptId;
-			DoLaunch(parms);
+			DoLaunch("remotepatientid=&remoteappointmentid=" + apptId);
 		}
 
 

@@ -45,12 +45,9 @@ namespace ValleRia.Modules.DralerexIcd10Search
 				strm.WriteLine(body);
 			}
 
-			string res;
 			using (var strm = new StreamReader(req.GetResponse().GetResponseStream())) {
-				res = strm.ReadToEnd();
+				return strm.ReadToEnd();
 			}
-
-			return res;
 		}
 
 
@@ -103,8 +100,7 @@ namespace ValleRia.Modules.DralerexIcd10Search
 					}}";
 				}
 
-				string resp;
-				resp = DoPost(UrlBase + "/API/Selector/RequestToken", parms);
+				string resp = DoPost(UrlBase + "/API/Selector/RequestToken", parms);
 				var respJson = JObject.Parse(resp);
 				var status = (string) respJson["Status"];
 				if (status != "1") {
