@@ -1497,7 +1497,7 @@ namespace Welnenix.DataAccessLayer
                 if (!bCreateFailed || bFailedAndHandled)
                 {
                     // Set Compatibility Level to 100
-                    nq = db.RunSQLCommandTextExecuteNonQuery_SP("sp_dbcmptlevel", "dbname", DatabaseName, "new_cmptlevel", 100);
+                    nq = db.RunSQLCommandTextExecuteNonQuery_SP("sp_dbcmptlevel", "dbname", DatabaseName, "new_cmptlevel", (int)DataType.SQLServerVersion.SQL_SERVER_2008);
 
                     if (nq.Type == DataType.NQRetValEnum.FAILED)
                     {

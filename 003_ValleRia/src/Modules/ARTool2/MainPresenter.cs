@@ -1218,11 +1218,10 @@ namespace ValleRia.Modules.ARTool2
             AddListFilt(s, Options.PatTypes, Options.PatTypesInclude, "parPatientTypeList");
             AddListFilt(s, Options.PatHoldCodes, Options.PatHoldCodesInclude, "parPatientHoldCodeList");
             AddListFilt(s, Options.BillStatusCodes, Options.BillStatusCodesInclude, "parBillingStatusCodeList");
-            // This decimal is Decimal.MinValue (all mantissa bits set, negative, scale 0), the "no
-            // bound" value; any other value is sent as a limit.
-            if (Options.BalanceFrom != new Decimal(-1,-1,-1,true,0))
+            // Decimal.MinValue is the "no bound" value; any other value is sent as a limit.
+            if (Options.BalanceFrom != Decimal.MinValue)
                 s.AddPar("parBalanceFrom", Options.BalanceFrom);
-            if (Options.BalanceTo != new Decimal(-1,-1,-1,true,0))
+            if (Options.BalanceTo != Decimal.MinValue)
                 s.AddPar("parBalanceTo", Options.BalanceTo);
             AddListFilt(s, Options.PatArStatuses, Options.PatArStatusesInclude, "parPatArStatusList");
             AddListFilt(s, Options.BillArStatuses, Options.BillArStatusesInclude, "parBillArStatusList");
