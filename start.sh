@@ -20,6 +20,6 @@ mono stubs/SqlServer/bin/Debug/SqlServer.exe "$data/sql" "$sa" WELNENIX_SQL "$da
 (cd stubs/MSLService/bin/Debug && exec mono MSLService.exe) & pids+=($!)
 (cd stubs/Icd10Lookup/bin/Debug && exec mono Icd10Lookup.exe 5100) & pids+=($!)
 sleep 2
-cd 002_Welnenix/bin/Debug
+cd Welnenix/bin/Debug
 if [ "${1:-}" = --ask ]; then shift; mono Welnenix.exe "$@"
 else mono Welnenix.exe /Server:127.0.0.1 /Login:sa "/Password:$sa" "$@"; fi

@@ -1,5 +1,5 @@
 // Stands in for the MSHTML type library's IHTMLDocument interface, the base of the local IHTMLDocument2 in
-// 003_ValleRia/src/mshtml/MSHTML.cs. No member of it is called.
+// ValleRia/src/mshtml/MSHTML.cs. No member of it is called.
 using System.Runtime.InteropServices;
 
 namespace mshtml
