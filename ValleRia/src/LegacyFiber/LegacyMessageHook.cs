@@ -438,6 +438,7 @@ namespace ValleRia.LegacyFiber
             return true;
 
          WM wm = Win32.CastMessageToWM(m);
+         bool IsMouseMessage = (int)wm >= 512 && (int)wm <= 526;
 
          bool IsChildValid = false;
          ViewCtrl viewCtrl = null;
@@ -451,7 +452,7 @@ namespace ValleRia.LegacyFiber
          if (IsChildValid && 
             m.HWnd == viewCtrl.Handle && 
             viewCtrl.IsSharpPreviewView() == false &&
-            !((int)wm >= 512 && (int)wm <= 526))
+            !IsMouseMessage)
          {
             return true; // prevent the c# window from processing the keystrokes.  
          }
@@ -461,7 +462,7 @@ namespace ValleRia.LegacyFiber
 
          // Mouse messages are never swallowed. View and dialog bar clicks are only reported to the
          // view control.
-         if ((int)wm >= 512 && (int)wm <= 526)
+         if (IsMouseMessage)
          {
             if (IsChildValid)
             {
