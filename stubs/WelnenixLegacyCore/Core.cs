@@ -31,7 +31,7 @@ namespace Welnenix.Legacy
         }
 
         /// <summary>The security login's name and password as the data layer holds them.</summary>
-        internal static string Hidden(string constant)
+        public static string Hidden(string constant)
         {
             return (string)typeof(SQLServerSpec.SQLWelnenixSpec).GetField(constant, BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
         }

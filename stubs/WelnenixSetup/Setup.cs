@@ -14,6 +14,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using Welnenix.DataAccessLayer;
+using Welnenix.Legacy;
 using static Welnenix.DataAccessLayer.DataType;
 using static Welnenix.DataAccessLayer.SQLServerSpec;
 
@@ -65,8 +66,8 @@ namespace WelnenixSetup
         /// <summary>The legacy instance's logins, login store and practices, on the instance of the sa credential.</summary>
         public static bool Legacy(SQLLoginCredential sa, string[] practices)
         {
-            string security = Hidden("WELNENIX_LEGACY_SECURITY_USER_NAME"), master = SQLWelnenixSpec.WELNENIX_LEGACY_MASTER_USER_NAME;
-            if (!SQLSecurity.SQLServerLoginExists(sa, security) && !SQLSecurity.SQLServerLoginAdd(sa, security, Hidden("WELNENIX_LEGACY_SECURITY_USER_PASSWORD")))
+            string security = Core.Hidden("WELNENIX_LEGACY_SECURITY_USER_NAME"), master = SQLWelnenixSpec.WELNENIX_LEGACY_MASTER_USER_NAME;
+            if (!SQLSecurity.SQLServerLoginExists(sa, security) && !SQLSecurity.SQLServerLoginAdd(sa, security, Core.Hidden("WELNENIX_LEGACY_SECURITY_USER_PASSWORD")))
                 return false;
             if (!SQLDatabase.DatabaseExists(sa, LOGINS_DATABASE))
             {
@@ -89,11 +90,6 @@ namespace WelnenixSetup
             var dbc = sa.WithDatabaseName(db);
             return SQLWelnenixSpec.PracticeDatabaseCreate(sa, db, sa.Password) && SQLWelnenixSpec.ExecuteWelnenix_2010_DatabaseTableCreation_Script(dbc)
                 && SQLWelnenixSpec.ExecuteWelnenix_2011_BuildViews_Script(dbc) && SQLWelnenixSpec.ExecuteConversion_2011_Update_Script(dbc, string.Empty, null);
-        }
-
-        static string Hidden(string constant)
-        {
-            return (string)typeof(SQLWelnenixSpec).GetField(constant, BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
         }
     }
 }
