@@ -88,6 +88,9 @@ namespace Welnenix.Tests
                     s.AddPar("user", "u1");
                     s.ExecSp("sp_PatientAging");
                     Assert.False(s.Open("select * from PendingPatient order by [Assigned Provider], [Last Name], [First Name], [Middle Name], ApptDate, IntakeDate"));
+                    // A diagnosis with no ICD-9 code or description is inserted.
+                    new PelvoNor.Diagnosis("A00", "Cholera", null, null, "A00.9", "Cholera, unspecified", 0).Insert(con, false);
+                    Assert.Equal("A00", PelvoNor.Diagnosis.FindFirstByICD(con, null, "A00.9").Code);
                 }
             }
             finally

@@ -189,7 +189,7 @@ namespace PelvoNor {
 					sb2.AppendFormat(",@{0}", dbparm);
 					object objVal = args[i];
 					//truncate to the column length
-					if (fldLens[i] > 0 && ((string)objVal).Length > fldLens[i])
+					if (fldLens[i] > 0 && objVal != null && ((string)objVal).Length > fldLens[i])
 						objVal = ((string)objVal).Substring(0, fldLens[i]);
 					s.AddPar(dbparm, objVal);
 				}
