@@ -40,12 +40,12 @@ namespace ValleRia.Forms
                     int State = 0;
 
                     // A saved position is used only when its top-left corner lies inside the
-                    // parent's client area. Otherwise, or when nothing was saved, the dialog is
+                    // working area of the screen. Otherwise, or when nothing was saved, the dialog is
                     // centred on its parent. The saved State is read but not applied to dialogs.
                     if (CallIntoLegacyWelnenix.GetWindowPosition(pFrmModal.GetWindowName(), ref xy, ref wH, ref State) == true)
                     {
-                        if (xy.X >= 0 && xy.X < pForm.Parent.ClientSize.Width &&
-                            xy.Y >= 0 && xy.Y < pForm.Parent.ClientSize.Height)
+                        if (xy.X >= 0 && xy.X < SystemInformation.WorkingArea.Width &&
+                            xy.Y >= 0 && xy.Y < SystemInformation.WorkingArea.Height)
                         {
                             pForm.StartPosition = FormStartPosition.Manual;
                             pForm.Top = xy.Y;
