@@ -304,8 +304,8 @@ namespace Welnenix.DataAccessLayer
             UDL udl = new UDL();
             udl.ServerOrServerNInstance = _defaultCredential.ServerOrServerNInstance;
             udl.Username = _defaultCredential.User;
-            // The password is written as held in memory, with no encryption step.
-            udl.Password = _defaultCredential.Password;
+            // The plain password is written; the file encrypts its whole line.
+            udl.Password = _defaultCredential._Password;
             return UDL.UDLWriteOutToToFile(DALSettings.DEFAULT_CREDENTIAL_UDL_FILENAME_N_PATH, udl);
         }
 
